@@ -1,0 +1,30 @@
+using System;
+using System.IO;
+
+/// <summary>
+/// The start: `dotnet run --project Player [-- --prefs FILE] [COMMANDS-FILE]` plays the game from its
+/// first scene, reading one command a line from the file or the keyboard. Progress is kept in the
+/// PlayerPrefs file (PlayerPrefs.txt in the current folder unless --prefs names another).
+/// </summary>
+public static class Program
+{
+	public static int Main(string[] args)
+	{
+		string prefs = "PlayerPrefs.txt", script = null;
+		for (int i = 0; i < args.Length; i++)
+		{
+			if (args[i] == "--prefs" && i + 1 < args.Length) prefs = args[++i];
+			else script = args[i];
+		}
+		var session = new Session(prefs, Console.WriteLine);
+		var input = script == null ? Console.In : new StreamReader(script);
+		string line;
+		while (!session.Stopped && (line = input.ReadLine()) != null)
+		{
+			try { session.Do(line); }
+			catch (Exception e) when (e is FormatException || e is ArgumentException) { Console.WriteLine(e.Message); }
+		}
+		session.Quit();
+		return 0;
+	}
+}

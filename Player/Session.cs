@@ -1,0 +1,161 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+
+/// <summary>
+/// Plays the Unity player's part: loads the first scene of the scene list, runs frames, and turns the
+/// typed commands (click, tap, key, wait, show, quit) into input.
+/// </summary>
+public class Session
+{
+	public bool Stopped { get; private set; }
+	readonly Action<string> write;
+	int shownLog;
+	string scene;
+
+	/// <param name="prefsFile">PlayerPrefs file (null: a fresh store in memory).</param>
+	public Session(string prefsFile, Action<string> write)
+	{
+		this.write = write;
+		Engine.Reset();
+		Engine.output = write;
+		Engine.sceneNames = SceneList.names;
+		Engine.sceneTable = SceneList.Builder;
+		PlayerPrefs.Open(prefsFile);
+		Engine.LoadScene(SceneList.names[0]);
+		SceneChanged();
+	}
+
+	void SceneChanged()
+	{
+		if (scene == Application.loadedLevelName) return;
+		scene = Application.loadedLevelName;
+		write("-- scene " + scene + " loaded");
+	}
+
+	/// <summary>Runs one typed command; false once the session has stopped.</summary>
+	public bool Do(string line)
+	{
+		if (Stopped) return false;
+		var parts = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+		if (parts.Length == 0 || parts[0].StartsWith("#")) return true;
+		string arg = parts.Length > 1 ? parts[1].Trim() : "";
+		switch (parts[0])
+		{
+			case "click": Click(arg); break;
+			case "tap": Tap(arg); break;
+			case "key": Input.Press(Input.ParseKey(arg)); RunInput(); break;
+			case "wait": Wait(float.Parse(arg, CultureInfo.InvariantCulture)); break;
+			case "show": write(Screen()); break;
+			case "quit": Quit(); break;
+			default: write("Unknown command: " + line.Trim() + " (click NAME, tap X Y, tap NAME, key K, wait S, show, quit)"); break;
+		}
+		return !Stopped;
+	}
+
+	public void Wait(float seconds)
+	{
+		int frames = Mathf.Max(1, Mathf.RoundToInt(seconds / UnityEngine.Time.frameTime));
+		for (int i = 0; i < frames && !Stopped; i++) Frame();
+	}
+
+	void Frame()
+	{
+		Engine.Frame();
+		SceneChanged();
+		if (Engine.missingScene != null && !Stopped)
+		{
+			write("The scene list has no scene \"" + Engine.missingScene + "\" yet: stopping.");
+			Quit();
+		}
+	}
+
+	void RunInput()
+	{
+		while (Input.pending > 0 && !Stopped) Frame();
+		if (!Stopped) Frame();
+	}
+
+	/// <summary>An NGUI click: OnPress(true), OnPress(false) and OnClick on the object, as NGUI's camera sends them.</summary>
+	void Click(string name)
+	{
+		var go = GameObject.Find(name);
+		if (go == null)
+		{
+			write("No active object \"" + name + "\" to click.");
+			return;
+		}
+		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		Frame();
+	}
+
+	void Tap(string arg)
+	{
+		var xy = arg.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		Vector2 at;
+		if (xy.Length == 2 && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out var x)
+			&& float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var y))
+			at = new Vector2(x, y);
+		else
+		{
+			var go = GameObject.Find(arg);
+			var cam = Camera.main;
+			if (go == null || cam == null)
+			{
+				write(go == null ? "No active object \"" + arg + "\" to tap." : "No main camera to tap through.");
+				return;
+			}
+			at = cam.WorldToScreenPoint(go.transform.position);
+		}
+		Input.Tap(at);
+		RunInput();
+	}
+
+	public void Quit()
+	{
+		if (Stopped) return;
+		PlayerPrefs.Save();
+		Stopped = true;
+	}
+
+	/// <summary>The scene's name, the active objects that show something, and the log since the last show.</summary>
+	public string Screen()
+	{
+		var sb = new StringBuilder();
+		sb.Append("== scene ").Append(Application.loadedLevelName).Append(" at ")
+			.Append(UnityEngine.Time.time.ToString("0.0", CultureInfo.InvariantCulture)).Append(" s\n");
+		foreach (var go in (GameObject[])UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
+		{
+			var lines = new List<string>();
+			foreach (var label in go.GetComponents<UILabel>())
+				if (label.enabled && label.text.Length > 0) lines.Add("label \"" + label.text.Replace("\n", " / ") + "\"");
+			foreach (var sprite in go.GetComponents<UISprite>())
+				if (sprite.enabled && sprite.spriteName.Length > 0) lines.Add("sprite " + sprite.spriteName);
+			foreach (var line in lines) sb.Append("  ").Append(Path(go)).Append(": ").Append(line).Append('\n');
+		}
+		foreach (var b in GUI.buttons)
+			sb.Append("  GUI button \"").Append(b.Key).Append("\": tap ")
+				.Append((int)(b.Value.x + b.Value.width / 2)).Append(' ')
+				.Append((int)(UnityEngine.Screen.height - b.Value.y - b.Value.height / 2)).Append('\n');
+		if (shownLog < Engine.log.Count)
+		{
+			sb.Append("-- log since the last show:\n");
+			foreach (var l in Engine.log.Skip(shownLog)) sb.Append("  ").Append(l).Append('\n');
+		}
+		shownLog = Engine.log.Count;
+		return sb.ToString().TrimEnd('\n');
+	}
+
+	static string Path(GameObject go)
+	{
+		var path = go.name;
+		for (var t = go.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
+		return path;
+	}
+}

@@ -1,0 +1,336 @@
+// Stand-in for the Unity 4 engine's physics: box and sphere colliders in world space, Raycast and
+// OverlapSphere with layer masks, and trigger/collision messages when shapes meet (as in Unity, a
+// pair needs a Rigidbody on one side). No forces or solid contacts are simulated.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public class Collider : Component
+	{
+		public bool enabled = true;
+		public bool isTrigger;
+		public Rigidbody attachedRigidbody
+		{
+			get
+			{
+				for (var t = transform; t != null; t = t.parentTransform)
+				{
+					var r = t.owner.components.OfType<Rigidbody>().FirstOrDefault();
+					if (r != null) return r;
+				}
+				return null;
+			}
+		}
+		public Bounds bounds { get { return WorldBounds(); } }
+		internal virtual Bounds WorldBounds() { return new Bounds(transform.position, Vector3.zero); }
+		internal virtual bool Raycast(Ray ray, out float distance, out Vector3 normal) { distance = 0; normal = Vector3.up; return false; }
+		internal virtual bool OverlapsSphere(Vector3 c, float r) { return false; }
+	}
+
+	public class BoxCollider : Collider
+	{
+		public Vector3 center = Vector3.zero;
+		public Vector3 size = Vector3.one;
+
+		internal override Bounds WorldBounds()
+		{
+			var half = Vector3.Scale(size * 0.5f, transform.lossyScale);
+			var rot = transform.rotation;
+			Vector3 ext = Vector3.zero;
+			foreach (var axis in new[] { Vector3.right * half.x, Vector3.up * half.y, Vector3.forward * half.z })
+			{
+				var a = rot * axis;
+				ext += new Vector3(Mathf.Abs(a.x), Mathf.Abs(a.y), Mathf.Abs(a.z));
+			}
+			return new Bounds(transform.TransformPoint(center), ext * 2f);
+		}
+
+		// In the box's frame: unscaled axes, half extents scaled by the transform.
+		Vector3 Half { get { var s = Vector3.Scale(size * 0.5f, transform.lossyScale); return new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)); } }
+		Vector3 ToLocal(Vector3 p) { return Quaternion.Inverse(transform.rotation) * (p - transform.TransformPoint(center)); }
+
+		internal override bool Raycast(Ray ray, out float distance, out Vector3 normal)
+		{
+			var inv = Quaternion.Inverse(transform.rotation);
+			var o = ToLocal(ray.origin);
+			var d = inv * ray.direction;
+			var h = Half;
+			float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
+			int axis = 0; float sign = 1f;
+			for (int i = 0; i < 3; i++)
+			{
+				if (Mathf.Abs(d[i]) < 1e-8f)
+				{
+					if (o[i] < -h[i] || o[i] > h[i]) { distance = 0; normal = Vector3.up; return false; }
+					continue;
+				}
+				float t1 = (-h[i] - o[i]) / d[i], t2 = (h[i] - o[i]) / d[i];
+				float s = -1f;
+				if (t1 > t2) { var tmp = t1; t1 = t2; t2 = tmp; s = 1f; }
+				if (t1 > tmin) { tmin = t1; axis = i; sign = s; }
+				if (t2 < tmax) tmax = t2;
+			}
+			distance = tmin < 0f ? 0f : tmin;
+			var n = Vector3.zero; n[axis] = sign;
+			normal = transform.rotation * n;
+			return tmax >= Mathf.Max(tmin, 0f);
+		}
+
+		internal override bool OverlapsSphere(Vector3 c, float r)
+		{
+			var p = ToLocal(c);
+			var h = Half;
+			var q = new Vector3(Mathf.Clamp(p.x, -h.x, h.x), Mathf.Clamp(p.y, -h.y, h.y), Mathf.Clamp(p.z, -h.z, h.z));
+			return (p - q).sqrMagnitude <= r * r;
+		}
+	}
+
+	public class SphereCollider : Collider
+	{
+		public Vector3 center = Vector3.zero;
+		public float radius = 0.5f;
+		internal Vector3 WorldCenter { get { return transform.TransformPoint(center); } }
+		internal float WorldRadius { get { var s = transform.lossyScale; return radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z))); } }
+		internal override Bounds WorldBounds() { return new Bounds(WorldCenter, Vector3.one * WorldRadius * 2f); }
+		internal override bool Raycast(Ray ray, out float distance, out Vector3 normal)
+		{
+			var oc = ray.origin - WorldCenter;
+			float b = Vector3.Dot(oc, ray.direction), c = oc.sqrMagnitude - WorldRadius * WorldRadius;
+			float disc = b * b - c;
+			distance = 0; normal = Vector3.up;
+			if (disc < 0f) return false;
+			float t = -b - Mathf.Sqrt(disc);
+			if (t < 0f) t = -b + Mathf.Sqrt(disc) < 0f ? -1f : 0f;
+			if (t < 0f) return false;
+			distance = t;
+			normal = (ray.GetPoint(t) - WorldCenter).normalized;
+			return true;
+		}
+		internal override bool OverlapsSphere(Vector3 c, float r) { var d = r + WorldRadius; return (c - WorldCenter).sqrMagnitude <= d * d; }
+	}
+
+	public class CapsuleCollider : SphereCollider { public float height = 2f; }
+
+	public class Rigidbody : Component
+	{
+		public bool isKinematic, useGravity = true;
+		public float mass = 1f, drag;
+		public Vector3 velocity;
+	}
+
+	public struct ContactPoint { public Vector3 point, normal; }
+
+	public class Collision
+	{
+		public Collider collider { get; internal set; }
+		public GameObject gameObject { get { return collider.gameObject; } }
+		public Transform transform { get { return collider.transform; } }
+		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
+		public Vector3 relativeVelocity { get; internal set; }
+		public ContactPoint[] contacts { get; internal set; }
+	}
+
+	public struct RaycastHit
+	{
+		public Vector3 point, normal;
+		public float distance;
+		public Collider collider;
+		public Transform transform { get { return collider == null ? null : collider.transform; } }
+		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
+	}
+
+	public static class Physics
+	{
+		public const int DefaultRaycastLayers = ~(1 << 2);
+		static readonly HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
+		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+
+		internal static void Reset() { ignored.Clear(); touching.Clear(); }
+
+		static IEnumerable<Collider> Active(int mask)
+		{
+			foreach (var c in (Collider[])Object.FindObjectsOfType(typeof(Collider)))
+				if (c.enabled && (mask & (1 << c.gameObject.layer)) != 0) yield return c;
+		}
+
+		public static bool Raycast(Ray ray, out RaycastHit hit, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		{
+			hit = new RaycastHit();
+			bool found = false;
+			foreach (var c in Active(layerMask))
+				if (c.Raycast(ray, out var d, out var n) && d <= distance && (!found || d < hit.distance))
+				{
+					found = true;
+					hit = new RaycastHit { point = ray.GetPoint(d), normal = n, distance = d, collider = c };
+				}
+			return found;
+		}
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		{
+			return Raycast(new Ray(origin, direction), out hit, distance, layerMask);
+		}
+		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		{
+			return Raycast(new Ray(origin, direction), out _, distance, layerMask);
+		}
+
+		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = -1)
+		{
+			return Active(layerMask).Where(c => c.OverlapsSphere(position, radius)).ToArray();
+		}
+
+		public static void IgnoreCollision(Collider a, Collider b, bool ignore = true)
+		{
+			if (a == null || b == null) return;
+			if (ignore) { ignored.Add((a, b)); ignored.Add((b, a)); }
+			else { ignored.Remove((a, b)); ignored.Remove((b, a)); }
+		}
+
+		static bool Meet(Collider a, Collider b)
+		{
+			if (a is SphereCollider s) return b.OverlapsSphere(s.WorldCenter, s.WorldRadius);
+			if (b is SphereCollider t) return a.OverlapsSphere(t.WorldCenter, t.WorldRadius);
+			Bounds x = a.WorldBounds(), y = b.WorldBounds();
+			Vector3 xmin = x.min, xmax = x.max, ymin = y.min, ymax = y.max;
+			return xmin.x <= ymax.x && xmax.x >= ymin.x && xmin.y <= ymax.y && xmax.y >= ymin.y && xmin.z <= ymax.z && xmax.z >= ymin.z;
+		}
+
+		/// <summary>Finds the pairs of shapes that meet and sends OnTrigger*/OnCollision* messages to both.</summary>
+		internal static void Step()
+		{
+			var all = Active(-1).ToList();
+			var now = new HashSet<(Collider, Collider)>();
+			for (int i = 0; i < all.Count; i++)
+				for (int j = i + 1; j < all.Count; j++)
+				{
+					Collider a = all[i], b = all[j];
+					var ra = a.attachedRigidbody; var rb = b.attachedRigidbody;
+					if ((ra == null && rb == null) || (ra != null && ra == rb) || ignored.Contains((a, b))) continue;
+					if (Meet(a, b)) now.Add((a, b));
+				}
+			foreach (var p in now)
+				Message(p, touching.Contains(p) ? "Stay" : "Enter");
+			foreach (var p in touching)
+				if (!now.Contains(p) && p.Item1 && p.Item2) Message(p, "Exit");
+			touching = now;
+		}
+
+		static void Message((Collider a, Collider b) p, string phase)
+		{
+			if (p.a.isTrigger || p.b.isTrigger)
+			{
+				Send(p.a, "OnTrigger" + phase, p.b);
+				Send(p.b, "OnTrigger" + phase, p.a);
+			}
+			else if (phase != "Stay")
+			{
+				Send(p.a, "OnCollision" + phase, new Collision { collider = p.b, contacts = new ContactPoint[0] });
+				Send(p.b, "OnCollision" + phase, new Collision { collider = p.a, contacts = new ContactPoint[0] });
+			}
+		}
+
+		static void Send(Collider to, string message, object arg)
+		{
+			if (!to || !to.gameObject.activeInHierarchy) return;
+			to.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
+			var body = to.attachedRigidbody;
+			if (body != null && body.gameObject != to.gameObject && body.gameObject.activeInHierarchy)
+				body.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
+		}
+	}
+
+	// ------------------------------------------------------------------ navigation
+
+	public class NavMeshPath
+	{
+		public Vector3[] corners = new Vector3[0];
+	}
+
+	/// <summary>Walks straight towards its destination at its speed (there is no navmesh here).</summary>
+	public class NavMeshAgent : Behaviour
+	{
+		public float speed = 3.5f, angularSpeed = 120f, acceleration = 8f, stoppingDistance, radius = 0.5f, height = 2f, baseOffset;
+		public bool updateRotation = true, updatePosition = true, autoBraking = true;
+		Vector3 target;
+		bool moving, stopped;
+		public NavMeshPath path = new NavMeshPath();
+
+		public Vector3 destination { get { return target; } set { SetDestination(value); } }
+		public bool hasPath { get { return moving; } }
+		public bool pathPending { get { return false; } }
+		public bool isOnNavMesh { get { return true; } }
+		public float remainingDistance { get { return moving ? Vector3.Distance(transform.position, target) : 0f; } }
+		public Vector3 velocity { get; private set; }
+
+		public bool SetDestination(Vector3 dest)
+		{
+			target = dest; moving = true; stopped = false;
+			path.corners = new[] { transform.position, dest };
+			return true;
+		}
+		public bool CalculatePath(Vector3 dest, NavMeshPath p) { p.corners = new[] { transform.position, dest }; return true; }
+		public bool SetPath(NavMeshPath p)
+		{
+			if (p.corners.Length == 0) return false;
+			return SetDestination(p.corners[p.corners.Length - 1]);
+		}
+		public void Stop() { stopped = true; velocity = Vector3.zero; }
+		public void Stop(bool stopUpdates) { Stop(); }
+		public void Resume() { stopped = false; }
+		public void ResetPath() { moving = false; velocity = Vector3.zero; }
+		public bool Warp(Vector3 position) { transform.position = position; moving = false; return true; }
+		public void Move(Vector3 offset) { transform.position += offset; }
+
+		internal static void StepAll()
+		{
+			foreach (var a in (NavMeshAgent[])Object.FindObjectsOfType(typeof(NavMeshAgent)))
+			{
+				if (!a.enabled || !a.moving || a.stopped || !a.updatePosition) { a.velocity = Vector3.zero; continue; }
+				var pos = a.transform.position;
+				var to = a.target - pos;
+				float step = a.speed * Time.deltaTime;
+				if (to.magnitude <= Mathf.Max(step, a.stoppingDistance))
+				{
+					if (to.magnitude <= step) a.transform.position = a.target;
+					a.moving = false;
+					a.velocity = Vector3.zero;
+					continue;
+				}
+				var dir = to.normalized;
+				a.transform.position = pos + dir * step;
+				a.velocity = dir * a.speed;
+				var flat = new Vector3(dir.x, 0f, dir.z);
+				if (a.updateRotation && flat.sqrMagnitude > 1e-6f) a.transform.rotation = Quaternion.LookRotation(flat);
+			}
+		}
+	}
+
+	// ------------------------------------------------------------------ immediate-mode GUI
+
+	/// <summary>OnGUI's buttons: a tap released inside a button's rect (GUI space, origin top left) presses it.
+	/// The buttons drawn in the last frame are listed for the start's show.</summary>
+	public static class GUI
+	{
+		public static Color color = Color.white;
+		public static int depth;
+		public static readonly List<KeyValuePair<string, Rect>> buttons = new List<KeyValuePair<string, Rect>>();
+		static readonly List<KeyValuePair<string, Rect>> drawing = new List<KeyValuePair<string, Rect>>();
+
+		internal static void Reset() { buttons.Clear(); drawing.Clear(); }
+		internal static void BeginFrame()
+		{
+			buttons.Clear(); buttons.AddRange(drawing); drawing.Clear();
+		}
+		public static bool Button(Rect position, string text)
+		{
+			drawing.Add(new KeyValuePair<string, Rect>(text, position));
+			if (!Input.GetMouseButtonUp(0)) return false;
+			var m = Input.mousePosition;
+			return position.Contains(new Vector2(m.x, Screen.height - m.y));
+		}
+		public static void DrawTexture(Rect position, Texture image) { }
+		public static void Label(Rect position, string text) { }
+	}
+}

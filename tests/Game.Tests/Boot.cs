@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class Boot
+{
+	[Fact]
+	public void SplashWritesDatePlaysMovieThenLoadingAsksForMenuAfterItsWait()
+	{
+		var log = new List<string>();
+		var session = new Session(null, log.Add);
+		Assert.Equal("JALRARA_SPlash_Movie", Application.loadedLevelName);
+		session.Wait(0.2f);
+		Assert.True(PlayerPrefs.HasKey("Date"));
+		Assert.Contains(log, l => l.StartsWith("[Movie] playing Intro.mp4"));
+		session.Wait(0.5f);
+		Assert.Equal("Loading", Application.loadedLevelName);
+		session.Wait(2f);
+		Assert.Null(Engine.missingScene);
+		Assert.Equal("Loading", Application.loadedLevelName);
+		session.Wait(2f);
+		Assert.True(Engine.missingScene == "NewMenu" || Application.loadedLevelName == "NewMenu");
+	}
+
+	[Fact]
+	public void OfflineStartKeepsTheStoredDate()
+	{
+		var file = Path.GetTempFileName();
+		try
+		{
+			PlayerPrefs.Open(file);
+			PlayerPrefs.SetString("Date", "first start");
+			PlayerPrefs.Save();
+			var session = new Session(file, l => { });
+			session.Wait(1f);
+			session.Quit();
+			PlayerPrefs.Open(file);
+			Assert.Equal("first start", PlayerPrefs.GetString("Date"));
+		}
+		finally { File.Delete(file); }
+	}
+}
