@@ -10,7 +10,7 @@ using UnityEngine;
 public static partial class SceneList
 {
 	/// <summary>The scenes in build order; scene 0 is loaded first.</summary>
-	public static readonly string[] names = { "JALRARA_SPlash_Movie", "Loading" };
+	public static readonly string[] names = { "JALRARA_SPlash_Movie", "Loading", "NewMenu" };
 
 	/// <summary>The builder of a named scene, or null when the list does not have it.</summary>
 	public static Action Builder(string name)
@@ -19,6 +19,7 @@ public static partial class SceneList
 		{
 			case "JALRARA_SPlash_Movie": return SplashMovie;
 			case "Loading": return Loading;
+			case "NewMenu": return NewMenu;
 			default: return null;
 		}
 	}
@@ -33,6 +34,68 @@ public static partial class SceneList
 	static T Make<T>(string name, Transform parent = null) where T : Component
 	{
 		return Make(name, parent).AddComponent<T>();
+	}
+
+	static GameObject Make(string name, GameObject parent, bool active = true)
+	{
+		var go = Make(name, parent == null ? null : parent.transform);
+		go.SetActive(active);
+		return go;
+	}
+
+	static GameObject Sprite(string name, GameObject parent, string sprite, bool active = true)
+	{
+		var go = Make(name, parent, active);
+		go.AddComponent<UISprite>().spriteName = sprite;
+		return go;
+	}
+
+	static UILabel Label(string name, GameObject parent, string text = "")
+	{
+		var label = Make(name, parent).AddComponent<UILabel>();
+		label.text = text;
+		return label;
+	}
+
+	/// <summary>A button the scene wired to a method: a click calls method on target.</summary>
+	static GameObject Button(string name, GameObject parent, GameObject target, string method, bool active = true)
+	{
+		var go = Make(name, parent, active);
+		var message = go.AddComponent<UIButtonMessage>();
+		message.target = target;
+		message.functionName = method;
+		return go;
+	}
+
+	/// <summary>A button a script polls: NGUI's click sets its ClickedOnClick.</summary>
+	static GameObject Polled(string name, GameObject parent, bool active = true)
+	{
+		var go = Make(name, parent, active);
+		go.AddComponent<ClickedOnClick>();
+		return go;
+	}
+
+	/// <summary>A number drawn digit by digit: each digit shows one of ten sprites number_0..9.</summary>
+	static GameObject Counter(string name, GameObject parent, int places = 7)
+	{
+		var go = Make(name, parent);
+		var counter = go.AddComponent<NumberCounter>();
+		counter.places = places;
+		for (int d = 0; d < 7; d++)
+		{
+			var digit = Make("Digit" + d, go).AddComponent<DigitController>();
+			counter.digit_obj[d] = digit.gameObject;
+			for (int n = 0; n < 10; n++)
+				digit.number_slides[n] = Sprite("Number" + n, digit.gameObject, "number_" + n, false);
+		}
+		return go;
+	}
+
+	static GameObject[] Many(int count, Func<int, GameObject> make)
+	{
+		var all = new GameObject[count];
+		for (int i = 0; i < count; i++) all[i] = make(i);
+		return all;
 	}
 
 	static void SplashMovie()

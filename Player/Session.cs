@@ -132,12 +132,16 @@ public class Session
 			.Append(UnityEngine.Time.time.ToString("0.0", CultureInfo.InvariantCulture)).Append(" s\n");
 		foreach (var go in (GameObject[])UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
 		{
+			if (InCounter(go.transform.parent)) continue;
 			var lines = new List<string>();
 			foreach (var label in go.GetComponents<UILabel>())
 				if (label.enabled && label.text.Length > 0) lines.Add("label \"" + label.text.Replace("\n", " / ") + "\"");
 			foreach (var sprite in go.GetComponents<UISprite>())
 				if (sprite.enabled && sprite.spriteName.Length > 0) lines.Add("sprite " + sprite.spriteName);
-			foreach (var line in lines) sb.Append("  ").Append(Path(go)).Append(": ").Append(line).Append('\n');
+			var counter = go.GetComponent<NumberCounter>();
+			if (counter != null) lines.Add("number " + Shown(counter));
+			if (Clickable(go)) lines.Add("click " + go.name);
+			if (lines.Count > 0) sb.Append("  ").Append(Path(go)).Append(": ").Append(string.Join(", ", lines)).Append('\n');
 		}
 		foreach (var b in GUI.buttons)
 			sb.Append("  GUI button \"").Append(b.Key).Append("\": tap ")
@@ -150,6 +154,37 @@ public class Session
 		}
 		shownLog = Engine.log.Count;
 		return sb.ToString().TrimEnd('\n');
+	}
+
+	static bool InCounter(Transform t)
+	{
+		for (; t != null; t = t.parent)
+			if (t.GetComponent<NumberCounter>() != null) return true;
+		return false;
+	}
+
+	/// <summary>The digits a counter shows, from its active number sprites.</summary>
+	static string Shown(NumberCounter counter)
+	{
+		var text = "";
+		for (int d = counter.digit_obj.Length - 1; d >= 0; d--)
+		{
+			var digit = counter.digit_obj[d] == null ? null : counter.digit_obj[d].GetComponent<DigitController>();
+			if (digit == null || !digit.gameObject.activeInHierarchy) continue;
+			for (int n = 0; n < digit.number_slides.Length; n++)
+				if (digit.number_slides[n] != null && digit.number_slides[n].activeSelf) text += n;
+		}
+		return text.Length == 0 ? "(blank)" : text;
+	}
+
+	/// <summary>An object that answers NGUI's OnClick.</summary>
+	static bool Clickable(GameObject go)
+	{
+		foreach (var c in go.GetComponents<MonoBehaviour>())
+			for (var t = c.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+				if (t.GetMethod("OnClick", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) != null)
+					return true;
+		return false;
 	}
 
 	static string Path(GameObject go)

@@ -131,6 +131,28 @@ namespace U3DXT.iOS.GameKit
 		}
 
 		public static void SetCurrentMatch(GKMatch match) { currentMatch = match; }
+
+		/// <summary>Raised when the other side of the current match sends data.</summary>
+		public static event EventHandler<DataReceivedEventArgs> DataReceived;
+
+		/// <summary>Sends to the given players (all when null) of the current match: here there is no
+		/// service to carry it, so it reaches no one.</summary>
+		public static void SendData(byte[] data, string[] playerIDs, bool reliable)
+		{
+			Engine.Print("[Game Center] send " + data.Length + " bytes: " + (currentMatch == null ? "no match" : "no network"));
+		}
+
+		/// <summary>What the service does when the other player's data arrives.</summary>
+		public static void Receive(byte[] data, string playerID)
+		{
+			if (DataReceived != null) DataReceived(null, new DataReceivedEventArgs { data = data, playerID = playerID });
+		}
+	}
+
+	public class DataReceivedEventArgs : EventArgs
+	{
+		public byte[] data;
+		public string playerID;
 	}
 
 	/// <summary>The component that Multiplayer.LeaveMeeting looks for and removes; it holds nothing.</summary>

@@ -625,6 +625,14 @@ namespace UnityEngine
 				}
 		}
 
+		/// <summary>A blank engine or plug-in component on a placeholder, with blanks for its own references.</summary>
+		internal static Component AddBlank(GameObject go, Type type)
+		{
+			var c = AddComponent(go, type);
+			FillPlaceholders(new List<GameObject> { go }, false);
+			return c;
+		}
+
 		static bool IsReference(Type t) { return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t); }
 
 		static Object Stand(Type t, string name, Transform owner, bool fromScene)

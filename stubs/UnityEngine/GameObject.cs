@@ -59,7 +59,7 @@ namespace UnityEngine
 			foreach (var c in components)
 				if (!c.destroyed && type.IsInstanceOfType(c)) return c;
 			if (isPlaceholder && !Engine.IsOwn(type) && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
-				return AddComponent(type);
+				return Engine.AddBlank(this, type);
 			return null;
 		}
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
