@@ -37,6 +37,24 @@ public static partial class SceneList
 	static readonly int[] antUpgradeCoins = { 50, 100, 200, 400, 800, 1200, 1600, 2000, 2500, 3000, 3000, 3000, 3000 };
 	static readonly int[] antUpgradeCrystals = { 5, 10, 20, 30, 40, 50, 60, 80, 100, 120, 120, 120, 120 };
 
+	// Per item: health, heal percent, damage, damage range, decoy range, stun distance, cooldown (s), fire
+	// damage, gas damage, each as min at level 1 and max at level 10; then unlock stars and crystals.
+	static readonly float[,] itemStats = {
+		{ 0, 0, 50, 100, 0, 0, 5, 8, 0, 0, 0, 0, 30, 15, 0, 0, 0, 0 },
+		{ 0, 0, 50, 100, 0, 0, 5, 8, 0, 0, 0, 0, 30, 15, 0, 0, 0, 0 },
+		{ 100, 250, 0, 0, 0, 0, 0, 0, 10, 20, 0, 0, 40, 20, 0, 0, 0, 0 },
+		{ 100, 200, 0, 0, 2, 6, 0, 0, 0, 0, 0, 0, 30, 15, 0, 0, 0, 0 },
+		{ 0, 0, 0, 0, 50, 120, 4, 7, 0, 0, 3, 6, 30, 15, 0, 0, 0, 0 },
+		{ 0, 0, 0, 0, 20, 50, 4, 7, 0, 0, 0, 0, 30, 15, 5, 15, 0, 0 },
+		{ 0, 0, 0, 0, 10, 30, 4, 7, 0, 0, 5, 10, 30, 15, 0, 0, 0, 0 },
+		{ 0, 0, 0, 0, 10, 25, 5, 8, 0, 0, 0, 0, 30, 15, 0, 0, 5, 15 },
+		{ 0, 0, 0, 0, 80, 200, 4, 6, 0, 0, 0, 0, 45, 25, 0, 0, 0, 0 },
+		{ 0, 0, 0, 0, 100, 250, 8, 12, 0, 0, 0, 0, 60, 40, 0, 0, 0, 0 } };
+	static readonly int[] itemUnlockStars = { 0, 0, 0, 5, 8, 12, 16, 20, 25, 30 };
+	static readonly int[] itemUnlockCrystals = { 0, 0, 0, 10, 15, 20, 25, 30, 40, 50 };
+	static readonly int[] itemUpgradeCoins = { 30, 60, 120, 240, 480, 800, 1200, 1600, 2000, 2000 };
+	static readonly int[] itemUpgradeCrystals = { 3, 6, 12, 18, 24, 30, 40, 50, 60, 60 };
+
 	static void NewMenu()
 	{
 		var camera = Make("Camera", (Transform)null);
@@ -61,6 +79,32 @@ public static partial class SceneList
 			ac.bulletSpeedMin = antStats[i, 10]; ac.bulletSpeedMax = antStats[i, 11];
 			ac.spreadMin = antStats[i, 12]; ac.spreadMax = antStats[i, 13];
 			ac.stunDistMin = antStats[i, 14]; ac.stunDistMax = antStats[i, 15];
+			ac.unlockedDialogBlue = Dialog(antClassNames[i] + "InfoBlue", SoldierType.General, (SoldierType)i, "The " + antClassNames[i] + " class has joined the blue army.", antClassNames[i] + ": a class of the blue army.");
+			ac.unlockedDialogRed = Dialog(antClassNames[i] + "InfoRed", SoldierType.General, (SoldierType)i, "The " + antClassNames[i] + " class has joined the red army.", antClassNames[i] + ": a class of the red army.");
+		}
+		for (int i = 0; i < 10; i++)
+		{
+			var ic = Make<ItemClasses>(i + "-" + itemClassNames[i]);
+			ic.name = itemClassNames[i];
+			ic.itemType = i;
+			ic.itemLevel = 1;
+			ic.locked = itemUnlockStars[i] > 0;
+			ic.unlockLevel = itemUnlockStars[i];
+			ic.unlockCost = itemUnlockCrystals[i];
+			ic.perTeamEasy = 3; ic.perTeamMed = 2; ic.perTeamHard = 2; ic.perTeamKama = 1;
+			ic.healthMin = itemStats[i, 0]; ic.healthMax = itemStats[i, 1];
+			ic.healthPercentMin = itemStats[i, 2]; ic.healthPercentMax = itemStats[i, 3];
+			ic.damageMin = itemStats[i, 4]; ic.damageMax = itemStats[i, 5];
+			ic.damageRangeMin = itemStats[i, 6]; ic.damageRangeMax = itemStats[i, 7];
+			ic.decoyRangeMin = itemStats[i, 8]; ic.decoyRangeMax = itemStats[i, 9];
+			ic.stunDistMin = itemStats[i, 10]; ic.stunDistMax = itemStats[i, 11];
+			ic.cooldownMin = itemStats[i, 12]; ic.cooldownMax = itemStats[i, 13];
+			ic.fireDamageMin = itemStats[i, 14]; ic.fireDamageMax = itemStats[i, 15];
+			ic.gasDamageMin = itemStats[i, 16]; ic.gasDamageMax = itemStats[i, 17];
+			foreach (var list in new[] { ic.healthLevels, ic.healthPercentLevels, ic.damageLevels, ic.damageRangeLevels, ic.decoyRangeLevels, ic.stunDistLevels, ic.cooldownLevels, ic.fireDamageLevels, ic.gasDamageLevels })
+				list.AddRange(new float[10]);
+			ic.unlockedDialogBlue = Dialog(itemClassNames[i] + "InfoBlue", SoldierType.General, SoldierType.Assault, "The " + itemClassNames[i] + " item is ready for the blue army.", itemClassNames[i] + ": an item of the blue army.");
+			ic.unlockedDialogRed = Dialog(itemClassNames[i] + "InfoRed", SoldierType.General, SoldierType.Assault, "The " + itemClassNames[i] + " item is ready for the red army.", itemClassNames[i] + ": an item of the red army.");
 		}
 
 		var mcGo = Make("MenuController", (Transform)null);
@@ -235,6 +279,8 @@ public static partial class SceneList
 		}
 
 		CharacterScreen(mc, levels);
+		ItemScreen(mc);
+		EndScreen(mc, levels);
 	}
 
 	/// <summary>A two-portrait dialog that a tap on Next steps through.</summary>
@@ -362,5 +408,168 @@ public static partial class SceneList
 		Make("Icon", go);
 		Make("Frame", go);
 		return go;
+	}
+
+	/// <summary>A two-digit count drawn with number sprites.</summary>
+	static GameObject Icons(string name, GameObject parent, int max = 99)
+	{
+		var go = Make(name, parent);
+		var counter = go.AddComponent<IconCounter>();
+		counter.maxNumber = max;
+		for (int d = 0; d < 2; d++)
+		{
+			var digit = Make("Digit" + d, go).AddComponent<DigitController>();
+			counter.digit_obj[d] = digit.gameObject;
+			for (int n = 0; n < 10; n++)
+				digit.number_slides[n] = Sprite("Number" + n, digit.gameObject, "number_" + n, false);
+		}
+		return go;
+	}
+
+	/// <summary>An inventory slot: an item icon and its count.</summary>
+	static InventoryGizmo ItemSlot(string name, GameObject parent)
+	{
+		var gizmo = Make(name, parent).AddComponent<InventoryGizmo>();
+		gizmo.counter = Icons("Count", gizmo.gameObject);
+		gizmo.icons = Many(13, i => Sprite("Icon " + i, gizmo.gameObject, i < 10 ? "item_icon_" + itemClassNames[i] : "item_icon_none", false));
+		return gizmo;
+	}
+
+	/// <summary>The items screen: ten item buttons, six inventory slots, stats, prices and the launch.</summary>
+	static void ItemScreen(NewMenuController mc)
+	{
+		var itemGo = Make("ItemMenu", GameObject.Find("Menus"), false);
+		var im = itemGo.AddComponent<ItemMenu>();
+		var cm = mc.characterMenu.GetComponent<CharacterMenu>();
+		cm.ItemMenu = itemGo;
+		im.characterMenu = mc.characterMenu;
+		im.shutters = mc.ShutterAssy;
+		im.ItemPanel = Make("ItemPanel", itemGo);
+		im.backButton = Polled("ItemBack", im.ItemPanel);
+		im.shopButton = mc.shopButton;
+		im.Buttons = Make("ItemButtons", im.ItemPanel);
+		im.itemNames = new GameObject[11];
+		for (int i = 0; i < 10; i++)
+		{
+			im.itemButtons[i] = Polled("Item " + itemClassNames[i], im.Buttons);
+			im.itemButtons[i].AddComponent<UIImageButton>();
+			Icons("Amount", im.itemButtons[i]);
+			im.locks[i] = Sprite("Lock", im.itemButtons[i], "lock");
+			im.blockers[i] = Sprite("Blocker", im.itemButtons[i], "blocker");
+			im.itemNames[i] = Label("ItemName " + i, im.ItemPanel, itemClassNames[i]).gameObject;
+		}
+		im.itemNames[10] = Label("ItemName Locked", im.ItemPanel, "Locked item").gameObject;
+		im.upgradeIcon = new GameObject[10]; im.upgradeNames = new GameObject[10];
+		im.unlockIcon = new GameObject[10]; im.unlockNames = new GameObject[10];
+		im.maxHealth = 250; im.maxDamage = 250; im.maxRange = 20; im.maxCooldown = 60;
+		im.itemUpgradeCost = (int[])itemUpgradeCoins.Clone();
+		im.itemUpgradeCostCrystals = (int[])itemUpgradeCrystals.Clone();
+		im.itemUnlockCost = (int[])itemUnlockCrystals.Clone();
+		im.itemSlot = new[] { -1, -1, -1, -1, -1, -1 };
+		for (int i = 0; i < 6; i++)
+		{
+			var slot = ItemSlot("ItemSlot" + i, im.ItemPanel);
+			Button("ItemClearSlot" + i, slot.gameObject, itemGo, "clearSlot" + i);
+			im.inventoryGizmo[i] = slot.gameObject;
+		}
+		im.addButton = Button("ItemAddButton", im.ItemPanel, itemGo, "AddNewUnit");
+		im.finishButton = Button("LaunchButton", im.ItemPanel, itemGo, "EndItemMenu");
+		var up = Make("ItemUpButton", im.ItemPanel).AddComponent<UpButton>();
+		up.numberCounter = Counter("ItemUpPrice", up.gameObject);
+		up.gameObject.AddComponent<UIButtonMessage>().target = itemGo;
+		up.GetComponent<UIButtonMessage>().functionName = "buttonUpUn";
+		im.upButton = up.gameObject;
+		im.infoButton = Button("ItemInfoButton", im.ItemPanel, itemGo, "ClickedInfoButton");
+		im.counterInvCurrent = Counter("ItemsUnlocked", im.ItemPanel);
+		im.counterInvMax = Counter("ItemsPicked", im.ItemPanel);
+		im.counterMax = Icons("ItemsPerBattle", im.ItemPanel);
+		im.counterCurrent = Icons("ItemsOwned", im.ItemPanel);
+		im.counterLevel = Counter("ItemLevel", im.ItemPanel);
+		foreach (var n in new[] { "0", "1", "2", "3" })
+		{
+			var counter = Counter("ItemStat" + n, im.ItemPanel);
+			var next = Counter("ItemNextStat" + n, im.ItemPanel);
+			typeof(ItemMenu).GetField("counter" + n).SetValue(im, counter);
+			typeof(ItemMenu).GetField("counter" + n + "_u").SetValue(im, next);
+		}
+		im.blueMedicInfoDialogue = Dialog("MedicInfoBlue", SoldierType.General, SoldierType.Assault, "Take a Medic: it brings fallen ants back.");
+		im.blueMedicInfoDialogue.GetComponent<DialogController2>().showOnlyOnce = true;
+
+		im.upgradeConfirm = Make("ItemUpgradeConfirm", null, false);
+		Label("ItemUpgradeLabel", im.upgradeConfirm, "Upgrade this item?");
+		im.upgradeConfirmCost = Counter("ItemUpgradeCost", im.upgradeConfirm);
+		im.counterLevel_u = Counter("ItemUpgradeToLevel", im.upgradeConfirm);
+		Button("ItemUpgradeYesButton", im.upgradeConfirm, itemGo, "UpgradeConfirm");
+		Button("ItemUpgradeNoButton", im.upgradeConfirm, itemGo, "UpgradeCancel");
+		im.upgradeCrystalsConfirm = Make("ItemUpgradeCrystalsConfirm", null, false);
+		im.upgradeConfirmCrystalsCost = Counter("ItemUpgradeCrystalsCost", im.upgradeCrystalsConfirm);
+		Button("ItemUpgradeCrystalsYesButton", im.upgradeCrystalsConfirm, itemGo, "UpgradeCrystalsConfirm");
+		im.upgradeNoCrystals = Make("ItemNotEnough", null, false);
+		Label("ItemNotEnoughLabel", im.upgradeNoCrystals, "Not enough crystals.");
+		im.upgradeNoCrystalsCost = Counter("ItemNotEnoughCost", im.upgradeNoCrystals);
+		Button("ItemNotEnoughOkButton", im.upgradeNoCrystals, itemGo, "EarnMore");
+		im.unlockConfirm = Make("ItemUnlockConfirm", null, false);
+		Label("ItemUnlockLabel", im.unlockConfirm, "Unlock this item for crystals?");
+		im.unlockConfirmCost = Counter("ItemUnlockCost", im.unlockConfirm);
+		Button("ItemUnlockYesButton", im.unlockConfirm, itemGo, "UnlockConfirm");
+		Button("ItemUnlockNoButton", im.unlockConfirm, itemGo, "UnlockCancel");
+		im.waitingLabel = Label("WaitingLabel", im.ItemPanel, "Waiting for the other player...");
+		im.waitingLabel.gameObject.SetActive(false);
+		im.loadOut = Sprite("Loading", im.ItemPanel, "loading", false);
+	}
+
+	/// <summary>The results after a battle: stars, coins, the squad with its fallen, gained items.</summary>
+	static void EndScreen(NewMenuController mc, LevelMenu levels)
+	{
+		var endGo = Make("EndMenu", GameObject.Find("Menus"), false);
+		var em = endGo.AddComponent<EndMenu>();
+		mc.EndMenu = endGo;
+		em.levelMenu = levels.gameObject;
+		em.endPanel = Make("EndPanel", endGo);
+		em.winStats = Label("Won", em.endPanel, "Victory!").gameObject;
+		em.loseStats = Label("Lost", em.endPanel, "Defeat").gameObject;
+		em.loseStats.SetActive(false);
+		em.star1 = Sprite("Star1", em.endPanel, "star_gold", false);
+		em.star2 = Sprite("Star2", em.endPanel, "star_gold", false);
+		em.star3 = Sprite("Star3", em.endPanel, "star_gold", false);
+		em.goodJob = Label("GoodJob", em.endPanel, "Good job!").gameObject;
+		em.greatJob = Label("GreatJob", em.endPanel, "Great job!").gameObject;
+		em.awesomeJob = Label("AwesomeJob", em.endPanel, "Awesome!").gameObject;
+		em.newRecord = Label("NewRecord", em.endPanel, "New record!").gameObject;
+		foreach (var g in new[] { em.goodJob, em.greatJob, em.awesomeJob, em.newRecord }) g.SetActive(false);
+		em.coinCounter = Counter("BattleCoins", em.endPanel);
+		var polaroid = Make("EndPolaroid", em.endPanel).AddComponent<PolaroidController>();
+		polaroid.MenuController = mc;
+		polaroid.slot = new int[5];
+		polaroid.slot0Pics = new GameObject[13]; polaroid.slot1Pics = new GameObject[13]; polaroid.slot2Pics = new GameObject[13];
+		polaroid.slot3Pics = new GameObject[13]; polaroid.slot4Pics = new GameObject[13];
+		em.polaroid = polaroid.gameObject;
+		foreach (var colour in new[] { "blue", "red" })
+		{
+			var buttons = Many(5, i => Make(colour + "Ant" + i, em.endPanel));
+			var rows = new GameObject[5][];
+			for (int b = 0; b < 5; b++)
+			{
+				var button = buttons[b];
+				rows[b] = Many(13, c => Sprite(antClassNames[c], button, colour + "_icon_" + antClassNames[c], false));
+				Sprite("Background_grey", button, "fallen", false);
+			}
+			if (colour == "blue")
+			{
+				em.blueButtons = buttons;
+				em.blue_button_1_icons = rows[0]; em.blue_button_2_icons = rows[1]; em.blue_button_3_icons = rows[2];
+				em.blue_button_4_icons = rows[3]; em.blue_button_5_icons = rows[4];
+			}
+			else
+			{
+				em.redButtons = buttons;
+				em.red_button_1_icons = rows[0]; em.red_button_2_icons = rows[1]; em.red_button_3_icons = rows[2];
+				em.red_button_4_icons = rows[3]; em.red_button_5_icons = rows[4];
+			}
+		}
+		em.itemSlots = new InventoryGizmo[6];
+		for (int i = 0; i < 6; i++) em.itemSlots[i] = ItemSlot("GainedItem" + i, em.endPanel);
+		Button("ContinueButton", em.endPanel, endGo, "EndEnd");
+		Button("RetryButton", em.endPanel, endGo, "Retry");
 	}
 }

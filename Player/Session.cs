@@ -139,7 +139,9 @@ public class Session
 			foreach (var sprite in go.GetComponents<UISprite>())
 				if (sprite.enabled && sprite.spriteName.Length > 0) lines.Add("sprite " + sprite.spriteName);
 			var counter = go.GetComponent<NumberCounter>();
-			if (counter != null) lines.Add("number " + Shown(counter));
+			if (counter != null) lines.Add("number " + Shown(counter.digit_obj));
+			var icons = go.GetComponent<IconCounter>();
+			if (icons != null) lines.Add("number " + Shown(icons.digit_obj));
 			if (Clickable(go)) lines.Add("click " + go.name);
 			if (lines.Count > 0) sb.Append("  ").Append(Path(go)).Append(": ").Append(string.Join(", ", lines)).Append('\n');
 		}
@@ -159,17 +161,17 @@ public class Session
 	static bool InCounter(Transform t)
 	{
 		for (; t != null; t = t.parent)
-			if (t.GetComponent<NumberCounter>() != null) return true;
+			if (t.GetComponent<NumberCounter>() != null || t.GetComponent<IconCounter>() != null) return true;
 		return false;
 	}
 
 	/// <summary>The digits a counter shows, from its active number sprites.</summary>
-	static string Shown(NumberCounter counter)
+	static string Shown(GameObject[] digits)
 	{
 		var text = "";
-		for (int d = counter.digit_obj.Length - 1; d >= 0; d--)
+		for (int d = digits.Length - 1; d >= 0; d--)
 		{
-			var digit = counter.digit_obj[d] == null ? null : counter.digit_obj[d].GetComponent<DigitController>();
+			var digit = digits[d] == null ? null : digits[d].GetComponent<DigitController>();
 			if (digit == null || !digit.gameObject.activeInHierarchy) continue;
 			for (int n = 0; n < digit.number_slides.Length; n++)
 				if (digit.number_slides[n] != null && digit.number_slides[n].activeSelf) text += n;

@@ -626,6 +626,9 @@ public class CharacterMenu : MonoBehaviour
         upgrading = false;
 		upgradeConfirm.SetActive(false);
 		blackBack.SetActive(false);
+		// Neither price covered: the class stays at its level.
+		if(antzUpgradeCost[antzLevel[currentSelection] - 1] > NMC.coins && antzUpgradeCostCrystal[antzLevel[currentSelection] - 1] > NMC.crystals)
+			return;
         antzLevel[currentSelection]++;
         NMC.UpgradeLevels(currentSelection);
 		// Coins are tried before crystals, in the same order buttonUpUn used to choose which price

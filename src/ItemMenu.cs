@@ -640,6 +640,10 @@ public class ItemMenu : MonoBehaviour {
 		upgrading = false;
 		upgradeConfirm.SetActive(false);
 		blackBack.SetActive(false);
+		// Neither price covered: the item stays at its level.
+		if (itemUpgradeCost[itemLevel[currentSelection] - 1] > mc.coins && itemUpgradeCostCrystals[itemLevel[currentSelection] - 1] > mc.crystals){
+			return;
+		}
 
 		itemLevel[currentSelection] += 1;
 		mc.UpgradeItemLevels(currentSelection);
@@ -1317,10 +1321,9 @@ public class ItemMenu : MonoBehaviour {
 		var mc = NewMenuController.Instance;
 		if (ConvertToES.GetInt("SinglePlayer") == 2) {
 			if (mc.teamSelect == 1) {
-				// The loop runs i = 0 through 6, seven keys, while only Roster_Item_0 to
-				// Roster_Item_5 are written by SaveRoster. Each kept value goes through
-				// AddNewUnit, which skips units already in itemSlot.
-				for (int i = 0; i <= 6; i++) {
+				// Reads Roster_Item_0 to Roster_Item_5, the keys SaveRoster writes. Each kept value
+				// goes through AddNewUnit, which skips units already in itemSlot.
+				for (int i = 0; i < 6; i++) {
 					if (ConvertToES.GetInt("Roster_Item_"+i.ToString()) >= 0){
 						currentSelection = ConvertToES.GetInt("Roster_Item_"+i.ToString());
 						AddNewUnit();
@@ -1330,7 +1333,7 @@ public class ItemMenu : MonoBehaviour {
 			else {
 				// Reads the same Roster_Item_N keys as the first-team branch, not the _2 keys
 				// SaveRoster writes for the second team.
-				for (int i = 0; i <= 6; i++) {
+				for (int i = 0; i < 6; i++) {
 					if (ConvertToES.GetInt("Roster_Item_"+i.ToString()) >= 0){
 						currentSelection = ConvertToES.GetInt("Roster_Item_"+i.ToString());
 						AddNewUnit();
@@ -1339,7 +1342,7 @@ public class ItemMenu : MonoBehaviour {
 			}
 		}
 		else {
-			for (int i = 0; i <= 6; i++) {
+			for (int i = 0; i < 6; i++) {
 				if (ConvertToES.GetInt("Roster_Item_"+i.ToString()) >= 0){
 					currentSelection = ConvertToES.GetInt("Roster_Item_"+i.ToString());
 					AddNewUnit();

@@ -14,6 +14,12 @@ public class Play
 		for (int i = 0; i + 1 < keys.Length; i += 2) PlayerPrefs.SetInt(keys[i], int.Parse(keys[i + 1]));
 	}
 
+	public Play Set(string key, string value)
+	{
+		PlayerPrefs.SetString(key, value);
+		return this;
+	}
+
 	public Play Do(params string[] commands)
 	{
 		foreach (var c in commands) session.Do(c);
@@ -23,6 +29,29 @@ public class Play
 
 	/// <summary>Splash, loading, title, and a touch on the title: the main menu.</summary>
 	public Play ToMainMenu() { return Do("wait 12", "click TitleButton", "wait 4"); }
+
+	/// <summary>Campaign, EASY, the blue army and level 1: the squad screen.</summary>
+	public Play ToSquad()
+	{
+		return ToMainMenu().Do("click CampaignButton", "wait 3", "click EasyButton", "wait 3", "click BlueTeamButton", "wait 4",
+			"click Target 1 Blue", "click Play 1", "wait 3");
+	}
+
+	/// <summary>Five Assault ants, then the items screen.</summary>
+	public Play ToItems()
+	{
+		return ToSquad().Do("click AddButton", "click AddButton", "click AddButton", "click AddButton", "click AddButton",
+			"click FinishButton", "wait 3");
+	}
+
+	/// <summary>The keys a finished battle of level 1 leaves for the menu.</summary>
+	public static Play AfterBattle(string result, params string[] keys)
+	{
+		var all = new List<string> { "PlayerLoadedOnce", "13", "Player_Coins", "40", "Battle_Level", "1", "Battle_Round", "1",
+			"SinglePlayer", "1", "Difficulty", "1", "Tutorial", "1", "Ant_2", "1" };
+		all.AddRange(keys);
+		return new Play(all.ToArray()).Set("Battle_Result", result).Set("Player_Team", "blue").Set("LastLevelPlayed", "lvl01_picnic_rush");
+	}
 
 	public static NewMenuController Menu { get { return NewMenuController.Instance; } }
 }
