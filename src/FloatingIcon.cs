@@ -675,7 +675,7 @@ public class FloatingIcon : MonoBehaviour
                             // Both icons are hidden and selectedTimer is set before the medic
                             // spawns; the medic is given its target before SpawnMedic runs.
                             myAnt.floatingIcon.MedicComing();
-                            myAnt.unitIcon.MedicComing();
+                            myAnt.unitIcons[0].MedicComing();
                             myAnt.selectedTimer = 0.2f;
                             myCont.nextMedic.GetComponent<MedicScript>().SetTarget(myAnt);
                             myCont.medicTimer = 0;
@@ -697,7 +697,7 @@ public class FloatingIcon : MonoBehaviour
                             myCont.usedAMedic = true;
                             myCont.mechNum--;
                             myAnt.floatingIcon.MedicComing();
-                            myAnt.unitIcon.MedicComing();
+                            myAnt.unitIcons[0].MedicComing();
                             myAnt.selectedTimer = 0.2f;
                             myCont.nextMech.GetComponent<MechScript>().SetTarget(myAnt);
                             // The mechanic branch checks medicTimer but resets mechTimer. It

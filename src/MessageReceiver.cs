@@ -15,6 +15,20 @@ public class MessageReceiver : MonoBehaviour {
 	public bool isSelectionDone;
 	public int[] otherAnts = new int[5];
 
+	// The match clock and the order acknowledgements the battle scripts read.
+	public bool isStarted;
+	public bool startTimer;
+	public float syncTimer;
+	public float lastSyncTime;
+	public float startTime;
+	public float ping;
+	public float otherPlayerPing;
+	public int remoteAckNum;
+	public GameObject[] myAnts = new GameObject[5];
+	public GameObject[] enemyAnts = new GameObject[5];
+	public AntController[] enemyControllers = new AntController[5];
+	public PlayerController enemyPlayerController;
+
 	void Awake () {
 		msSingleton = this;
 		DontDestroyOnLoad(gameObject);
