@@ -10,7 +10,15 @@ using UnityEngine;
 public static partial class SceneList
 {
 	/// <summary>The scenes in build order; scene 0 is loaded first.</summary>
-	public static readonly string[] names = { "JALRARA_SPlash_Movie", "Loading", "NewMenu" };
+	public static string[] names
+	{
+		get
+		{
+			var all = new System.Collections.Generic.List<string> { "JALRARA_SPlash_Movie", "Loading", "NewMenu", "TutorialScene" };
+			all.AddRange(levelNames);
+			return all.ToArray();
+		}
+	}
 
 	/// <summary>The builder of a named scene, or null when the list does not have it.</summary>
 	public static Action Builder(string name)
@@ -20,7 +28,7 @@ public static partial class SceneList
 			case "JALRARA_SPlash_Movie": return SplashMovie;
 			case "Loading": return Loading;
 			case "NewMenu": return NewMenu;
-			default: return null;
+			default: return IsLevel(name) ? Level : (Action)null;
 		}
 	}
 

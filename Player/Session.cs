@@ -105,16 +105,31 @@ public class Session
 		else
 		{
 			var go = GameObject.Find(arg);
-			var cam = Camera.main;
-			if (go == null || cam == null)
+			if (go == null)
 			{
-				write(go == null ? "No active object \"" + arg + "\" to tap." : "No main camera to tap through.");
+				write("No active object \"" + arg + "\" to tap.");
+				return;
+			}
+			// The camera drawn over the main one (the HUD's) when it shows the object, else the main camera.
+			var main = Camera.main;
+			var cams = new List<Camera>(Camera.allCameras).FindAll(c => main == null || c.depth > main.depth);
+			cams.Sort((a, b) => b.depth.CompareTo(a.depth));
+			var cam = cams.Find(c => InView(c, go.transform.position)) ?? main;
+			if (cam == null)
+			{
+				write("No camera to tap through.");
 				return;
 			}
 			at = cam.WorldToScreenPoint(go.transform.position);
 		}
 		Input.Tap(at);
 		RunInput();
+	}
+
+	static bool InView(Camera cam, Vector3 p)
+	{
+		var v = cam.WorldToViewportPoint(p);
+		return v.z > 0 && v.x >= 0 && v.x <= 1 && v.y >= 0 && v.y <= 1;
 	}
 
 	public void Quit()
@@ -144,6 +159,14 @@ public class Session
 			if (icons != null) lines.Add("number " + Shown(icons.digit_obj));
 			if (Clickable(go)) lines.Add("click " + go.name);
 			if (lines.Count > 0) sb.Append("  ").Append(Path(go)).Append(": ").Append(string.Join(", ", lines)).Append('\n');
+		}
+		foreach (var ant in (AntController[])UnityEngine.Object.FindObjectsOfType(typeof(AntController)))
+		{
+			var p = ant.transform.position;
+			sb.Append("  ").Append(ant.name).Append(": ant ").Append(ant.antColor).Append(" team ").Append(ant.team)
+				.Append(" at ").Append(((int)p.x).ToString(CultureInfo.InvariantCulture)).Append(' ').Append(((int)p.z).ToString(CultureInfo.InvariantCulture))
+				.Append(" health ").Append(Mathf.CeilToInt(ant.health)).Append('/').Append(Mathf.CeilToInt(ant.maxHealth))
+				.Append(' ').Append(ant.currentState).Append(ant.pC != null && ant.pC.myAnt == ant ? " (selected)" : "").Append('\n');
 		}
 		foreach (var b in GUI.buttons)
 			sb.Append("  GUI button \"").Append(b.Key).Append("\": tap ")

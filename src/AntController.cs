@@ -1455,9 +1455,8 @@ public class AntController : MonoBehaviour {
 						StopSound(PlaySpot.voice);
 						gP.AntDied(team);
 						
-						// The save key is "Dead_blue_<index>" for team 1 and "Dead_red_<index>"
-						// for every other team.
-						ConvertToES.SetInt("Dead_" + (team == 1 ? "blue" : "red") + "_" + antIndex.ToString(), 1);
+						// The save key is "Dead_<colour>_<index>", the colour the end menu reads.
+						ConvertToES.SetInt("Dead_" + antColor.ToLower() + "_" + antIndex.ToString(), 1);
 						
 						dizzyStar.SetActive(false);
 						currentState = State.realDead;
@@ -4544,7 +4543,7 @@ public class AntController : MonoBehaviour {
 				else {
 					dizzyStar.SetActive(false);
 					currentState = State.realDead;
-					ConvertToES.SetInt("Dead_" + (team == 1 ? "blue" : "red") + "_" + antIndex.ToString(), 1);
+					ConvertToES.SetInt("Dead_" + antColor.ToLower() + "_" + antIndex.ToString(), 1);
 					gP.AntDied(team);
 					gameObject.layer = 15;
 				}

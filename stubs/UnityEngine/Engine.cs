@@ -491,7 +491,7 @@ namespace UnityEngine
 					if (!(c is Transform) && map.TryGetValue(c, out var copy)) CopyFields(c, copy, map);
 			root.localPos = position ?? sourceGo.transform.position;
 			root.localRot = rotation ?? sourceGo.transform.rotation;
-			FillPlaceholders(made, false);
+			FillPlaceholders(made);
 			if (building == 0) WakeAll(made);
 			return map[original];
 		}
@@ -537,7 +537,7 @@ namespace UnityEngine
 			for (var t = type; t != null && t != typeof(object) && t != typeof(Object); t = t.BaseType)
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsNotSerialized || f.IsInitOnly || f.IsLiteral) continue;
+					if (f.IsNotSerialized || f.IsLiteral || (!all && f.IsInitOnly)) continue;
 					if (!all && !f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
 					if (!all && !Serializable(f.FieldType)) continue;
 					yield return f;
@@ -589,17 +589,25 @@ namespace UnityEngine
 
 		// ---------------------------------------------------------------- placeholders
 
-		/// <summary>A blank object standing in for art: named after what needed it, under its owner.</summary>
+		/// <summary>A blank object standing in for art: named after what needed it, in its owner's blank "Art"
+		/// holder (so that a placeholder's parent is a blank too).</summary>
 		internal static Transform Blank(string name, Transform parent)
+		{
+			if (parent != null && !parent.owner.isPlaceholder)
+				parent = parent.children.Find(t => t.owner.isPlaceholder && t.owner.name == "Art") ?? BlankUnder("Art", parent);
+			return BlankUnder(name, parent);
+		}
+
+		static Transform BlankUnder(string name, Transform parent)
 		{
 			var go = new GameObject(name, parent == null || parent.owner.inScene) { isPlaceholder = true };
 			if (parent != null) { go.transform.parentTransform = parent; parent.children.Add(go.transform); }
 			return go.transform;
 		}
 
-		/// <summary>Fills each serialized reference still unassigned: blanks for engine and plug-in types, the
-		/// scene's one object of a project script's type (scene objects only).</summary>
-		static void FillPlaceholders(List<GameObject> gos, bool fromScene)
+		/// <summary>Fills each serialized reference still unassigned with a blank of an engine or plug-in type.
+		/// A reference to one of the project's scripts stays as the scene list left it: unassigned means none.</summary>
+		static void FillPlaceholders(List<GameObject> gos)
 		{
 			foreach (var go in gos.ToArray())
 				foreach (var c in go.components.ToArray())
@@ -614,11 +622,11 @@ namespace UnityEngine
 							if (!(f.GetValue(c) is Array arr)) continue;
 							for (int i = 0; i < arr.Length; i++)
 								if (Object.IsNull((Object)arr.GetValue(i)))
-									arr.SetValue(Stand(ft.GetElementType(), f.Name + i, c.transform, fromScene), i);
+									arr.SetValue(Stand(ft.GetElementType(), f.Name + i, c.transform), i);
 						}
 						else if (IsReference(ft) && Object.IsNull((Object)f.GetValue(c)))
 						{
-							var value = Stand(ft, f.Name, c.transform, fromScene);
+							var value = Stand(ft, f.Name, c.transform);
 							if (value != null) f.SetValue(c, value);
 						}
 					}
@@ -629,20 +637,15 @@ namespace UnityEngine
 		internal static Component AddBlank(GameObject go, Type type)
 		{
 			var c = AddComponent(go, type);
-			FillPlaceholders(new List<GameObject> { go }, false);
+			FillPlaceholders(new List<GameObject> { go });
 			return c;
 		}
 
 		static bool IsReference(Type t) { return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t); }
 
-		static Object Stand(Type t, string name, Transform owner, bool fromScene)
+		static Object Stand(Type t, string name, Transform owner)
 		{
-			if (IsOwn(t) || t == typeof(MonoBehaviour) || t == typeof(Behaviour) || t == typeof(Component))
-			{
-				if (!fromScene || !IsOwn(t)) return null;
-				var found = FindObjects(t, true);
-				return found.Length == 1 ? found[0] : null;
-			}
+			if (IsOwn(t) || t == typeof(MonoBehaviour) || t == typeof(Behaviour) || t == typeof(Component)) return null;
 			var blank = Blank(name, owner);
 			if (t == typeof(GameObject)) return blank.owner;
 			if (t == typeof(Transform)) return blank;
@@ -686,8 +689,8 @@ namespace UnityEngine
 			finally { building--; }
 			var made = objects.Where(o => !before.Contains(o)).ToList();
 			var prefabParts = prefabs.SelectMany(p => Tree(p)).Select(t => t.owner).ToList();
-			FillPlaceholders(made, true);
-			FillPlaceholders(prefabParts, false);
+			FillPlaceholders(made);
+			FillPlaceholders(prefabParts);
 			if (!additive)
 			{
 				Application.loadedLevelName = name;

@@ -362,7 +362,8 @@ namespace UnityEngine
 	public struct LayerMask
 	{
 		/// <summary>The project's layer names (the project settings the absent scenes came with).</summary>
-		public static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+		public static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI",
+			"", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "" };
 		int mask;
 		public int value { get { return mask; } set { mask = value; } }
 		public static implicit operator int(LayerMask m) { return m.mask; }

@@ -72,10 +72,11 @@ namespace UnityEngine
 				if (t1 > tmin) { tmin = t1; axis = i; sign = s; }
 				if (t2 < tmax) tmax = t2;
 			}
-			distance = tmin < 0f ? 0f : tmin;
+			// As in Unity, a ray that starts inside the box does not see it.
+			distance = tmin;
 			var n = Vector3.zero; n[axis] = sign;
 			normal = transform.rotation * n;
-			return tmax >= Mathf.Max(tmin, 0f);
+			return tmin >= 0f && tmax >= tmin;
 		}
 
 		internal override bool OverlapsSphere(Vector3 c, float r)
@@ -100,9 +101,8 @@ namespace UnityEngine
 			float b = Vector3.Dot(oc, ray.direction), c = oc.sqrMagnitude - WorldRadius * WorldRadius;
 			float disc = b * b - c;
 			distance = 0; normal = Vector3.up;
-			if (disc < 0f) return false;
+			if (disc < 0f || c < 0f) return false;
 			float t = -b - Mathf.Sqrt(disc);
-			if (t < 0f) t = -b + Mathf.Sqrt(disc) < 0f ? -1f : 0f;
 			if (t < 0f) return false;
 			distance = t;
 			normal = (ray.GetPoint(t) - WorldCenter).normalized;

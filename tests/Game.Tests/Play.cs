@@ -44,6 +44,23 @@ public class Play
 			"click FinishButton", "wait 3");
 	}
 
+	/// <summary>Squad, a medic, and the launch of level 1: the battle, waiting for its tap to start.</summary>
+	public Play ToBattle(int antLevel = 1)
+	{
+		ToItems().Do("click ItemAddButton");
+		PlayerPrefs.SetInt("Assault_0_LV", antLevel);
+		return Do("click LaunchButton", "wait 10");
+	}
+
+	/// <summary>A tap on the screen point where the main camera shows a world point.</summary>
+	public Play TapAt(Vector3 world)
+	{
+		var p = Camera.main.WorldToScreenPoint(world);
+		return Do("tap " + ((int)p.x) + " " + ((int)p.y));
+	}
+
+	public static AntController Ant(string name) { return GameObject.Find(name).GetComponent<AntController>(); }
+
 	/// <summary>The keys a finished battle of level 1 leaves for the menu.</summary>
 	public static Play AfterBattle(string result, params string[] keys)
 	{

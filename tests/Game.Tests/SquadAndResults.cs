@@ -54,11 +54,11 @@ public class SquadAndResults
 		new Play().ToItems().Do("click ItemAddButton", "click Item Mechanic", "wait 0.1", "click ItemAddButton",
 			"click Item Dummy", "wait 0.1", "click ItemAddButton", "click LaunchButton", "wait 6");
 		Assert.Equal(new[] { 0, 1, 2, -1, -1, -1 }, Keys("Item_", 6));
-		Assert.Equal("TutorialScene", Engine.missingScene);
+		Assert.Equal("TutorialScene", Application.loadedLevelName);
 		Assert.Equal("lvl01_picnic_rush", PlayerPrefs.GetString("LastLevelPlayed"));
 
 		new Play("Tutorial", "1").ToItems().Do("click LaunchButton", "wait 6");
-		Assert.Equal("lvl01_picnic_rush", Engine.missingScene);
+		Assert.Equal("lvl01_picnic_rush", Application.loadedLevelName);
 	}
 
 	[Fact]
@@ -123,6 +123,6 @@ public class SquadAndResults
 		Assert.True(Play.Menu.LevelMenu.activeSelf);
 
 		AfterBattle("LOST").Do("wait 11", "click RetryButton", "wait 1");
-		Assert.Equal("lvl01_picnic_rush", Engine.missingScene);
+		Assert.Equal("lvl01_picnic_rush", Application.loadedLevelName);
 	}
 }

@@ -1,0 +1,93 @@
+using UnityEngine;
+using Xunit;
+
+public class Battle
+{
+	const string Mine = "blue_Assault(Clone)_3", Enemy = "red_Assault(Clone)_1";
+
+	[Fact]
+	public void TapToStartStartsTheMatch()
+	{
+		var play = new Play("Tutorial", "1").ToBattle();
+		Assert.Equal("lvl01_picnic_rush", Application.loadedLevelName);
+		Assert.False(GamePlay.started);
+		play.Do("tap 568 200", "wait 1");
+		Assert.True(GamePlay.started);
+		Assert.False(GamePlay.paused);
+		Assert.True(GameObject.Find("Game_Play").GetComponent<GamePlay>().player.theHud.activeSelf);
+	}
+
+	[Fact]
+	public void AnAntSelectedByATapWalksToTheTappedGround()
+	{
+		var play = new Play("Tutorial", "1").ToBattle().Do("tap 568 200", "wait 2", "tap " + Mine);
+		var ant = Play.Ant(Mine);
+		Assert.Same(ant, ant.pC.myAnt);
+		var to = new Vector3(-16, 0, 4);
+		play.TapAt(to).Do("wait 5");
+		Assert.True(Vector3.Distance(ant.transform.position, to) < 1.5f);
+	}
+
+	[Fact]
+	public void AnOrderedAttackHurtsTheTargetUntilItFalls()
+	{
+		var play = new Play("Tutorial", "1").ToBattle(10).Do("tap 568 200", "wait 2", "tap TeamButton", "wait 0.5", "tap " + Enemy, "wait 1");
+		var enemy = Play.Ant(Enemy);
+		Assert.Same(enemy, Play.Ant(Mine).myTarget);
+		play.Do("wait 14");
+		Assert.True(enemy.health < enemy.maxHealth);
+		play.Do("wait 15");
+		Assert.True(enemy.health <= 0);
+	}
+
+	[Fact]
+	public void PauseStopsTheAntsAndResumeGoesOn()
+	{
+		var play = new Play("Tutorial", "1").ToBattle().Do("tap 568 200", "wait 2", "tap " + Mine);
+		var ant = Play.Ant(Mine);
+		play.TapAt(new Vector3(-10, 0, 0)).Do("wait 1", "tap PauseButton");
+		var at = ant.transform.position;
+		play.Do("wait 2");
+		Assert.True(GamePlay.paused);
+		Assert.Equal(at, ant.transform.position);
+		play.Do("tap ResumeButton", "wait 1");
+		Assert.False(GamePlay.paused);
+		Assert.NotEqual(at, ant.transform.position);
+	}
+
+	[Fact]
+	public void LeavingReturnsToTheMenuWithoutAResult()
+	{
+		new Play("Tutorial", "1").ToBattle().Do("tap 568 200", "wait 2", "tap PauseButton", "wait 1", "tap LeaveButton", "wait 1",
+			"tap LeaveYesButton", "wait 12");
+		Assert.Equal("NewMenu", Application.loadedLevelName);
+		Assert.Equal("", Play.Menu.results);
+		Assert.False(Play.Menu.EndMenu.activeSelf);
+	}
+
+	[Fact]
+	public void AWipedOutSideEndsTheMatchAndTheMenuShowsItsResult()
+	{
+		var play = new Play("Tutorial", "1").ToBattle(10).Do("tap 568 200", "wait 2", "tap TeamButton", "wait 0.5");
+		var gp = GameObject.Find("Game_Play").GetComponent<GamePlay>();
+		for (int round = 0; round < 30 && !gp.gameEnded; round++)
+		{
+			var target = gp.team2Ants.Find(a => a.GetComponent<AntController>().health > 0);
+			play.Do(target == null ? "wait 1" : "tap " + target.name, "wait 5");
+		}
+		Assert.True(gp.gameEnded);
+		play.Do("wait 15");
+		Assert.Equal("NewMenu", Application.loadedLevelName);
+		Assert.Equal("WON", Play.Menu.results);
+		var end = Play.Menu.EndMenu.GetComponent<EndMenu>();
+		Assert.True(end.gameObject.activeSelf && end.winStats.activeSelf);
+		Assert.True(PlayerPrefs.GetInt("Level_1_EASY") > 0);
+		Assert.Equal(-1, PlayerPrefs.GetInt("Level_state_2_EASY"));
+		Assert.True(PlayerPrefs.GetInt("Player_Coins") > 0);
+
+		new Play("Tutorial", "1").ToBattle().Do("tap 568 200", "wait 240");
+		Assert.Equal("NewMenu", Application.loadedLevelName);
+		Assert.Equal("LOST", Play.Menu.results);
+		Assert.True(Play.Menu.EndMenu.GetComponent<EndMenu>().loseStats.activeSelf);
+	}
+}
