@@ -16,6 +16,7 @@ public class Session
 	readonly Action<string> write;
 	int shownLog;
 	string scene;
+	readonly Dictionary<AntController, AntController.State> antStates = new Dictionary<AntController, AntController.State>();
 
 	/// <param name="prefsFile">PlayerPrefs file (null: a fresh store in memory).</param>
 	public Session(string prefsFile, Action<string> write)
@@ -67,10 +68,26 @@ public class Session
 	{
 		Engine.Frame();
 		SceneChanged();
+		ReportFalls();
 		if (Engine.missingScene != null && !Stopped)
 		{
 			write("The scene list has no scene \"" + Engine.missingScene + "\" yet: stopping.");
 			Quit();
+		}
+	}
+
+	/// <summary>A line in the log when an ant falls, falls for good or gets back up.</summary>
+	void ReportFalls()
+	{
+		foreach (var ant in (AntController[])UnityEngine.Object.FindObjectsOfType(typeof(AntController)))
+		{
+			var state = ant.currentState;
+			bool known = antStates.TryGetValue(ant, out var was);
+			antStates[ant] = state;
+			if (!known || was == state) continue;
+			if (state == AntController.State.dead) write("-- " + ant.name + " is down");
+			else if (state == AntController.State.realDead) write("-- " + ant.name + " has fallen");
+			else if (was == AntController.State.dead) write("-- " + ant.name + " is back up");
 		}
 	}
 
