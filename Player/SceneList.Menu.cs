@@ -377,25 +377,22 @@ public static partial class SceneList
 		cm.counterUnitsGroup = Make("UnitsGroup", cm.CharMenu);
 
 		cm.blackBack = Make("BlackBack", null, false);
-		cm.upgradeConfirm = Make("UpgradeConfirm", null, false);
-		Label("UpgradeLabel", cm.upgradeConfirm, "Upgrade this class?");
-		cm.upgradeConfirmCost = Counter("UpgradeCost", cm.upgradeConfirm);
+		cm.upgradeConfirm = Prompt("Upgrade", "Upgrade this class?", charGo, "UpgradeConfirm", "UpgradeCancel", out cm.upgradeConfirmCost);
 		cm.counterLevel2 = Counter("UpgradeToLevel", cm.upgradeConfirm);
-		Button("UpgradeYesButton", cm.upgradeConfirm, charGo, "UpgradeConfirm");
-		Button("UpgradeNoButton", cm.upgradeConfirm, charGo, "UpgradeCancel");
-		cm.upgradeCrystalsConfirm = Make("UpgradeCrystalsConfirm", null, false);
-		cm.upgradeConfirmCrystalsCost = Counter("UpgradeCrystalsCost", cm.upgradeCrystalsConfirm);
-		Button("UpgradeCrystalsYesButton", cm.upgradeCrystalsConfirm, charGo, "UpgradeCrystalsConfirm");
-		Button("UpgradeCrystalsNoButton", cm.upgradeCrystalsConfirm, charGo, "UpgradeCancel");
-		cm.upgradeNoCrystals = Make("NotEnough", null, false);
-		Label("NotEnoughLabel", cm.upgradeNoCrystals, "Not enough crystals.");
-		cm.upgradeNoCrystalsCost = Counter("NotEnoughCost", cm.upgradeNoCrystals);
-		Button("NotEnoughOkButton", cm.upgradeNoCrystals, charGo, "EarnMore");
-		cm.unlockConfirm = Make("UnlockConfirm", null, false);
-		Label("UnlockLabel", cm.unlockConfirm, "Unlock this class for crystals?");
-		cm.unlockConfirmCost = Counter("UnlockCost", cm.unlockConfirm);
-		Button("UnlockYesButton", cm.unlockConfirm, charGo, "UnlockConfirm");
-		Button("UnlockNoButton", cm.unlockConfirm, charGo, "UnlockCancel");
+		cm.upgradeCrystalsConfirm = Prompt("UpgradeCrystals", "", charGo, "UpgradeCrystalsConfirm", "UpgradeCancel", out cm.upgradeConfirmCrystalsCost);
+		cm.upgradeNoCrystals = Prompt("NotEnough", "Not enough crystals.", charGo, "EarnMore", null, out cm.upgradeNoCrystalsCost);
+		cm.unlockConfirm = Prompt("Unlock", "Unlock this class for crystals?", charGo, "UnlockConfirm", "UnlockCancel", out cm.unlockConfirmCost);
+	}
+
+	/// <summary>A price prompt: its question, the price, and its buttons NAMEYesButton (or NAMEOkButton) and NAMENoButton.</summary>
+	static GameObject Prompt(string name, string question, GameObject screen, string yes, string no, out GameObject price)
+	{
+		var go = Make(name + "Prompt", null, false);
+		if (question.Length > 0) Label(name + "Label", go, question);
+		price = Counter(name + "Cost", go);
+		Button(name + (yes == "EarnMore" ? "OkButton" : "YesButton"), go, screen, yes);
+		if (no != null) Button(name + "NoButton", go, screen, no);
+		return go;
 	}
 
 	/// <summary>A class button: polled, with its lock and blocker among its first four children.</summary>
@@ -495,24 +492,11 @@ public static partial class SceneList
 		im.blueMedicInfoDialogue = Dialog("MedicInfoBlue", SoldierType.General, SoldierType.Assault, "Take a Medic: it brings fallen ants back.");
 		im.blueMedicInfoDialogue.GetComponent<DialogController2>().showOnlyOnce = true;
 
-		im.upgradeConfirm = Make("ItemUpgradeConfirm", null, false);
-		Label("ItemUpgradeLabel", im.upgradeConfirm, "Upgrade this item?");
-		im.upgradeConfirmCost = Counter("ItemUpgradeCost", im.upgradeConfirm);
+		im.upgradeConfirm = Prompt("ItemUpgrade", "Upgrade this item?", itemGo, "UpgradeConfirm", "UpgradeCancel", out im.upgradeConfirmCost);
 		im.counterLevel_u = Counter("ItemUpgradeToLevel", im.upgradeConfirm);
-		Button("ItemUpgradeYesButton", im.upgradeConfirm, itemGo, "UpgradeConfirm");
-		Button("ItemUpgradeNoButton", im.upgradeConfirm, itemGo, "UpgradeCancel");
-		im.upgradeCrystalsConfirm = Make("ItemUpgradeCrystalsConfirm", null, false);
-		im.upgradeConfirmCrystalsCost = Counter("ItemUpgradeCrystalsCost", im.upgradeCrystalsConfirm);
-		Button("ItemUpgradeCrystalsYesButton", im.upgradeCrystalsConfirm, itemGo, "UpgradeCrystalsConfirm");
-		im.upgradeNoCrystals = Make("ItemNotEnough", null, false);
-		Label("ItemNotEnoughLabel", im.upgradeNoCrystals, "Not enough crystals.");
-		im.upgradeNoCrystalsCost = Counter("ItemNotEnoughCost", im.upgradeNoCrystals);
-		Button("ItemNotEnoughOkButton", im.upgradeNoCrystals, itemGo, "EarnMore");
-		im.unlockConfirm = Make("ItemUnlockConfirm", null, false);
-		Label("ItemUnlockLabel", im.unlockConfirm, "Unlock this item for crystals?");
-		im.unlockConfirmCost = Counter("ItemUnlockCost", im.unlockConfirm);
-		Button("ItemUnlockYesButton", im.unlockConfirm, itemGo, "UnlockConfirm");
-		Button("ItemUnlockNoButton", im.unlockConfirm, itemGo, "UnlockCancel");
+		im.upgradeCrystalsConfirm = Prompt("ItemUpgradeCrystals", "", itemGo, "UpgradeCrystalsConfirm", null, out im.upgradeConfirmCrystalsCost);
+		im.upgradeNoCrystals = Prompt("ItemNotEnough", "Not enough crystals.", itemGo, "EarnMore", null, out im.upgradeNoCrystalsCost);
+		im.unlockConfirm = Prompt("ItemUnlock", "Unlock this item for crystals?", itemGo, "UnlockConfirm", "UnlockCancel", out im.unlockConfirmCost);
 		im.waitingLabel = Label("WaitingLabel", im.ItemPanel, "Waiting for the other player...");
 		im.waitingLabel.gameObject.SetActive(false);
 		im.loadOut = Sprite("Loading", im.ItemPanel, "loading", false);

@@ -8,7 +8,6 @@ using UnityEngine;
 public class UIWidget : MonoBehaviour
 {
 	public Color color = Color.white;
-	public int depth;
 	public float alpha { get { return color.a; } set { color.a = value; } }
 	public virtual void MakePixelPerfect() { }
 }
@@ -16,7 +15,6 @@ public class UIWidget : MonoBehaviour
 public class UISprite : UIWidget
 {
 	public string spriteName = "";
-	public float fillAmount = 1f;
 }
 
 public class UILabel : UIWidget
@@ -45,7 +43,7 @@ public class UIButtonSound : MonoBehaviour { }
 /// <summary>Calls functionName on target (its own object when none) with the button as argument.</summary>
 public class UIButtonMessage : MonoBehaviour
 {
-	public enum Trigger { OnClick, OnMouseOver, OnMouseOut, OnPress, OnRelease, OnDoubleClick }
+	public enum Trigger { OnClick, OnPress, OnRelease }
 	public GameObject target;
 	public string functionName;
 	public Trigger trigger = Trigger.OnClick;

@@ -159,14 +159,8 @@ namespace U3DXT.iOS.GameKit
 	public class Meeting : MonoBehaviour { }
 }
 
-namespace U3DXT.iOS.Social
-{
-	/// <summary>Holds the namespace PlayerTeamInfo.cs imports; src/ uses none of its members.</summary>
-	public static class SocialXT { }
-}
-
 namespace U3DXT.iOS.Social.Facebook
 {
-	/// <summary>Holds the namespace PlayerTeamInfo.cs imports; src/ uses none of its members.</summary>
+	/// <summary>Holds the namespaces PlayerTeamInfo.cs imports (U3DXT.iOS.Social and this one); src/ uses none of its members.</summary>
 	public static class FacebookXT { }
 }

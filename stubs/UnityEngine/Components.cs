@@ -9,7 +9,7 @@ namespace UnityEngine
 	// ------------------------------------------------------------------ assets
 
 	public class Texture : Object { public int width = 1, height = 1; }
-	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4 }
+	public enum TextureFormat { RGB24 = 3 }
 
 	/// <summary>RGB pixels; ReadPixels reads the screen, which the stand-in renderer leaves black.</summary>
 	public class Texture2D : Texture
@@ -68,60 +68,41 @@ namespace UnityEngine
 		public void AddField(string fieldName, string value) { fields[fieldName] = value; }
 		public void AddBinaryData(string fieldName, byte[] contents, string fileName) { fields[fieldName] = contents; }
 	}
-	public class Shader : Object { }
 	public class Material : Object
 	{
 		public Color color = Color.white;
-		public Texture mainTexture;
-		public Vector2 mainTextureOffset;
-		public void SetColor(string property, Color value) { if (property == "_Color") color = value; }
-		public Color GetColor(string property) { return color; }
 	}
 	public class AudioClip : Object { public float length; }
 	public class AnimationClip : Object { public float length = 1f; public WrapMode wrapMode; }
-	public class Mesh : Object { }
 
 	// ------------------------------------------------------------------ rendering
 
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public bool castShadows, receiveShadows;
 		Material mat;
 		public Material material { get { return mat ?? (mat = new Material { name = name }); } set { mat = value; } }
-		public Material sharedMaterial { get { return material; } set { material = value; } }
-		public Material[] materials { get { return new[] { material }; } set { if (value != null && value.Length > 0) mat = value[0]; } }
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
-		public bool isVisible { get { return enabled && owner.activeInHierarchy; } }
 	}
 	public class MeshRenderer : Renderer { }
-	public class SkinnedMeshRenderer : Renderer { }
 	public class LineRenderer : Renderer
 	{
 		internal readonly List<Vector3> points = new List<Vector3>();
-		public bool useWorldSpace = true;
 		public void SetVertexCount(int count) { while (points.Count < count) points.Add(Vector3.zero); if (points.Count > count) points.RemoveRange(count, points.Count - count); }
 		public void SetPosition(int index, Vector3 position) { if (index >= 0 && index < points.Count) points[index] = position; }
-		public void SetWidth(float start, float end) { }
-		public void SetColors(Color start, Color end) { }
 	}
-	public class Projector : Behaviour { public float orthographicSize; public Material material; public int ignoreLayers; }
-	public class Light : Behaviour { public float intensity = 1f, range = 10f; public Color color = Color.white; }
+	public class Projector : Behaviour { public int ignoreLayers; }
+	public class Light : Behaviour { public float intensity = 1f; }
 	public class GUILayer : Behaviour { }
-	public class MeshFilter : Component { public Mesh mesh; }
-
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
 	/// <summary>A plain projection: perspective (fieldOfView) or orthographic, over its viewport rect.</summary>
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth;
+		public float fieldOfView = 60f, nearClipPlane = 0.3f, depth;
 		public bool orthographic;
 		public float orthographicSize = 5f;
 		public int cullingMask = -1;
 		public Rect rect = new Rect(0, 0, 1, 1);
-		public Color backgroundColor = Color.black;
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 
 		public static Camera main
 		{
@@ -163,7 +144,6 @@ namespace UnityEngine
 		public Vector3 ScreenToViewportPoint(Vector3 s) { var p = pixelRect; return new Vector3((s.x - p.x) / p.width, (s.y - p.y) / p.height, s.z); }
 		public Vector3 ViewportToScreenPoint(Vector3 v) { var p = pixelRect; return new Vector3(p.x + v.x * p.width, p.y + v.y * p.height, v.z); }
 		public Vector3 WorldToScreenPoint(Vector3 p) { return ViewportToScreenPoint(WorldToViewportPoint(p)); }
-		public Vector3 ScreenToWorldPoint(Vector3 s) { return ViewportToWorldPoint(ScreenToViewportPoint(s)); }
 		public Ray ViewportPointToRay(Vector3 v)
 		{
 			var near = ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane));
@@ -175,31 +155,24 @@ namespace UnityEngine
 
 	// ------------------------------------------------------------------ audio
 
-	public class AudioListener : Behaviour
-	{
-		public static float volume = 1f;
-		public static bool pause;
-	}
+	public class AudioListener : Behaviour { }
 
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f;
-		public bool loop, mute, playOnAwake = true;
+		public float volume = 1f;
+		public bool loop;
 		double startedAt = -1;
 		public bool isPlaying { get { return startedAt >= 0 && clip != null && (loop || Time.now - startedAt < clip.length); } }
 		public void Play() { startedAt = Time.now; }
-		public void Play(ulong delay) { Play(); }
 		public void Stop() { startedAt = -1; }
-		public void Pause() { startedAt = -1; }
 		public void PlayOneShot(AudioClip c) { }
-		public void PlayOneShot(AudioClip c, float volumeScale) { }
 	}
 
 	// ------------------------------------------------------------------ animation
 
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+	public enum WrapMode { Default = 0, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum PlayMode { StopSameLayer = 0 }
 
 	public class AnimationState
 	{
@@ -208,8 +181,6 @@ namespace UnityEngine
 		public float speed = 1f, time, weight;
 		public WrapMode wrapMode;
 		public bool enabled;
-		public float length { get { return clip.length; } }
-		public float normalizedTime { get { return clip.length > 0 ? time / clip.length : 0f; } set { time = value * clip.length; } }
 	}
 
 	/// <summary>Legacy animation: a clip plays for its length and then stops (looping ones go on); a
@@ -217,7 +188,6 @@ namespace UnityEngine
 	public class Animation : Behaviour, System.Collections.IEnumerable
 	{
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		public WrapMode wrapMode;
 		readonly List<AnimationState> states = new List<AnimationState>();
 
@@ -225,7 +195,6 @@ namespace UnityEngine
 		public void AddClip(AnimationClip c, string name) { states.RemoveAll(s => s.name == name); states.Add(new AnimationState { name = name, clip = c, wrapMode = c.wrapMode }); }
 		public AnimationClip GetClip(string name) { var s = this[name]; return s == null ? null : s.clip; }
 		public System.Collections.IEnumerator GetEnumerator() { return states.GetEnumerator(); }
-		public bool isPlaying { get { return states.Exists(s => s.enabled); } }
 		public bool IsPlaying(string name) { var s = this[name]; return s != null && s.enabled; }
 		public bool Play() { return clip != null && Play(clip.name); }
 		public bool Play(string name, PlayMode mode = PlayMode.StopSameLayer)
@@ -243,7 +212,6 @@ namespace UnityEngine
 			Play(name, mode);
 		}
 		public void Stop() { foreach (var s in states) s.enabled = false; }
-		public void Stop(string name) { var s = this[name]; if (s != null) s.enabled = false; }
 
 		internal static void StepAll()
 		{
@@ -259,32 +227,17 @@ namespace UnityEngine
 		}
 	}
 
-	public class Animator : Behaviour
-	{
-		public float speed = 1f;
-		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-		public void SetTrigger(string name) { parameters[name] = true; }
-		public void SetBool(string name, bool value) { parameters[name] = value; }
-		public bool GetBool(string name) { return parameters.TryGetValue(name, out var v) && v is bool b && b; }
-		public void SetFloat(string name, float value) { parameters[name] = value; }
-		public void SetInteger(string name, int value) { parameters[name] = value; }
-		public void Play(string state) { }
-	}
+	public class Animator : Behaviour { }
 
 	// ------------------------------------------------------------------ effects
 
 	public class ParticleSystem : Component
 	{
-		public bool enableEmission = true, loop = true, playOnAwake = true;
-		public float duration = 1f, startSize = 1f, startSpeed = 1f, startLifetime = 1f, emissionRate = 10f;
-		public Color startColor = Color.white;
+		public bool enableEmission = true;
 		bool playing;
 		public bool isPlaying { get { return playing; } }
 		public void Play() { playing = true; }
 		public void Stop() { playing = false; }
-		public void Clear() { }
-		public void Emit(int count) { }
 	}
 	public class ParticleEmitter : Component { public bool emit = true; }
-	public class TrailRenderer : Renderer { public float time; }
 }

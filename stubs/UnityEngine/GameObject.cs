@@ -20,10 +20,6 @@ namespace UnityEngine
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }
-		public GameObject(string name, params Type[] components) : this(name, true)
-		{
-			foreach (var t in components) AddComponent(t);
-		}
 		internal GameObject(string name, bool register)
 		{
 			this.name = name;
@@ -47,7 +43,6 @@ namespace UnityEngine
 		}
 		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 		public void SetActive(bool value) { Engine.SetActive(this, value); }
-		public bool CompareTag(string t) { return tag == t; }
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type type) { return Engine.AddComponent(this, type); }
@@ -63,12 +58,6 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
-		public Component GetComponent(string type)
-		{
-			foreach (var c in components)
-				if (!c.destroyed && c.GetType().Name == type) return c;
-			return null;
-		}
 		public Component[] GetComponents(Type type)
 		{
 			var list = new List<Component>();
@@ -90,26 +79,18 @@ namespace UnityEngine
 			return Engine.TypedArray<Component>(list, type);
 		}
 		public T[] GetComponentsInChildren<T>() where T : Component { return (T[])GetComponentsInChildren(typeof(T), false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return (T[])GetComponentsInChildren(typeof(T), includeInactive); }
 
 		public void SendMessage(string methodName) { Engine.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { Engine.Send(this, methodName, value, true, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { Engine.Send(this, methodName, value, true, options); }
 		public void SendMessage(string methodName, SendMessageOptions options) { Engine.Send(this, methodName, null, false, options); }
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			foreach (var t in Engine.Tree(this))
-				if (t.gameObject.activeInHierarchy) Engine.Send(t.gameObject, methodName, value, value != null, SendMessageOptions.DontRequireReceiver);
-		}
 
 		// Unity 4's shortcut properties
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
 		public static GameObject Find(string name) { return Engine.Find(name); }

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Ended }
 
 	public struct Touch
 	{
@@ -14,15 +14,14 @@ namespace UnityEngine
 		public Vector2 deltaPosition;
 		public TouchPhase phase;
 		public int tapCount;
-		public float deltaTime;
 	}
 
 	public enum KeyCode
 	{
-		None, Backspace, Tab, Return, Escape, Space,
+		Return, Space,
 		Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow, DownArrow, RightArrow, LeftArrow, Mouse0, Mouse1, Mouse2
+		A, J, K, L,
+		Mouse0
 	}
 
 	public static class Input
@@ -85,10 +84,8 @@ namespace UnityEngine
 
 		public static bool GetKey(KeyCode key) { return key == KeyCode.Mouse0 ? current.mouseHeld : current.keysHeld.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return key == KeyCode.Mouse0 ? current.mouseDown : current.keysDown.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return key == KeyCode.Mouse0 ? current.mouseUp : current.keysUp.Contains(key); }
 		public static bool GetKey(string name) { return GetKey(ParseKey(name)); }
 		public static bool GetKeyDown(string name) { return GetKeyDown(ParseKey(name)); }
-		public static bool GetKeyUp(string name) { return GetKeyUp(ParseKey(name)); }
 
 		/// <summary>Unity's key names ("space", "a", "1") and KeyCode names.</summary>
 		public static KeyCode ParseKey(string name)

@@ -12,8 +12,6 @@ namespace UnityEngine
 
 		public virtual string name { get { return objName; } set { objName = value; } }
 
-		public int GetInstanceID() { return id; }
-
 		internal static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
 
 		public static bool operator ==(Object a, Object b)
@@ -29,12 +27,10 @@ namespace UnityEngine
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		public static void Destroy(Object obj) { Engine.Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
 		public static void DestroyObject(Object obj) { Engine.Destroy(obj, 0f); }
 		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target) { Engine.KeepOnLoad(target); }
 
-		public static Object Instantiate(Object original) { return Engine.Clone(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, position, rotation); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null, null); }
 
@@ -45,7 +41,6 @@ namespace UnityEngine
 		}
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static Object[] FindObjectsOfType(Type type) { return Engine.FindObjects(type, false); }
-		public static T[] FindObjectsOfType<T>() where T : Object { return (T[])FindObjectsOfType(typeof(T)); }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
@@ -55,5 +50,5 @@ namespace UnityEngine
 	public sealed class RequireComponent : Attribute { public RequireComponent(Type type) { } }
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum Space { World, Self }
+	public enum Space { Self }
 }

@@ -23,7 +23,6 @@ namespace UnityEngine
 				return null;
 			}
 		}
-		public Bounds bounds { get { return WorldBounds(); } }
 		internal virtual Bounds WorldBounds() { return new Bounds(transform.position, Vector3.zero); }
 		internal virtual bool Raycast(Ray ray, out float distance, out Vector3 normal) { distance = 0; normal = Vector3.up; return false; }
 		internal virtual bool OverlapsSphere(Vector3 c, float r) { return false; }
@@ -111,24 +110,18 @@ namespace UnityEngine
 		internal override bool OverlapsSphere(Vector3 c, float r) { var d = r + WorldRadius; return (c - WorldCenter).sqrMagnitude <= d * d; }
 	}
 
-	public class CapsuleCollider : SphereCollider { public float height = 2f; }
-
 	public class Rigidbody : Component
 	{
-		public bool isKinematic, useGravity = true;
-		public float mass = 1f, drag;
-		public Vector3 velocity;
+		public bool isKinematic;
 	}
 
-	public struct ContactPoint { public Vector3 point, normal; }
+	public struct ContactPoint { }
 
 	public class Collision
 	{
 		public Collider collider { get; internal set; }
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
-		public Vector3 relativeVelocity { get; internal set; }
 		public ContactPoint[] contacts { get; internal set; }
 	}
 
@@ -138,7 +131,6 @@ namespace UnityEngine
 		public float distance;
 		public Collider collider;
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
 	}
 
 	public static class Physics
@@ -170,10 +162,6 @@ namespace UnityEngine
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
 		{
 			return Raycast(new Ray(origin, direction), out hit, distance, layerMask);
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			return Raycast(new Ray(origin, direction), out _, distance, layerMask);
 		}
 
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = -1)
@@ -251,17 +239,14 @@ namespace UnityEngine
 	/// <summary>Walks straight towards its destination at its speed (there is no navmesh here).</summary>
 	public class NavMeshAgent : Behaviour
 	{
-		public float speed = 3.5f, angularSpeed = 120f, acceleration = 8f, stoppingDistance, radius = 0.5f, height = 2f, baseOffset;
-		public bool updateRotation = true, updatePosition = true, autoBraking = true;
+		public float speed = 3.5f, stoppingDistance;
+		public bool updateRotation = true, updatePosition = true;
 		Vector3 target;
 		bool moving, stopped;
 		public NavMeshPath path = new NavMeshPath();
 
 		public Vector3 destination { get { return target; } set { SetDestination(value); } }
 		public bool hasPath { get { return moving; } }
-		public bool pathPending { get { return false; } }
-		public bool isOnNavMesh { get { return true; } }
-		public float remainingDistance { get { return moving ? Vector3.Distance(transform.position, target) : 0f; } }
 		public Vector3 velocity { get; private set; }
 
 		public bool SetDestination(Vector3 dest)
@@ -271,15 +256,7 @@ namespace UnityEngine
 			return true;
 		}
 		public bool CalculatePath(Vector3 dest, NavMeshPath p) { p.corners = new[] { transform.position, dest }; return true; }
-		public bool SetPath(NavMeshPath p)
-		{
-			if (p.corners.Length == 0) return false;
-			return SetDestination(p.corners[p.corners.Length - 1]);
-		}
 		public void Stop() { stopped = true; velocity = Vector3.zero; }
-		public void Stop(bool stopUpdates) { Stop(); }
-		public void Resume() { stopped = false; }
-		public void ResetPath() { moving = false; velocity = Vector3.zero; }
 		public bool Warp(Vector3 position) { transform.position = position; moving = false; return true; }
 		public void Move(Vector3 offset) { transform.position += offset; }
 
@@ -314,7 +291,6 @@ namespace UnityEngine
 	public static class GUI
 	{
 		public static Color color = Color.white;
-		public static int depth;
 		public static readonly List<KeyValuePair<string, Rect>> buttons = new List<KeyValuePair<string, Rect>>();
 		static readonly List<KeyValuePair<string, Rect>> drawing = new List<KeyValuePair<string, Rect>>();
 
@@ -331,6 +307,5 @@ namespace UnityEngine
 			return position.Contains(new Vector2(m.x, Screen.height - m.y));
 		}
 		public static void DrawTexture(Rect position, Texture image) { }
-		public static void Label(Rect position, string text) { }
 	}
 }

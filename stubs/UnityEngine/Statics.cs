@@ -44,8 +44,8 @@ namespace UnityEngine
 
 	public static class SleepTimeout { public const int NeverSleep = -1; }
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum RuntimePlatform { IPhonePlayer }
+	public enum NetworkReachability { NotReachable }
 
 	public static class Application
 	{
@@ -73,12 +73,7 @@ namespace UnityEngine
 	{
 		public static bool isDebugBuild { get { return false; } }
 		public static void Log(object message) { Engine.Print(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Engine.Print("Warning: " + message); }
 		public static void LogError(object message) { Engine.Print("Error: " + message); }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 	}
 
 	/// <summary>Key-value store of ints, floats and strings; the start loads and saves it to a file.</summary>
@@ -145,9 +140,9 @@ namespace UnityEngine
 		}
 	}
 
-	public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
-	public enum FullScreenMovieScalingMode { None, AspectFit, AspectFill, Fill }
-	public enum iPhoneMovieControlMode { Full, Minimal, CancelOnTouch, Hidden }
+	public enum FullScreenMovieControlMode { CancelOnInput }
+	public enum FullScreenMovieScalingMode { AspectFit, AspectFill }
+	public enum iPhoneMovieControlMode { Hidden }
 
 	public static class Handheld
 	{

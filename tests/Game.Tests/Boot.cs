@@ -8,7 +8,7 @@ using Xunit;
 public class Boot
 {
 	[Fact]
-	public void SplashWritesDatePlaysMovieThenLoadingAsksForMenuAfterItsWait()
+	public void SplashWritesDatePlaysMovieThenLoadingOpensTheMenuAfterItsWait()
 	{
 		var log = new List<string>();
 		var session = new Session(null, log.Add);
@@ -19,10 +19,9 @@ public class Boot
 		session.Wait(0.5f);
 		Assert.Equal("Loading", Application.loadedLevelName);
 		session.Wait(2f);
-		Assert.Null(Engine.missingScene);
 		Assert.Equal("Loading", Application.loadedLevelName);
 		session.Wait(2f);
-		Assert.True(Engine.missingScene == "NewMenu" || Application.loadedLevelName == "NewMenu");
+		Assert.Equal("NewMenu", Application.loadedLevelName);
 	}
 
 	[Fact]
