@@ -336,11 +336,8 @@ public static partial class SceneList
 
 		cm.addButton = Button("AddButton", cm.CharMenu, charGo, "AddNewUnit");
 		cm.finishButton = Button("FinishButton", cm.CharMenu, charGo, "EndCharMenu");
-		var up = Make("UpButton", cm.CharMenu).AddComponent<UpButton>();
-		up.numberCounter = Counter("UpPrice", up.gameObject);
-		up.gameObject.AddComponent<UIButtonMessage>().target = charGo;
-		up.GetComponent<UIButtonMessage>().functionName = "buttonUpUn";
-		cm.upButton = up.gameObject;
+		cm.upButton = Button("UpButton", cm.CharMenu, charGo, "buttonUpUn");
+		cm.upButton.AddComponent<UpButton>().numberCounter = Counter("UpPrice", cm.upButton);
 		cm.infoButton = Button("InfoButton", cm.CharMenu, charGo, "ClickedInfoButton");
 
 		var roster = Make("Roster", cm.CharMenu);
@@ -408,18 +405,12 @@ public static partial class SceneList
 	}
 
 	/// <summary>A two-digit count drawn with number sprites.</summary>
-	static GameObject Icons(string name, GameObject parent, int max = 99)
+	static GameObject Icons(string name, GameObject parent)
 	{
 		var go = Make(name, parent);
 		var counter = go.AddComponent<IconCounter>();
-		counter.maxNumber = max;
-		for (int d = 0; d < 2; d++)
-		{
-			var digit = Make("Digit" + d, go).AddComponent<DigitController>();
-			counter.digit_obj[d] = digit.gameObject;
-			for (int n = 0; n < 10; n++)
-				digit.number_slides[n] = Sprite("Number" + n, digit.gameObject, "number_" + n, false);
-		}
+		counter.maxNumber = 99;
+		counter.digit_obj = Digits(go, 2);
 		return go;
 	}
 
@@ -471,11 +462,8 @@ public static partial class SceneList
 		}
 		im.addButton = Button("ItemAddButton", im.ItemPanel, itemGo, "AddNewUnit");
 		im.finishButton = Button("LaunchButton", im.ItemPanel, itemGo, "EndItemMenu");
-		var up = Make("ItemUpButton", im.ItemPanel).AddComponent<UpButton>();
-		up.numberCounter = Counter("ItemUpPrice", up.gameObject);
-		up.gameObject.AddComponent<UIButtonMessage>().target = itemGo;
-		up.GetComponent<UIButtonMessage>().functionName = "buttonUpUn";
-		im.upButton = up.gameObject;
+		im.upButton = Button("ItemUpButton", im.ItemPanel, itemGo, "buttonUpUn");
+		im.upButton.AddComponent<UpButton>().numberCounter = Counter("ItemUpPrice", im.upButton);
 		im.infoButton = Button("ItemInfoButton", im.ItemPanel, itemGo, "ClickedInfoButton");
 		im.counterInvCurrent = Counter("ItemsUnlocked", im.ItemPanel);
 		im.counterInvMax = Counter("ItemsPicked", im.ItemPanel);

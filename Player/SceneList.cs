@@ -84,19 +84,23 @@ public static partial class SceneList
 	}
 
 	/// <summary>A number drawn digit by digit: each digit shows one of ten sprites number_0..9.</summary>
-	static GameObject Counter(string name, GameObject parent, int places = 7)
+	static GameObject Counter(string name, GameObject parent)
 	{
 		var go = Make(name, parent);
-		var counter = go.AddComponent<NumberCounter>();
-		counter.places = places;
-		for (int d = 0; d < 7; d++)
+		go.AddComponent<NumberCounter>().digit_obj = Digits(go, 7);
+		return go;
+	}
+
+	/// <summary>Digit objects, units first, each with the ten number sprites it switches between.</summary>
+	static GameObject[] Digits(GameObject counter, int count)
+	{
+		return Many(count, d =>
 		{
-			var digit = Make("Digit" + d, go).AddComponent<DigitController>();
-			counter.digit_obj[d] = digit.gameObject;
+			var digit = Make("Digit" + d, counter).AddComponent<DigitController>();
 			for (int n = 0; n < 10; n++)
 				digit.number_slides[n] = Sprite("Number" + n, digit.gameObject, "number_" + n, false);
-		}
-		return go;
+			return digit.gameObject;
+		});
 	}
 
 	static GameObject[] Many(int count, Func<int, GameObject> make)
