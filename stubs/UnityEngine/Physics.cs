@@ -236,10 +236,11 @@ namespace UnityEngine
 		public Vector3[] corners = new Vector3[0];
 	}
 
-	/// <summary>Walks straight towards its destination at its speed (there is no navmesh here).</summary>
+	/// <summary>Walks straight towards its destination at its speed (there is no navmesh here), and, as Unity's
+	/// avoidance does, never ends a step inside another enabled agent's radius: it stops at the edge or slides round.</summary>
 	public class NavMeshAgent : Behaviour
 	{
-		public float speed = 3.5f, stoppingDistance;
+		public float speed = 3.5f, stoppingDistance, radius = 0.5f;
 		public bool updateRotation = true, updatePosition = true;
 		Vector3 target;
 		bool moving, stopped;
@@ -260,9 +261,28 @@ namespace UnityEngine
 		public bool Warp(Vector3 position) { transform.position = position; moving = false; return true; }
 		public void Move(Vector3 offset) { transform.position += offset; }
 
+		/// <summary>The point pushed out, on the ground plane, of every other enabled agent's radius.</summary>
+		Vector3 OutOfOthers(Vector3 p, NavMeshAgent[] all)
+		{
+			foreach (var o in all)
+			{
+				if (o == this || !o.enabled) continue;
+				var away = p - o.transform.position;
+				away.y = 0f;
+				float keep = radius + o.radius;
+				if (away.sqrMagnitude >= keep * keep) continue;
+				if (away.sqrMagnitude < 1e-8f) away = new Vector3(transform.position.x - p.x, 0f, transform.position.z - p.z);
+				if (away.sqrMagnitude < 1e-8f) away = Vector3.right;
+				var edge = o.transform.position + away.normalized * keep;
+				p = new Vector3(edge.x, p.y, edge.z);
+			}
+			return p;
+		}
+
 		internal static void StepAll()
 		{
-			foreach (var a in (NavMeshAgent[])Object.FindObjectsOfType(typeof(NavMeshAgent)))
+			var all = (NavMeshAgent[])Object.FindObjectsOfType(typeof(NavMeshAgent));
+			foreach (var a in all)
 			{
 				if (!a.enabled || !a.moving || a.stopped || !a.updatePosition) { a.velocity = Vector3.zero; continue; }
 				var pos = a.transform.position;
@@ -270,13 +290,13 @@ namespace UnityEngine
 				float step = a.speed * Time.deltaTime;
 				if (to.magnitude <= Mathf.Max(step, a.stoppingDistance))
 				{
-					if (to.magnitude <= step) a.transform.position = a.target;
+					if (to.magnitude <= step) a.transform.position = a.OutOfOthers(a.target, all);
 					a.moving = false;
 					a.velocity = Vector3.zero;
 					continue;
 				}
 				var dir = to.normalized;
-				a.transform.position = pos + dir * step;
+				a.transform.position = a.OutOfOthers(pos + dir * step, all);
 				a.velocity = dir * a.speed;
 				var flat = new Vector3(dir.x, 0f, dir.z);
 				if (a.updateRotation && flat.sqrMagnitude > 1e-6f) a.transform.rotation = Quaternion.LookRotation(flat);

@@ -68,12 +68,13 @@ public class Battle
 	[Fact]
 	public void AWipedOutSideEndsTheMatchAndTheMenuShowsItsResult()
 	{
-		var play = new Play("Tutorial", "1").ToBattle(10).Do("tap 568 200", "wait 2", "tap TeamButton", "wait 0.5");
+		var play = new Play("Tutorial", "1").ToBattle(10).Do("tap 568 320", "wait 2", "tap TeamButton", "wait 0.5");
 		var gp = GameObject.Find("Game_Play").GetComponent<GamePlay>();
-		for (int round = 0; round < 30 && !gp.gameEnded; round++)
+		// Each red ant in turn, as a player would: chasers keep their distance, so nobody ends up inside its target.
+		for (int round = 0; round < 15 && !gp.gameEnded; round++)
 		{
-			var target = gp.team2Ants.Find(a => a.GetComponent<AntController>().health > 0);
-			play.Do(target == null ? "wait 1" : "tap " + target.name, "wait 5");
+			var target = GameObject.Find("red_Assault(Clone)_" + (round % 5 + 1));
+			play.Do(target == null || target.GetComponent<AntController>().health <= 0 ? "wait 1" : "tap " + target.name, "wait 8");
 		}
 		Assert.True(gp.gameEnded);
 		play.Do("wait 15");
