@@ -2,21 +2,22 @@ using System;
 using System.IO;
 
 /// <summary>
-/// The start: `dotnet run --project Player [-- --prefs FILE] [COMMANDS-FILE]` plays the game from its
-/// first scene, reading one command a line from the file or the keyboard. Progress is kept in the
+/// The start: `dotnet run --project Player [-- --prefs FILE] [--scene NAME] [COMMANDS-FILE]` plays the game
+/// from its first scene (or the named one), reading one command a line from the file or the keyboard. Progress is kept in the
 /// PlayerPrefs file (PlayerPrefs.txt in the current folder unless --prefs names another).
 /// </summary>
 public static class Program
 {
 	public static int Main(string[] args)
 	{
-		string prefs = "PlayerPrefs.txt", script = null;
+		string prefs = "PlayerPrefs.txt", script = null, scene = null;
 		for (int i = 0; i < args.Length; i++)
 		{
 			if (args[i] == "--prefs" && i + 1 < args.Length) prefs = args[++i];
+			else if (args[i] == "--scene" && i + 1 < args.Length) scene = args[++i];
 			else script = args[i];
 		}
-		var session = new Session(prefs, Console.WriteLine);
+		var session = new Session(prefs, Console.WriteLine, scene);
 		var input = script == null ? Console.In : new StreamReader(script);
 		string line;
 		while (!session.Stopped && (line = input.ReadLine()) != null)

@@ -78,6 +78,7 @@ public static partial class SceneList
 		}
 		var team1 = Camp("Team_1", -24);
 		var team2 = Camp("Team_2", 24);
+		Tent(team1);
 
 		var prefabs = new BattlePrefabs();
 		var player = PlayerRig(gp, team1, prefabs);

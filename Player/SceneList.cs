@@ -16,6 +16,7 @@ public static partial class SceneList
 		{
 			var all = new System.Collections.Generic.List<string> { "JALRARA_SPlash_Movie", "Loading", "NewMenu", "TutorialScene" };
 			all.AddRange(levelNames);
+			all.AddRange(new[] { "PrototypeBattle", "SplitScreenPrototype", "In-Game-Toolbar", "MovieTest" });
 			return all.ToArray();
 		}
 	}
@@ -28,6 +29,10 @@ public static partial class SceneList
 			case "JALRARA_SPlash_Movie": return SplashMovie;
 			case "Loading": return Loading;
 			case "NewMenu": return NewMenu;
+			case "PrototypeBattle": return PrototypeBattle;
+			case "SplitScreenPrototype": return SplitScreenPrototype;
+			case "In-Game-Toolbar": return InGameToolbar;
+			case "MovieTest": return MovieTest;
 			default: return IsLevel(name) ? Level : (Action)null;
 		}
 	}

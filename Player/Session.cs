@@ -19,7 +19,8 @@ public class Session
 	readonly Dictionary<AntController, AntController.State> antStates = new Dictionary<AntController, AntController.State>();
 
 	/// <param name="prefsFile">PlayerPrefs file (null: a fresh store in memory).</param>
-	public Session(string prefsFile, Action<string> write)
+	/// <param name="firstScene">The scene to open (null: the first of the list, as the player starts).</param>
+	public Session(string prefsFile, Action<string> write, string firstScene = null)
 	{
 		this.write = write;
 		Engine.Reset();
@@ -27,8 +28,12 @@ public class Session
 		Engine.sceneNames = SceneList.names;
 		Engine.sceneTable = SceneList.Builder;
 		PlayerPrefs.Open(prefsFile);
-		Engine.LoadScene(SceneList.names[0]);
-		SceneChanged();
+		if (Engine.LoadScene(firstScene ?? SceneList.names[0])) SceneChanged();
+		else
+		{
+			write("The scene list has no scene \"" + firstScene + "\".");
+			Stopped = true;
+		}
 	}
 
 	void SceneChanged()
@@ -185,6 +190,12 @@ public class Session
 				.Append(" health ").Append(Mathf.CeilToInt(ant.health)).Append('/').Append(Mathf.CeilToInt(ant.maxHealth))
 				.Append(' ').Append(ant.currentState).Append(ant.pC != null && ant.pC.myAnt == ant ? " (selected)" : "").Append('\n');
 		}
+		// The prototype battle's units.
+		foreach (var u in (AntScript[])UnityEngine.Object.FindObjectsOfType(typeof(AntScript)))
+			sb.Append("  ").Append(u.name).Append(": unit ").Append(u.memberNum + 1).Append(" at ").Append(Ground(u.transform.position))
+				.Append(' ').Append(u.state).Append(u.isSelected ? " (selected)" : "").Append('\n');
+		foreach (var e in (EnemyScript[])UnityEngine.Object.FindObjectsOfType(typeof(EnemyScript)))
+			sb.Append("  ").Append(e.name).Append(": enemy at ").Append(Ground(e.transform.position)).Append(' ').Append(e.state).Append('\n');
 		foreach (var b in GUI.buttons)
 			sb.Append("  GUI button \"").Append(b.Key).Append("\": tap ")
 				.Append((int)(b.Value.x + b.Value.width / 2)).Append(' ')
@@ -196,6 +207,11 @@ public class Session
 		}
 		shownLog = Engine.log.Count;
 		return sb.ToString().TrimEnd('\n');
+	}
+
+	static string Ground(Vector3 p)
+	{
+		return ((int)p.x).ToString(CultureInfo.InvariantCulture) + " " + ((int)p.z).ToString(CultureInfo.InvariantCulture);
 	}
 
 	static bool InCounter(Transform t)

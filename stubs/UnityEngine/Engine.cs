@@ -25,6 +25,9 @@ namespace UnityEngine
 		public static readonly List<string> exceptions = new List<string>();
 		/// <summary>Objects made by the scene list as prefabs during the current build.</summary>
 		public static readonly List<GameObject> prefabs = new List<GameObject>();
+		/// <summary>References the scene leaves at None (state a script sets as it plays): no placeholder
+		/// fills them, in the scene or in what it instantiates, until the next scene replaces it.</summary>
+		public static readonly HashSet<FieldInfo> leftNone = new HashSet<FieldInfo>();
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
@@ -47,7 +50,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			objects.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear(); loads.Clear();
-			live.Clear(); prefabs.Clear(); log.Clear(); exceptions.Clear();
+			live.Clear(); prefabs.Clear(); log.Clear(); exceptions.Clear(); leftNone.Clear();
 			pendingLevel = null; missingScene = null; building = 0;
 			Time.Reset(); Random.Reseed(); Input.Reset(); Physics.Reset(); GUI.Reset();
 			Application.loadedLevel = -1; Application.loadedLevelName = "";
@@ -579,7 +582,7 @@ namespace UnityEngine
 			}
 			if (t.IsDefined(typeof(SerializableAttribute), false) && !(v is Delegate))
 			{
-				var copy = Activator.CreateInstance(t, true);
+				var copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 					if (!f.IsNotSerialized) f.SetValue(copy, CopyValue(f.GetValue(v), map, depth + 1));
 				return copy;
@@ -615,7 +618,7 @@ namespace UnityEngine
 					if (!(c is MonoBehaviour)) continue;
 					foreach (var f in Fields(c.GetType(), false))
 					{
-						if (f.IsDefined(typeof(HideInInspector), false)) continue;
+						if (f.IsDefined(typeof(HideInInspector), false) || leftNone.Contains(f)) continue;
 						var ft = f.FieldType;
 						if (ft.IsArray && IsReference(ft.GetElementType()))
 						{
@@ -681,6 +684,7 @@ namespace UnityEngine
 				foreach (var go in objects.ToArray())
 					if (!go.destroyed && go.transform.parentTransform == null && !go.keepOnLoad) DestroyNow(go);
 				pendingDestroy.Clear();
+				leftNone.Clear();
 			}
 			var before = new HashSet<GameObject>(objects);
 			building++;
@@ -757,7 +761,7 @@ namespace UnityEngine
 		{
 			foreach (var op in loads.ToArray())
 			{
-				if (op.progress < 0.9f) op.progress = Mathf.Min(0.9f, op.progress + 0.3f);
+				if (op.progress < 0.9f) op.progress = Mathf.Min(0.9f, op.progress + 0.45f);
 				else if (op.allowSceneActivation)
 				{
 					loads.Remove(op);

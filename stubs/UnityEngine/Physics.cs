@@ -261,12 +261,13 @@ namespace UnityEngine
 		public bool Warp(Vector3 position) { transform.position = position; moving = false; return true; }
 		public void Move(Vector3 offset) { transform.position += offset; }
 
-		/// <summary>The point pushed out, on the ground plane, of every other enabled agent's radius.</summary>
+		/// <summary>The point pushed out, on the ground plane, of every other enabled agent's radius (blanks standing
+		/// in for art are not agents that walk).</summary>
 		Vector3 OutOfOthers(Vector3 p, NavMeshAgent[] all)
 		{
 			foreach (var o in all)
 			{
-				if (o == this || !o.enabled) continue;
+				if (o == this || !o.enabled || o.gameObject.isPlaceholder) continue;
 				var away = p - o.transform.position;
 				away.y = 0f;
 				float keep = radius + o.radius;
