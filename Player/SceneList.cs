@@ -16,6 +16,7 @@ public static partial class SceneList
 		{
 			var all = new System.Collections.Generic.List<string> { "JALRARA_SPlash_Movie", "Loading", "NewMenu", "TutorialScene" };
 			all.AddRange(levelNames);
+			all.AddRange(endingNames);
 			return all.ToArray();
 		}
 	}
@@ -23,6 +24,7 @@ public static partial class SceneList
 	/// <summary>The builder of a named scene, or null when the list does not have it.</summary>
 	public static Action Builder(string name)
 	{
+		if (Array.IndexOf(endingNames, name) >= 0) return Ending(name);
 		switch (name)
 		{
 			case "JALRARA_SPlash_Movie": return SplashMovie;
@@ -115,6 +117,7 @@ public static partial class SceneList
 		var movie = Make<PlayMovie>("Movie");
 		movie.movieName = "Intro.mp4";
 		movie.nextLevel = "Loading";
+		Make<PersistentData>("PersistentData");
 	}
 
 	static void Loading()

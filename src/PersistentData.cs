@@ -554,11 +554,26 @@ public class PersistentData : Singleton<PersistentData>
 
     void Save()
     {
-        // Saves PlayerPrefs only; nothing writes the stats into them here.
+        // The profiles (the current stats are the current profile's) go to PlayerPrefs as XML.
+        profileHolder.lastPickedProfile = currentProfile;
+        PlayerPrefs.SetString(keyName, UniversalSerializer.DumpXML(profileHolder));
         PlayerPrefs.Save();
     }
     void Load()
     {
+        if (PlayerPrefs.HasKey(keyName))
+        {
+            profileHolder = UniversalSerializer.LoadXML<Profiles>(PlayerPrefs.GetString(keyName));
+            AssignProfile(profileHolder.lastPickedProfile);
+        }
+        else
+        {
+            // No saved data (a first start or cleared data): one default account with fresh stats.
+            profileHolder = new Profiles();
+            profileHolder.profiles.Add(new PlayerProfile() { profileStats = new PlayerStats() });
+            AssignProfile(0);
+            Save();
+        }
     }
 
     #endregion

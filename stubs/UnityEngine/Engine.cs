@@ -46,6 +46,8 @@ namespace UnityEngine
 		/// <summary>A fresh world: no objects, time and random numbers from their start.</summary>
 		public static void Reset()
 		{
+			// The last world's objects are gone: a reference kept from it (a singleton's) compares equal to null.
+			foreach (var go in objects) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
 			objects.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear(); loads.Clear();
 			live.Clear(); prefabs.Clear(); log.Clear(); exceptions.Clear();
 			pendingLevel = null; missingScene = null; building = 0;
@@ -606,7 +608,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>Fills each serialized reference still unassigned with a blank of an engine or plug-in type.
-		/// A reference to one of the project's scripts stays as the scene list left it: unassigned means none.</summary>
+		/// A reference to one of the project's scripts stays as the scene list left it: unassigned means none.
+		/// A serialized field of one of the project's [Serializable] classes is never null, as Unity makes it.</summary>
 		static void FillPlaceholders(List<GameObject> gos)
 		{
 			foreach (var go in gos.ToArray())
@@ -629,6 +632,9 @@ namespace UnityEngine
 							var value = Stand(ft, f.Name, c.transform);
 							if (value != null) f.SetValue(c, value);
 						}
+						else if (ft.IsClass && !ft.IsArray && ft.IsDefined(typeof(SerializableAttribute), false) && ft.Assembly == c.GetType().Assembly
+							&& IsOwn(ft) && f.GetValue(c) == null)
+							f.SetValue(c, Activator.CreateInstance(ft, true));
 					}
 				}
 		}
