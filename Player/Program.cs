@@ -11,11 +11,14 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		string prefs = "PlayerPrefs.txt", script = null;
+		bool online = false;
 		for (int i = 0; i < args.Length; i++)
 		{
 			if (args[i] == "--prefs" && i + 1 < args.Length) prefs = args[++i];
+			else if (args[i] == "--online") online = true;
 			else script = args[i];
 		}
+		using var network = online ? new Online() : null;
 		var session = new Session(prefs, Console.WriteLine);
 		var input = script == null ? Console.In : new StreamReader(script);
 		string line;

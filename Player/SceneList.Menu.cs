@@ -279,6 +279,7 @@ public static partial class SceneList
 		}
 
 		CharacterScreen(mc, levels);
+		DailyScreen(mc);
 		ItemScreen(mc);
 		EndScreen(mc, levels);
 	}

@@ -8,6 +8,8 @@ public class PlayMovie : MonoBehaviour {
 	public string movieName;
 	public string nextLevel;
 	public bool fill;
+	public static string[] serverList = { "nist.netservicesgroup.com" };
+	public static int serverPort = 13;
 	// Use this for initialization
 	void Start () {
 		if (Application.loadedLevel == 0) {
@@ -28,9 +30,6 @@ public class PlayMovie : MonoBehaviour {
 	}
 	public static DateTime GetFastestNISTDate(){
 		DateTime date = DateTime.MinValue;
-		var serverList = new[] {
-			"nist.netservicesgroup.com"
-		};
 		foreach (var host in serverList)
 		{
 			// Connection or parse failures move on to the next host; if none succeeds,
@@ -38,7 +37,7 @@ public class PlayMovie : MonoBehaviour {
 			try
 			{
 				var r = string.Empty;
-				using (var sr = new StreamReader(new TcpClient(host, 13).GetStream()))
+				using (var sr = new StreamReader(new TcpClient(host, serverPort).GetStream()))
 					r = sr.ReadToEnd();
 
 				if (!string.IsNullOrEmpty(r))

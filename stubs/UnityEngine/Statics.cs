@@ -1,5 +1,5 @@
 // Stand-in for the Unity 4 engine's static services: Time (a fixed 1/30 s frame of game time),
-// Screen, Application (scene loads through Engine, OpenURL printed, no network), Debug,
+// Screen, Application (scene loads through Engine, OpenURL printed, network as the start sets it), Debug,
 // PlayerPrefs (a real store, saved to a file by the start) and the movie players.
 using System;
 using System.Collections.Generic;
@@ -45,7 +45,7 @@ namespace UnityEngine
 	public static class SleepTimeout { public const int NeverSleep = -1; }
 
 	public enum RuntimePlatform { IPhonePlayer }
-	public enum NetworkReachability { NotReachable }
+	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
 	public static class Application
 	{
@@ -53,8 +53,8 @@ namespace UnityEngine
 		public static string loadedLevelName { get; internal set; } = "";
 		/// <summary>The game runs as the phone player it was built for.</summary>
 		public static RuntimePlatform platform { get { return RuntimePlatform.IPhonePlayer; } }
-		/// <summary>These machines have no network.</summary>
-		public static NetworkReachability internetReachability { get { return NetworkReachability.NotReachable; } }
+		/// <summary>What the device is set to: NotReachable unless the start's --online sets it reachable.</summary>
+		public static NetworkReachability internetReachability { get; set; }
 		public static bool isQuitting { get; private set; }
 
 		public static void LoadLevel(string name) { Engine.RequestLoad(name); }
