@@ -281,6 +281,7 @@ public static partial class SceneList
 		CharacterScreen(mc, levels);
 		ItemScreen(mc);
 		EndScreen(mc, levels);
+		MenuScreens(mc);
 	}
 
 	/// <summary>A two-portrait dialog that a tap on Next steps through.</summary>

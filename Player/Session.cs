@@ -27,6 +27,7 @@ public class Session
 		Engine.sceneNames = SceneList.names;
 		Engine.sceneTable = SceneList.Builder;
 		PlayerPrefs.Open(prefsFile);
+		FB.Reset(); GoogleIAB.Reset(); // the plug-ins start afresh with the app
 		Engine.LoadScene(SceneList.names[0]);
 		SceneChanged();
 	}
@@ -50,10 +51,11 @@ public class Session
 			case "click": Click(arg); break;
 			case "tap": Tap(arg); break;
 			case "key": Input.Press(Input.ParseKey(arg)); RunInput(); break;
+			case "slide": Slide(arg); break;
 			case "wait": Wait(float.Parse(arg, CultureInfo.InvariantCulture)); break;
 			case "show": write(Screen()); break;
 			case "quit": Quit(); break;
-			default: write("Unknown command: " + line.Trim() + " (click NAME, tap X Y, tap NAME, key K, wait S, show, quit)"); break;
+			default: write("Unknown command: " + line.Trim() + " (click NAME, tap X Y, tap NAME, key K, slide NAME VALUE, wait S, show, quit)"); break;
 		}
 		return !Stopped;
 	}
@@ -109,6 +111,21 @@ public class Session
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		Frame();
+	}
+
+	/// <summary>A slider dragged to VALUE (0..1): NGUI sends the change to the slider's receiver.</summary>
+	void Slide(string arg)
+	{
+		int cut = arg.LastIndexOf(' ');
+		var go = cut < 0 ? null : GameObject.Find(arg.Substring(0, cut));
+		var slider = go == null ? null : go.GetComponents<UISlider>().FirstOrDefault();
+		if (slider == null)
+		{
+			write("No active slider \"" + arg + "\" to slide.");
+			return;
+		}
+		slider.sliderValue = float.Parse(arg.Substring(cut + 1), CultureInfo.InvariantCulture);
 		Frame();
 	}
 
@@ -174,6 +191,7 @@ public class Session
 			if (counter != null) lines.Add("number " + Shown(counter.digit_obj));
 			var icons = go.GetComponent<IconCounter>();
 			if (icons != null) lines.Add("number " + Shown(icons.digit_obj));
+			foreach (var slider in go.GetComponents<UISlider>()) lines.Add("slider " + slider.sliderValue.ToString("0.00", CultureInfo.InvariantCulture));
 			if (Clickable(go)) lines.Add("click " + go.name);
 			if (lines.Count > 0) sb.Append("  ").Append(Path(go)).Append(": ").Append(string.Join(", ", lines)).Append('\n');
 		}

@@ -22,9 +22,25 @@ public class UILabel : UIWidget
 	public string text = "";
 }
 
+/// <summary>Holds its value (0..1); a change is sent to functionName on eventReceiver with the new value, as NGUI 2 does.</summary>
 public class UISlider : MonoBehaviour
 {
-	public float sliderValue = 1f;
+	public GameObject eventReceiver;
+	public string functionName = "OnSliderChange";
+	float mValue = 1f;
+
+	public float sliderValue
+	{
+		get { return mValue; }
+		set
+		{
+			float v = Mathf.Clamp01(value);
+			if (v == mValue) return;
+			mValue = v;
+			if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
+				eventReceiver.SendMessage(functionName, v, SendMessageOptions.DontRequireReceiver);
+		}
+	}
 }
 
 /// <summary>Swaps its target sprite between the normal, hover and pressed names.</summary>

@@ -1,5 +1,6 @@
-// Stand-in for Unity Ads (UnityEngine.Advertisements), the video ad service. Ads come from the
-// network and these machines have none, so no ad is ever ready, and Show answers Failed.
+// Stand-in for Unity Ads (UnityEngine.Advertisements), the video ad service: a plain stand-in
+// that lets the game's ad path run. An ad is always ready, and Show prints that one played and
+// answers Finished.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -21,13 +22,12 @@ namespace UnityEngine.Advertisements
 			Engine.Print("[Unity Ads] Initialize " + appId + (testMode ? " (test mode)" : ""));
 		}
 
-		/// <summary>False: no ad has loaded, as none can without a network.</summary>
-		public static bool IsReady(string placementId) { return false; }
+		public static bool IsReady(string placementId) { return true; }
 
 		public static void Show(string placementId, ShowOptions options)
 		{
-			Engine.Print("[Unity Ads] Show " + (placementId ?? "(default placement)") + ": no ad ready");
-			if (options != null && options.resultCallback != null) options.resultCallback(ShowResult.Failed);
+			Engine.Print("[Unity Ads] Show " + (placementId ?? "(default placement)") + ": an ad played to its end");
+			if (options != null && options.resultCallback != null) options.resultCallback(ShowResult.Finished);
 		}
 	}
 }
