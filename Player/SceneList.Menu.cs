@@ -282,6 +282,7 @@ public static partial class SceneList
 		DailyScreen(mc);
 		ItemScreen(mc);
 		EndScreen(mc, levels);
+		MenuScreens(mc);
 	}
 
 	/// <summary>A two-portrait dialog that a tap on Next steps through.</summary>
