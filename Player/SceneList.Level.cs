@@ -82,6 +82,7 @@ public static partial class SceneList
 		var prefabs = new BattlePrefabs();
 		var player = PlayerRig(gp, team1, prefabs);
 		gp.player = player;
+		gp.secondPlayer = SecondRig(gp, team2, prefabs);
 
 		// Each camp's flag starts in the colour of the army camped there.
 		string playerColour = PlayerPrefs.GetString("Player_Team") == "red" ? "Red" : "Blue";
@@ -327,10 +328,12 @@ public static partial class SceneList
 		pc.wire = prefabs.wire;
 
 		// The HUD, seen by the GUI camera well below the battlefield.
-		var gui = Make("GUI", go);
-		pc.gui = gui.transform;
-		pc.guiObj = Make("GUIObj", gui).transform;
-		var guiCamGo = At(Make("Camera_GUI", gui), 0, 0, -1);
+		var root = Make("GUI", go);
+		pc.gui = root.transform;
+		// NGUI's root, which split screen turns: what is under it is laid out in pixels (PixelHud).
+		var gui = Make("GUIObj", root);
+		pc.guiObj = gui.transform;
+		var guiCamGo = At(Make("Camera_GUI", root), 0, 0, -1);
 		guiCamGo.layer = UILayer;
 		var guiCam = guiCamGo.AddComponent<Camera>();
 		guiCam.orthographic = true;
@@ -352,13 +355,13 @@ public static partial class SceneList
 			GUIButton.buttonType.item_water, GUIButton.buttonType.item_gas, GUIButton.buttonType.item_kamakaze, GUIButton.buttonType.item_mag };
 		pc.items = new List<GUIButton.buttonType>(items);
 		for (int i = 0; i < 6; i++)
-			pc.itemButtons.Add(HudButton("ItemButton" + i, hud, GUIButton.buttonType.item_medic, 0.6f, 0.25f - i * 0.1f, pc));
-		pc.lockButton = HudButton("LockButton", hud, GUIButton.buttonType.unit_Lock, -0.6f, -0.3f, pc);
-		pc.teamButton = HudButton("TeamButton", hud, GUIButton.buttonType.team_button, -0.6f, -0.2f, pc);
+			pc.itemButtons.Add(HudButton("ItemButton" + i, hud, GUIButton.buttonType.item_medic, 0.5f, 0.1f - i * 0.07f, pc));
+		pc.lockButton = HudButton("LockButton", hud, GUIButton.buttonType.unit_Lock, -0.5f, -0.3f, pc);
+		pc.teamButton = HudButton("TeamButton", hud, GUIButton.buttonType.team_button, -0.5f, -0.2f, pc);
 		pc.pauseButton = HudButton("PauseButton", gui, GUIButton.buttonType.pause_button, -0.6f, 0.3f, pc);
 		pc.arrowL = HudButton("ArrowLeft", hud, GUIButton.buttonType.arrowL, -0.45f, 0f, pc);
 		pc.arrowR = HudButton("ArrowRight", hud, GUIButton.buttonType.arrowR, 0.45f, 0f, pc);
-		pc.map = HudButton("MapButton", hud, GUIButton.buttonType.map, -0.6f, 0.1f, pc);
+		pc.map = HudButton("MapButton", hud, GUIButton.buttonType.map, -0.5f, 0.1f, pc);
 		pc.nextUp = HudButton("NextAntButton", hud, GUIButton.buttonType.nextUnit, 0.4f, -0.3f, pc);
 		pc.nextDown = HudButton("PrevAntButton", hud, GUIButton.buttonType.prevUnit, 0.3f, -0.3f, pc);
 		pc.guiAlphaItems = new[] { pc.lockButton, pc.teamButton, pc.nextUp, pc.nextDown };
@@ -388,6 +391,7 @@ public static partial class SceneList
 		pc.rightSide.AddComponent<Multiplatform>();
 		pc.iconBounds = Make("IconBounds", gui);
 		pc.iconBounds.AddComponent<MeshRenderer>();
+		PixelHud(pc);
 		pc.audioList = Make("AudioList", (Transform)null);
 		pc.fovTrans = Make("FOV", (Transform)null).transform;
 		return pc;

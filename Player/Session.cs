@@ -127,11 +127,13 @@ public class Session
 				write("No active object \"" + arg + "\" to tap.");
 				return;
 			}
-			// The camera drawn over the main one (the HUD's) when it shows the object, else the main camera.
+			// The camera drawn over the main one (the HUD's) when it shows the object, else the camera of
+			// the player whose ant it is (with two players, each on its half), else the main camera.
 			var main = Camera.main;
 			var cams = new List<Camera>(Camera.allCameras).FindAll(c => main == null || c.depth > main.depth);
 			cams.Sort((a, b) => b.depth.CompareTo(a.depth));
-			var cam = cams.Find(c => InView(c, go.transform.position)) ?? main;
+			var ant = go.GetComponent<AntController>();
+			var cam = cams.Find(c => InView(c, go.transform.position)) ?? (ant != null && ant.pC != null ? ant.pC.camera : main);
 			if (cam == null)
 			{
 				write("No camera to tap through.");

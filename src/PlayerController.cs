@@ -1550,8 +1550,8 @@ public class PlayerController : MonoBehaviour {
 						{
 							PlayerController sc = g.GetComponent<PlayerController>();
 							sc.HideWaitingForPlayer();
+							sc.theHud.SetActive(true);
 						}
-						theHud.SetActive(true);
 						gP.StartTheGame();
 					}
 				}
