@@ -328,12 +328,10 @@ public static partial class SceneList
 		pc.wire = prefabs.wire;
 
 		// The HUD, seen by the GUI camera well below the battlefield.
-		var root = Make("GUI", go);
-		pc.gui = root.transform;
-		// NGUI's root, which split screen turns: what is under it is laid out in pixels (PixelHud).
-		var gui = Make("GUIObj", root);
-		pc.guiObj = gui.transform;
-		var guiCamGo = At(Make("Camera_GUI", root), 0, 0, -1);
+		var gui = Make("GUI", go);
+		pc.gui = gui.transform;
+		pc.guiObj = Make("GUIObj", gui).transform;
+		var guiCamGo = At(Make("Camera_GUI", gui), 0, 0, -1);
 		guiCamGo.layer = UILayer;
 		var guiCam = guiCamGo.AddComponent<Camera>();
 		guiCam.orthographic = true;

@@ -23,7 +23,8 @@ public static partial class SceneList
 
 	/// <summary>
 	/// What two-player mode enlarges and moves in NGUI's pixels (StartGameGUI) pops in when shown; then
-	/// the GUI, placed in world units, is laid out in pixels under NGUI's root scaled to world units.
+	/// the GUI, placed in world units, goes under NGUI's root (GUIObj, which split screen turns) and is
+	/// laid out in pixels there, the root scaled to world units. The GUI camera stays outside it.
 	/// </summary>
 	static void PixelHud(PlayerController pc)
 	{
@@ -33,6 +34,8 @@ public static partial class SceneList
 		foreach (var go in pc.unitButtons.Concat(new[] { pc.unitTitlesGroup, pc.woodTrim, pc.lockButton, pc.teamButton, pc.pauseButton }))
 			go.AddComponent<PopIn>();
 		var root = pc.guiObj;
+		foreach (Transform t in pc.gui)
+			if (t != root && t != pc.guiCam.transform) t.SetParent(root, false);
 		foreach (Transform t in root.gameObject.GetComponentsInChildren(typeof(Transform), true))
 			if (t != root) t.localPosition /= HudPixel;
 		foreach (BoxCollider box in root.gameObject.GetComponentsInChildren(typeof(BoxCollider), true))
