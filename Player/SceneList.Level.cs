@@ -481,7 +481,19 @@ public static partial class SceneList
 	static void TutorialGuide()
 	{
 		var t = Make<Tutorial>("Tutorial");
-		t.texts = new[] { "", "", "", "", "", "", "Well fought, soldiers! The general joins you for the final push." };
-		t.buttonTexts = new[] { "OK", "OK", "OK", "OK", "OK", "OK", "OK" };
+		t.texts = new[] { "", "Good marching! Unlock your ant, and each tap on the ground moves the next soldier.",
+			"Soldiers fall in battle. When one is down, send a medic to bring him back.", "", "",
+			"The enemy squad is beaten. Your first real battle awaits!",
+			"Well fought, soldiers! The general joins you for the final push." };
+		t.buttonTexts = new[] { "OK", "Let me try", "Let me try", "OK", "OK", "To battle!", "OK" };
+		// The general's dialog: the typed text and the button that the scene wired to Tapped.
+		t.typeWriter = Label("DialogText", t.gameObject).gameObject;
+		t.typeWriter.AddComponent<TypewriterEffect>();
+		t.typeWriter.SetActive(false);
+		t.imageButton = Button("DialogButton", t.gameObject, t.gameObject, "Tapped").AddComponent<UIImageButton>();
+		t.buttonLabel = Label("DialogButtonLabel", t.imageButton.gameObject);
+		// The hint: a label and its arrow, shown where a step points.
+		t.interactiveObj = Make("Hint", t.gameObject);
+		t.interactiveLabel = Label("HintLabel", t.interactiveObj);
 	}
 }

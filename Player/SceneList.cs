@@ -16,6 +16,7 @@ public static partial class SceneList
 		{
 			var all = new System.Collections.Generic.List<string> { "JALRARA_SPlash_Movie", "Loading", "NewMenu", "TutorialScene" };
 			all.AddRange(levelNames);
+			all.Add("Menu");
 			return all.ToArray();
 		}
 	}
@@ -28,6 +29,7 @@ public static partial class SceneList
 			case "JALRARA_SPlash_Movie": return SplashMovie;
 			case "Loading": return Loading;
 			case "NewMenu": return NewMenu;
+			case "Menu": return OldMenu;
 			default: return IsLevel(name) ? Level : (Action)null;
 		}
 	}

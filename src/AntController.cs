@@ -4100,6 +4100,9 @@ public class AntController : MonoBehaviour {
 				if(attacker != null) {
 					killedBy = attacker;
 					attacker.KilledAnt();
+					if(attacker.pC != null) {
+						attacker.pC.ActivateKillCam(transform);
+					}
 				}
 				
 				if (dmgType == 3) {

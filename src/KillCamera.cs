@@ -30,8 +30,8 @@ public class KillCamera : MonoBehaviour {
 		if(killCam == true)
 		{
 			transform.position = targetTrans.position + new Vector3(2.5f,6,2.5f);
-			// Time.timeScale 0.1 slows the game tenfold for the kill cam; it is reset to 1 only
-			// when the kill cam finishes.
+			// Time.timeScale 0.1 slows the game tenfold for the kill cam; it is reset to 1 when
+			// the kill cam finishes or its "menu" button leaves.
 			Time.timeScale = 0.1f;
 		}
 		else
@@ -74,6 +74,7 @@ public class KillCamera : MonoBehaviour {
 	{
 		if (GUI.Button(new Rect(Screen.width * 0.4f, Screen.height - (Screen.height * 0.1f), Screen.width * 0.2f, Screen.height * 0.1f), "menu"))
 		{
+			Time.timeScale = 1;
 			Application.LoadLevel("Menu");
 		}
 		

@@ -40,12 +40,12 @@ public class LevelSelectButtons : MonoBehaviour {
 			star1.GetComponent<ScaleImage>().ScaleUp();
 		}
 		yield return new WaitForSeconds(.1f);
-		if(ConvertToES.GetInt(levelName + "_star_1") == 1){
+		if(ConvertToES.GetInt(levelName + "_star_2") == 1){
 			star2.SetActive(true);
 			star2.GetComponent<ScaleImage>().ScaleUp();
 		}
 		yield return new WaitForSeconds(.1f);
-		if(ConvertToES.GetInt(levelName + "_star_1") == 1){
+		if(ConvertToES.GetInt(levelName + "_star_3") == 1){
 			star3.SetActive(true);
 			star3.GetComponent<ScaleImage>().ScaleUp();
 		}	

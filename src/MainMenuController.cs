@@ -303,27 +303,27 @@ public class MainMenuController : MonoBehaviour {
 	/// Passing 0 only redraws the button. Any other value buys that many of the item.
 	/// </summary>
 	public void UpdateMedic(int num){
-		UpdateItemButton(num, medic, medicMax, medicPriceObj, medicUnlockObj, medicTotalObj, medicTotalsNums, medicPrices, medicPriceNums, medicComma, medicUnlockNums, medicUnlock);
+		UpdateItemButton(num, ref medic, medicMax, medicPriceObj, medicUnlockObj, medicTotalObj, medicTotalsNums, medicPrices, medicPriceNums, medicComma, medicUnlockNums, medicUnlock);
 	}
 	
 	public void UpdateDummy(int num){
-		UpdateItemButton(num, dummy, dummyMax, dummyPriceObj, dummyUnlockObj, dummyTotalObj, dummyTotalsNums, dummyPrices, dummyPriceNums, dummyComma, dummyUnlockNums, dummyUnlock);
+		UpdateItemButton(num, ref dummy, dummyMax, dummyPriceObj, dummyUnlockObj, dummyTotalObj, dummyTotalsNums, dummyPrices, dummyPriceNums, dummyComma, dummyUnlockNums, dummyUnlock);
 	}
 	
 	public void UpdateLandMine(int num){
-		UpdateItemButton(num, landMine, landMineMax, landMinePriceObj, landMineUnlockObj, landMineTotalObj, landMineTotalsNums, landMinePrices, landMinePriceNums, landMineComma, landMineUnlockNums, landMineUnlock);
+		UpdateItemButton(num, ref landMine, landMineMax, landMinePriceObj, landMineUnlockObj, landMineTotalObj, landMineTotalsNums, landMinePrices, landMinePriceNums, landMineComma, landMineUnlockNums, landMineUnlock);
 	}
 	
 	public void UpdateMech(int num){
-		UpdateItemButton(num, mech, mechMax, mechPriceObj, mechUnlockObj, mechTotalObj, mechTotalsNums, mechPrices, mechPriceNums, mechComma, mechUnlockNums, mechUnlock);
+		UpdateItemButton(num, ref mech, mechMax, mechPriceObj, mechUnlockObj, mechTotalObj, mechTotalsNums, mechPrices, mechPriceNums, mechComma, mechUnlockNums, mechUnlock);
 	}
 	
 	public void UpdateMag(int num){
-		UpdateItemButton(num, mag, magMax, magPriceObj, magUnlockObj, magTotalObj, magTotalsNums, magPrices, magPriceNums, magComma, magUnlockNums, magUnlock);
+		UpdateItemButton(num, ref mag, magMax, magPriceObj, magUnlockObj, magTotalObj, magTotalsNums, magPrices, magPriceNums, magComma, magUnlockNums, magUnlock);
 	}
 	
 	public void UpdateKama(int num){
-		UpdateItemButton(num, kama, kamaMax, kamaPriceObj, kamaUnlockObj, kamaTotalObj, kamaTotalsNums, kamaPrices, kamaPriceNums, kamaComma, kamaUnlockNums, kamaUnlock);
+		UpdateItemButton(num, ref kama, kamaMax, kamaPriceObj, kamaUnlockObj, kamaTotalObj, kamaTotalsNums, kamaPrices, kamaPriceNums, kamaComma, kamaUnlockNums, kamaUnlock);
 	}
 	
 	
@@ -332,7 +332,7 @@ public class MainMenuController : MonoBehaviour {
 	/// indexed by count minus 1, so itemNum must be at least 1 and prices needs itemMax entries. If
 	/// coins are below the current price, nothing changes or redraws.
 	/// </summary>
-	public void UpdateItemButton(int num, int itemNum, int itemMax, GameObject priceObj, GameObject unlockObj, GameObject totalObj, List<UISprite> tNums, List<int> prices, List<UISprite> priceNums, GameObject comma, List<UISprite> uNums, int unlock) {
+	public void UpdateItemButton(int num, ref int itemNum, int itemMax, GameObject priceObj, GameObject unlockObj, GameObject totalObj, List<UISprite> tNums, List<int> prices, List<UISprite> priceNums, GameObject comma, List<UISprite> uNums, int unlock) {
 		if(stars >= unlock) {
 			if(coins >= prices[itemNum-1]){
 				if(num != 0){

@@ -34,14 +34,14 @@ public class TempMenu : MonoBehaviour {
 		if(GUI.Button(new Rect(0,Screen.height *.8f,Screen.width * .2f, Screen.height * .1f),"ton")){
 		}
 		
-		// Play mode is saved as 1 for single player and 0 for split screen under the key
+		// Play mode is saved as 1 for single player and 2 for split screen under the key
 		// "SinglePlayer".
 		if(GUI.Button(new Rect(Screen.width *.2f,Screen.height *.1f,Screen.width * .3f, Screen.height * .1f),"single")){
 			ConvertToES.SetInt("SinglePlayer", 1);
 		}
 		
 		if(GUI.Button(new Rect(Screen.width *.2f,Screen.height *.2f,Screen.width * .3f, Screen.height * .1f),"split screen")){
-			ConvertToES.SetInt("SinglePlayer", 0);
+			ConvertToES.SetInt("SinglePlayer", 2);
 		}
 		
 		// Difficulty is saved as 1 to 4, from easy up to kama, under the key "Difficulty".

@@ -1,0 +1,96 @@
+using UnityEngine;
+using Xunit;
+
+public class TutorialAndKillCam
+{
+	static Tutorial Guide { get { return GameObject.Find("Tutorial").GetComponent<Tutorial>(); } }
+
+	static bool KillCamOn { get { return Object.FindObjectOfType(typeof(KillCamera)) != null; } }
+
+	[Fact]
+	public void TheTutorialRunsFromItsFirstStepToTheFirstLevel()
+	{
+		var play = new Play().ToBattle();
+		Assert.Equal("TutorialScene", Application.loadedLevelName);
+		play.Do("tap blue_Assault(Clone)_3", "wait 1", "tap 450 300", "wait 9", "tap 500 300", "wait 6", "click DialogButton", "wait 1");
+		Assert.Equal(Tutorial.StepWiseText.kStep2, Guide.currentStepText);
+		play.Do("tap LockButton", "wait 1", "tap 450 250", "wait 4", "tap 450 350", "wait 4", "tap 500 250", "wait 4", "tap 500 350", "wait 4",
+			"tap 550 300", "wait 4", "click DialogButton", "wait 1");
+		var fallen = Guide.currentAnt;
+		Assert.Equal(AntController.State.dead, fallen.currentState);
+		play.Do("tap ItemButton0", "wait 1", "tap " + fallen.name, "wait 24");
+		Assert.True(fallen.health > 0);
+		Assert.Equal(Tutorial.StepWiseText.kStep4, Guide.currentStepText);
+		play.Do("tap blue_Assault(Clone)_1", "wait 1", "tap red_Assault(Clone)_1", "wait 36");
+		Assert.Equal(Tutorial.StepWiseText.kStep5, Guide.currentStepText);
+		play.Do("tap TeamButton", "wait 1", "tap red_Assault(Clone)_2", "wait 24", "click DialogButton", "wait 4");
+		Assert.Equal("lvl01_picnic_rush", Application.loadedLevelName);
+		Assert.Equal(1, PlayerPrefs.GetInt("Tutorial"));
+	}
+
+	[Fact]
+	public void AKillShowsTheKillCameraThatEndsWithTimeRestoredAndItsMenuButtonOpensTheOldMenu()
+	{
+		var play = new Play("Tutorial", "1").ToBattle().Do("tap 568 320", "wait 2", "tap TeamButton", "wait 0.5", "tap red_Assault(Clone)_1");
+		var rig = GameObject.Find("Player_Camera");
+		for (int i = 0; i < 60 && !KillCamOn; i++) play.Do("wait 0.5");
+		play.Do("wait 0.1");
+		Assert.Equal(0.1f, Time.timeScale);
+		Assert.False(rig.activeSelf);
+		Assert.Contains(GUI.buttons, b => b.Key == "menu");
+		play.Do("wait 6");
+		Assert.False(KillCamOn);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.True(rig.activeSelf);
+		for (int i = 0; i < 60 && !KillCamOn; i++) play.Do("wait 0.5");
+		play.Do("wait 0.1", "tap 568 32", "wait 1");
+		Assert.Equal("Menu", Application.loadedLevelName);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	static MainMenuController OldMenu { get { return GameObject.Find("MenuController").GetComponent<MainMenuController>(); } }
+
+	/// <summary>A start whose code opens the old menu, as the kill camera's "menu" button does.</summary>
+	static Play InOldMenu(params string[] keys)
+	{
+		var play = new Play(keys);
+		Application.LoadLevel("Menu");
+		return play.Do("wait 1");
+	}
+
+	[Fact]
+	public void InTheOldMenuAPickedLevelLoadsWithTheSquadSaved()
+	{
+		var play = InOldMenu("lvl03_sidewalk_star_1", "1", "lvl03_sidewalk_star_2", "1");
+		var pin = GameObject.Find("Level_sidewalk").transform;
+		Assert.True(pin.Find("Star2").gameObject.activeSelf);
+		Assert.False(pin.Find("Star3").gameObject.activeSelf);
+		play.Do("tap Level_sidewalk", "wait 0.5");
+		Assert.Equal("lvl03_sidewalk", OldMenu.levelToLoad);
+		play.Do("click PlayButton", "wait 1");
+		Assert.Equal("lvl03_sidewalk", Application.loadedLevelName);
+		Assert.Equal(2, PlayerPrefs.GetInt("Ant_2"));
+		Assert.Equal("blue", PlayerPrefs.GetString("Player_Team"));
+	}
+
+	[Fact]
+	public void BuyingAnItemInTheOldMenuTakesItsPriceAndRaisesItsCount()
+	{
+		var play = InOldMenu("PlayerLoadedOnce", "13", "Player_Coins", "350", "Player_Stars", "9");
+		play.Do("click BuyMedic", "click BuyMedic");
+		Assert.Equal(3, OldMenu.medic);
+		Assert.Equal(50, OldMenu.coins);
+		play.Do("click BuyMedic");
+		Assert.Equal(3, OldMenu.medic);
+		Assert.Equal(50, OldMenu.coins);
+		Assert.Null(GameObject.Find("BuyMag"));
+	}
+
+	[Fact]
+	public void ATempMenuLevelButtonLoadsItsLevel()
+	{
+		// Where `show` lists its button "lvl02_muddy_tracks".
+		InOldMenu().Do("tap 681 544", "wait 1");
+		Assert.Equal("lvl02_muddy_tracks", Application.loadedLevelName);
+	}
+}
