@@ -89,8 +89,11 @@ public class TutorialAndKillCam
 	[Fact]
 	public void ATempMenuLevelButtonLoadsItsLevel()
 	{
-		// Where `show` lists its button "lvl02_muddy_tracks".
-		InOldMenu().Do("tap 681 544", "wait 1");
+		// Where `show` lists its buttons "split screen", "single" and "lvl02_muddy_tracks".
+		var play = InOldMenu().Do("tap 397 480");
+		Assert.Equal(2, PlayerPrefs.GetInt("SinglePlayer"));
+		play.Do("tap 397 544", "tap 681 544", "wait 1");
+		Assert.Equal(1, PlayerPrefs.GetInt("SinglePlayer"));
 		Assert.Equal("lvl02_muddy_tracks", Application.loadedLevelName);
 	}
 }
