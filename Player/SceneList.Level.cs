@@ -492,7 +492,7 @@ public static partial class SceneList
 		t.typeWriter.SetActive(false);
 		t.imageButton = Button("DialogButton", t.gameObject, t.gameObject, "Tapped").AddComponent<UIImageButton>();
 		t.buttonLabel = Label("DialogButtonLabel", t.imageButton.gameObject);
-		// The hint: a label and its arrow, shown where a step points.
+		// The hint: its label, shown where a step points.
 		t.interactiveObj = Make("Hint", t.gameObject);
 		t.interactiveLabel = Label("HintLabel", t.interactiveObj);
 	}
