@@ -17,6 +17,7 @@ public static partial class SceneList
 			var all = new System.Collections.Generic.List<string> { "JALRARA_SPlash_Movie", "Loading", "NewMenu", "TutorialScene" };
 			all.AddRange(levelNames);
 			all.AddRange(endingNames);
+			all.Add("Menu");
 			all.AddRange(new[] { "PrototypeBattle", "SplitScreenPrototype", "In-Game-Toolbar", "MovieTest" });
 			return all.ToArray();
 		}
@@ -31,6 +32,7 @@ public static partial class SceneList
 			case "JALRARA_SPlash_Movie": return SplashMovie;
 			case "Loading": return Loading;
 			case "NewMenu": return NewMenu;
+			case "Menu": return OldMenu;
 			case "PrototypeBattle": return PrototypeBattle;
 			case "SplitScreenPrototype": return SplitScreenPrototype;
 			case "In-Game-Toolbar": return InGameToolbar;
