@@ -61,9 +61,10 @@ public class TwoPlayers
 	{
 		var play = ToMatch(10).Do("tap 300 300", "tap 800 300", "wait 2", "tap TeamButton", "wait 0.5");
 		var gp = Game;
-		// Player 1's squad attacks each red ant in turn, tapped where player 1's camera shows it.
-		for (int round = 0; round < 12 && gp.team2Ants.Any(a => a.GetComponent<AntController>().health > 0); round++)
-			Tap(play, gp.player, gp.team2Ants.First(a => a.GetComponent<AntController>().health > 0).transform.position).Do("wait 4");
+		// Player 1's squad attacks each red ant in turn, tapped where player 1's camera shows it (not while
+		// a kill camera has the rig off).
+		for (int round = 0; round < 30 && gp.team2Ants.Any(a => a.GetComponent<AntController>().health > 0); round++)
+			(gp.player.gameObject.activeSelf ? Tap(play, gp.player, gp.team2Ants.First(a => a.GetComponent<AntController>().health > 0).transform.position) : play).Do("wait 4");
 		for (int i = 0; i < 8 && !gp.gameEnded; i++) play.Do("wait 5");
 		Assert.True(gp.gameEnded);
 		play.Do("wait 15");
