@@ -309,7 +309,10 @@ public static partial class SceneList
 		touch.EaseAzimuthCurve = Linear();
 		touch.EaseZoomCurve = Linear();
 		touch.EasePanCurve = Linear();
-		go.AddComponent<ZoomPinch>();
+		// Room to pan about the centre of play at this distance; a turn of the arrows is 4 x this each frame held.
+		touch.maxRadius = 70;
+		touch.rotateSpeed = 0.01f;
+		go.AddComponent<ZoomPinch>().cam = go.GetComponent<Camera>();
 		var pc = go.AddComponent<PlayerController>();
 		pc.gP = gp;
 		pc.tSU = camp;
@@ -358,6 +361,7 @@ public static partial class SceneList
 		pc.pauseButton = HudButton("PauseButton", gui, GUIButton.buttonType.pause_button, -0.6f, 0.3f, pc);
 		pc.arrowL = HudButton("ArrowLeft", hud, GUIButton.buttonType.arrowL, -0.45f, 0f, pc);
 		pc.arrowR = HudButton("ArrowRight", hud, GUIButton.buttonType.arrowR, 0.45f, 0f, pc);
+		pc.arrowL.tag = pc.arrowR.tag = "ArrowButton";
 		pc.map = HudButton("MapButton", hud, GUIButton.buttonType.map, -0.6f, 0.1f, pc);
 		pc.nextUp = HudButton("NextAntButton", hud, GUIButton.buttonType.nextUnit, 0.4f, -0.3f, pc);
 		pc.nextDown = HudButton("PrevAntButton", hud, GUIButton.buttonType.prevUnit, 0.3f, -0.3f, pc);

@@ -8,7 +8,7 @@ using UnityEngine;
 
 /// <summary>
 /// Plays the Unity player's part: loads the first scene of the scene list, runs frames, and turns the
-/// typed commands (click, tap, key, wait, show, quit) into input.
+/// typed commands (click, tap, key, drag, pinch, wait, show, quit) into input.
 /// </summary>
 public class Session
 {
@@ -50,10 +50,12 @@ public class Session
 			case "click": Click(arg); break;
 			case "tap": Tap(arg); break;
 			case "key": Input.Press(Input.ParseKey(arg)); RunInput(); break;
+			case "drag": Drag(Numbers(arg, 4)); break;
+			case "pinch": Pinch(Numbers(arg, 4)); break;
 			case "wait": Wait(float.Parse(arg, CultureInfo.InvariantCulture)); break;
 			case "show": write(Screen()); break;
 			case "quit": Quit(); break;
-			default: write("Unknown command: " + line.Trim() + " (click NAME, tap X Y, tap NAME, key K, wait S, show, quit)"); break;
+			default: write("Unknown command: " + line.Trim() + " (click NAME, tap X Y, tap NAME, key K, drag X1 Y1 X2 Y2 [S], pinch X Y D1 D2 [S], wait S, show, quit)"); break;
 		}
 		return !Stopped;
 	}
@@ -143,6 +145,33 @@ public class Session
 		RunInput();
 	}
 
+	/// <summary>At least n numbers, and an optional last one: the seconds a gesture takes (0.5 when not given).</summary>
+	static float[] Numbers(string arg, int n)
+	{
+		var parts = arg.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		if (parts.Length < n || parts.Length > n + 1) throw new ArgumentException("Expected " + n + " numbers and optional seconds: " + arg);
+		var numbers = parts.Select(p => float.Parse(p, CultureInfo.InvariantCulture)).ToList();
+		if (numbers.Count == n) numbers.Add(0.5f);
+		return numbers.ToArray();
+	}
+
+	static int Frames(float seconds) { return Mathf.Max(1, Mathf.RoundToInt(seconds / UnityEngine.Time.frameTime)); }
+
+	/// <summary>One finger pressed at X1,Y1, moved to X2,Y2 over S seconds, then lifted.</summary>
+	void Drag(float[] a)
+	{
+		Input.Move(new[] { new Vector2(a[0], a[1]) }, new[] { new Vector2(a[2], a[3]) }, Frames(a[4]));
+		RunInput();
+	}
+
+	/// <summary>Two fingers level about X,Y, D1 apart, moved to D2 apart over S seconds, then lifted.</summary>
+	void Pinch(float[] a)
+	{
+		Vector2 Finger(float side, float d) { return new Vector2(a[0] + side * d / 2, a[1]); }
+		Input.Move(new[] { Finger(-1, a[2]), Finger(1, a[2]) }, new[] { Finger(-1, a[3]), Finger(1, a[3]) }, Frames(a[4]));
+		RunInput();
+	}
+
 	static bool InView(Camera cam, Vector3 p)
 	{
 		var v = cam.WorldToViewportPoint(p);
@@ -185,6 +214,8 @@ public class Session
 				.Append(" health ").Append(Mathf.CeilToInt(ant.health)).Append('/').Append(Mathf.CeilToInt(ant.maxHealth))
 				.Append(' ').Append(ant.currentState).Append(ant.pC != null && ant.pC.myAnt == ant ? " (selected)" : "").Append('\n');
 		}
+		Cameras(sb);
+		Wires(sb);
 		foreach (var b in GUI.buttons)
 			sb.Append("  GUI button \"").Append(b.Key).Append("\": tap ")
 				.Append((int)(b.Value.x + b.Value.width / 2)).Append(' ')
@@ -196,6 +227,30 @@ public class Session
 		}
 		shownLog = Engine.log.Count;
 		return sb.ToString().TrimEnd('\n');
+	}
+
+	/// <summary>Each active player camera: where it is, how it is turned (Euler angles) and its zoom.</summary>
+	static void Cameras(StringBuilder sb)
+	{
+		foreach (var pc in (PlayerController[])UnityEngine.Object.FindObjectsOfType(typeof(PlayerController)))
+		{
+			var cam = pc.GetComponent<Camera>();
+			if (cam == null || !cam.enabled) continue;
+			sb.Append("  camera ").Append(pc.name).Append(" at ").Append(cam.transform.position).Append(" turned ").Append(cam.transform.eulerAngles)
+				.Append(cam.orthographic ? " size " + cam.orthographicSize.ToString("0.0", CultureInfo.InvariantCulture)
+					: " field of view " + cam.fieldOfView.ToString("0.0", CultureInfo.InvariantCulture)).Append('\n');
+		}
+	}
+
+	/// <summary>Each barbed wire: where it stands and the compass heading it faces (degrees from +z towards +x).</summary>
+	static void Wires(StringBuilder sb)
+	{
+		foreach (var wire in (Wire[])UnityEngine.Object.FindObjectsOfType(typeof(Wire)))
+		{
+			var p = wire.transform.position;
+			sb.Append("  ").Append(wire.name).Append(": wire at ").Append((int)p.x).Append(' ').Append((int)p.z)
+				.Append(" facing ").Append(Mathf.RoundToInt(wire.transform.eulerAngles.y)).Append('\n');
+		}
 	}
 
 	static bool InCounter(Transform t)

@@ -1,5 +1,6 @@
 // Stand-in for the Unity 4 engine's Input: touches, the mouse and keys, fed frame by frame from
-// the start's typed commands (a tap is a touch and a mouse click; a key is held for one frame).
+// the start's typed commands (a tap is a touch and a mouse click; a drag or a pinch moves fingers
+// over frames, the mouse following the first; a key is held for one frame).
 using System;
 using System.Collections.Generic;
 
@@ -53,6 +54,25 @@ namespace UnityEngine
 			up.touches.Add(new Touch { fingerId = 0, position = position, phase = TouchPhase.Ended, tapCount = 1 });
 			queued.Enqueue(down);
 			queued.Enqueue(up);
+		}
+
+		/// <summary>Fingers pressed at from[i], moved to to[i] in the given frames (each with its deltaPosition),
+		/// then lifted; the mouse follows the first finger.</summary>
+		public static void Move(Vector2[] from, Vector2[] to, int frames)
+		{
+			for (int f = 0; f <= frames + 1; f++)
+			{
+				var phase = f == 0 ? TouchPhase.Began : f > frames ? TouchPhase.Ended : TouchPhase.Moved;
+				var input = new FrameInput { mouseDown = f == 0, mouseHeld = f <= frames, mouseUp = f > frames };
+				for (int i = 0; i < from.Length; i++)
+				{
+					Vector2 at = Vector3.Lerp(from[i], to[i], Mathf.Min(f, frames) / (float)frames);
+					var delta = phase == TouchPhase.Moved ? (to[i] - from[i]) * (1f / frames) : Vector2.zero;
+					input.touches.Add(new Touch { fingerId = i, position = at, deltaPosition = delta, phase = phase, tapCount = 1 });
+				}
+				input.mouse = input.touches[0].position;
+				queued.Enqueue(input);
+			}
 		}
 
 		/// <summary>A key held for one frame.</summary>
