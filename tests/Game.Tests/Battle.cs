@@ -86,7 +86,8 @@ public class Battle
 		Assert.Equal(-1, PlayerPrefs.GetInt("Level_state_2_EASY"));
 		Assert.True(PlayerPrefs.GetInt("Player_Coins") > 0);
 
-		new Play("Tutorial", "1").ToBattle().Do("tap 568 200", "wait 240");
+		// The tap that starts the match also sends the first ant to that spot.
+		new Play("Tutorial", "1").ToBattle().TapAt(new Vector3(-12.4f, 0, -0.5f)).Do("wait 240");
 		Assert.Equal("NewMenu", Application.loadedLevelName);
 		Assert.Equal("LOST", Play.Menu.results);
 		Assert.True(Play.Menu.EndMenu.GetComponent<EndMenu>().loseStats.activeSelf);
