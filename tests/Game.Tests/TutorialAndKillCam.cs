@@ -12,10 +12,13 @@ public class TutorialAndKillCam
 	{
 		var play = new Play().ToBattle();
 		Assert.Equal("TutorialScene", Application.loadedLevelName);
-		play.Do("tap blue_Assault(Clone)_3", "wait 1", "tap 450 300", "wait 9", "tap 500 300", "wait 6", "click DialogButton", "wait 1");
+		play.Do("tap blue_Assault(Clone)_3", "wait 1").TapAt(new Vector3(-3.7f, 0, 7.6f)).Do("wait 9")
+			.TapAt(new Vector3(-3.1f, 0, 4.2f)).Do("wait 6", "click DialogButton", "wait 1");
 		Assert.Equal(Tutorial.StepWiseText.kStep2, Guide.currentStepText);
-		play.Do("tap LockButton", "wait 1", "tap 450 250", "wait 4", "tap 450 350", "wait 4", "tap 500 250", "wait 4", "tap 500 350", "wait 4",
-			"tap 550 300", "wait 4", "click DialogButton", "wait 1");
+		play.Do("tap LockButton", "wait 1");
+		foreach (var to in new[] { new Vector3(-8.3f, 0, 5.9f), new Vector3(1.9f, 0, 9.7f), new Vector3(-7.7f, 0, 2.8f), new Vector3(2.7f, 0, 5.9f), new Vector3(-2.4f, 0, 0.8f) })
+			play.TapAt(to).Do("wait 4");
+		play.Do("click DialogButton", "wait 1");
 		var fallen = Guide.currentAnt;
 		Assert.Equal(AntController.State.dead, fallen.currentState);
 		play.Do("tap ItemButton0", "wait 1", "tap " + fallen.name, "wait 24");
@@ -31,7 +34,7 @@ public class TutorialAndKillCam
 	[Fact]
 	public void AKillShowsTheKillCameraThatEndsWithTimeRestoredAndItsMenuButtonOpensTheOldMenu()
 	{
-		var play = new Play("Tutorial", "1").ToBattle().Do("tap 568 320", "wait 2", "tap TeamButton", "wait 0.5", "tap red_Assault(Clone)_1");
+		var play = new Play("Tutorial", "1").ToBattle().TapAt(Vector3.zero).Do("wait 2", "tap TeamButton", "wait 0.5", "tap red_Assault(Clone)_1");
 		var rig = GameObject.Find("Player_Camera");
 		for (int i = 0; i < 60 && !KillCamOn; i++) play.Do("wait 0.5");
 		play.Do("wait 0.1");
