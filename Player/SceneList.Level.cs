@@ -101,6 +101,8 @@ public static partial class SceneList
 		gp.aiPlayer = ai;
 
 		gp.endCam = EndCamera(player);
+		Beetles(gp);
+		FightCam(player);
 		TutorialGuide();
 	}
 

@@ -185,6 +185,9 @@ public class Session
 				.Append(" health ").Append(Mathf.CeilToInt(ant.health)).Append('/').Append(Mathf.CeilToInt(ant.maxHealth))
 				.Append(' ').Append(ant.currentState).Append(ant.pC != null && ant.pC.myAnt == ant ? " (selected)" : "").Append('\n');
 		}
+		foreach (var b in (Beetle[])UnityEngine.Object.FindObjectsOfType(typeof(Beetle)))
+			sb.Append("  ").Append(b.name).Append(": beetle at ").Append((int)b.transform.position.x).Append(' ').Append((int)b.transform.position.z)
+				.Append(" health ").Append(Mathf.CeilToInt(b.health)).Append('/').Append(Mathf.CeilToInt(b.maxHealth)).Append(' ').Append(b.curState).Append('\n');
 		foreach (var b in GUI.buttons)
 			sb.Append("  GUI button \"").Append(b.Key).Append("\": tap ")
 				.Append((int)(b.Value.x + b.Value.width / 2)).Append(' ')

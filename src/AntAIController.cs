@@ -776,6 +776,8 @@ public class AntAIController : MonoBehaviour {
 	}
 	
 	public void Attack(){		
+		if (canFight && myAnt.myTarget != null)
+			StartFight(myAnt.myTarget);
 		if (!canCheapAttack) {
 			SeekAndDestroy();
 		}

@@ -966,10 +966,10 @@ public class AntController : MonoBehaviour {
 					}
 				}
 			}
-			// The nav agent only keeps moving in move and pursue states. In every other state it
-			// is stopped each frame, so a path left from an earlier order cannot drag the ant
-			// along.
-			if(currentState != State.move && currentState != State.pursue && currentState != State.pursueDummy && currentState != State.pursueLandMine  && currentState != State.pursueBeetle && navAgent != null && navAgent.enabled) {
+			// The nav agent only keeps moving in move, pursue and fight move states. In every other
+			// state it is stopped each frame, so a path left from an earlier order cannot drag the
+			// ant along.
+			if(currentState != State.move && currentState != State.pursue && currentState != State.pursueDummy && currentState != State.pursueLandMine  && currentState != State.pursueBeetle && currentState != State.fightMove && navAgent != null && navAgent.enabled) {
 				navAgent.Stop();
 			}
 			if(antType == 0) {
@@ -2550,7 +2550,8 @@ public class AntController : MonoBehaviour {
 	private AntController fightTarget;
 	
 	public void StartFightMode() {
-		pC.StartFight(this,fightTarget);
+		// A computer ant has no player of its own: the player of the ant it fights sets the fight up.
+		(pC != null ? pC : fightTarget.pC).StartFight(this,fightTarget);
 	}
 	
 	public void Pursue(AntController a) {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
@@ -52,6 +53,11 @@ public class GamePlay : MonoBehaviour {
 	public AudioSource music;
 
 	public int beetlesDied;
+	// The level's beetles: each one that dies brings a new one out of a hill at one of their waypoints.
+	public BeetleSpawner beetleSpawner;
+	public GameObject beetleHill;
+	public List<Transform> beetlePoints = new List<Transform>();
+	public int beetlesMade;
 	public int pickUpsGone;
 
 	void Awake () {
@@ -171,6 +177,20 @@ public class GamePlay : MonoBehaviour {
 
 	public void BeetleDied () {
 		beetlesDied++;
+		if (beetleSpawner.itemBeetlesAvai.Count > 0)
+			StartCoroutine(NewBeetle(beetlesMade++));
+	}
+
+	/// <summary>
+	/// The hill rises for 1.5 s, then the beetle of an unlocked item comes out of it.
+	/// </summary>
+	IEnumerator NewBeetle (int index) {
+		Vector3 at = beetlePoints[Random.Range(0, beetlePoints.Count)].position;
+		Instantiate(beetleHill, at, Quaternion.identity);
+		yield return new WaitForSeconds(1.5f);
+		Beetle b = (Instantiate(beetleSpawner.BeetleToSpawn(), at, Quaternion.identity) as GameObject).GetComponent<Beetle>();
+		b.pos = beetlePoints;
+		b.index = index;
 	}
 
 	public void PickUpGone (ItemPickUp.item i) {

@@ -89,6 +89,7 @@ public class PlayerController : MonoBehaviour {
 	public GameObject killCam;
 	public bool killCamOn;
 	public bool fightCamOn = false;
+	public GameObject fightZone;
 
 	public GameObject unitTitlesGroup;
 	public GameObject unitTitle;
@@ -2757,8 +2758,21 @@ public class PlayerController : MonoBehaviour {
 		}
 		Destroy(marker);
 	}
+	/// <summary>
+	/// A fight zone between the two ants: this player's ant goes to its first fight point, the
+	/// other ant to the second, and the "Fight Cam" runs the fight.
+	/// </summary>
 	public void StartFight (AntController myAnt, AntController tarAnt)
 	{
+		AntController a1 = myAnt.pC == this ? myAnt : tarAnt;
+		AntController a2 = a1 == myAnt ? tarAnt : myAnt;
+		GameObject go = Instantiate(fightZone, (a1.transform.position + a2.transform.position) * 0.5f, Quaternion.LookRotation(a2.transform.position - a1.transform.position)) as GameObject;
+		FightZone fz = go.GetComponent<FightZone>();
+		fz.fc = GameObject.Find("Fight Cam").GetComponent<FightController>();
+		fz.cam = fz.fc.camera;
+		fz.mCam = camera;
+		fz.a1 = a1;
+		fz.a2 = a2;
 	}
 
 	/// <summary>

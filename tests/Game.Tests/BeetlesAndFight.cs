@@ -1,0 +1,54 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class BeetlesAndFight
+{
+	[Fact]
+	public void AKilledBeetleDropsItsItemForTheAntThatFetchesItAndANewBeetleComes()
+	{
+		var play = new Play("Tutorial", "1").ToItems().Do("click ItemAddButton");
+		// Only the barbed wire's beetle may come next.
+		for (int i = 0; i < 10; i++) PlayerPrefs.SetInt(SceneList.itemClassNames[i] + "_" + i + "_LK", i == 3 ? 0 : 1);
+		PlayerPrefs.SetInt("Assault_0_LV", 10);
+		play.Do("click LaunchButton", "wait 10", "tap 568 200", "wait 2", "tap TeamButton", "wait 0.5");
+		var pc = GameObject.Find("Game_Play").GetComponent<GamePlay>().player;
+		int medics = pc.medicNum;
+		play.Do("tap Beetle_Medic", "wait 3");
+		Assert.Null(GameObject.Find("Beetle_Medic"));
+		Assert.Equal(medics, pc.medicNum);
+		play.Do("tap ItemCoin_Medic(Clone)", "wait 4");
+		Assert.Null(GameObject.Find("ItemCoin_Medic(Clone)"));
+		Assert.Equal(medics + 1, pc.medicNum);
+		var beetle = GameObject.Find("Beetle_Barbwire(Clone)").GetComponent<Beetle>();
+		Assert.Equal(2, beetle.index);
+		Assert.Same(GameObject.Find("Game_Play").GetComponent<GamePlay>().beetlePoints, beetle.pos);
+	}
+
+	[Fact]
+	public void AComputerAntStartsACloseFightThatIsFoughtToItsEnd()
+	{
+		var play = new Play("Tutorial", "1").ToBattle(10).Do("tap 568 200", "wait 2", "tap blue_Assault(Clone)_3", "tap red_Assault(Clone)_1");
+		// The first computer ant that engages starts a fight, and only that one.
+		var ai = Object.FindObjectsOfType(typeof(AntController)).Cast<AntController>().Where(a => a.aiCont).ToList();
+		ai.ForEach(a => a.aiCon.fightChance = 100);
+		for (int i = 0; i < 100 && !ai.Any(a => a.fightMode); i++) play.Do("wait 0.2");
+		ai.ForEach(a => a.aiCon.fightChance = 0);
+		FightZone zone = null;
+		for (int i = 0; i < 10 && (zone = (FightZone)Object.FindObjectOfType(typeof(FightZone))) == null; i++) play.Do("wait 0.2");
+		AntController mine = zone.a1, theirs = zone.a2;
+		Assert.True(mine.pC != null && theirs.aiCont);
+		for (int i = 0; i < 8 && !(zone.a1Start && zone.a2Start); i++) play.Do("wait 0.5");
+		Assert.False(mine.gameObject.activeSelf || theirs.gameObject.activeSelf);
+		var fight = GUI.buttons.Single(b => b.Key == "Fight").Value;
+		play.Do("tap " + (int)(fight.x + fight.width / 2) + " " + (int)(Screen.height - fight.y - fight.height / 2), "wait 2");
+		Assert.True(zone.fc.camera.enabled);
+		for (int i = 0; i < 13; i++) play.Do("tap FightPunch", "wait 0.5");
+		play.Do("wait 4");
+		Assert.True(zone == null);
+		Assert.True(mine.gameObject.activeSelf && mine.health > 0);
+		Assert.False(theirs.gameObject.activeSelf || theirs.canRevive);
+		Assert.Equal(0, theirs.health);
+		Assert.NotNull(Camera.main);
+	}
+}
