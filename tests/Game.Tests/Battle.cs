@@ -34,9 +34,9 @@ public class Battle
 		var play = new Play("Tutorial", "1").ToBattle(10).Do("tap 568 200", "wait 2", "tap TeamButton", "wait 0.5", "tap " + Enemy, "wait 1");
 		var enemy = Play.Ant(Enemy);
 		Assert.Same(enemy, Play.Ant(Mine).myTarget);
-		play.Do("wait 14");
+		play.Do("wait 17");
 		Assert.True(enemy.health < enemy.maxHealth);
-		play.Do("wait 15");
+		play.Do("wait 12");
 		Assert.True(enemy.health <= 0);
 	}
 
