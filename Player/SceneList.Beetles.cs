@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// A battle's beetles and its close-quarters fight: the beetles roaming their waypoints, the spawner's
 /// beetle of each item, the hill a new beetle comes out of, the fight zone, and the "Fight Cam" with its
-/// fight ants, bars and buttons, far off the battlefield.
+/// fight ants, bars and buttons.
 /// </summary>
 public static partial class SceneList
 {
@@ -61,7 +61,7 @@ public static partial class SceneList
 		return go;
 	}
 
-	/// <summary>The "Fight Cam": its camera is off until a fight is fought on screen.</summary>
+	/// <summary>The fight zone, and the "Fight Cam": its camera is off until a fight is fought on screen.</summary>
 	static void FightCam(PlayerController pc)
 	{
 		pc.fightZone = Engine.Prefab(Make("FightZone", (Transform)null));
@@ -70,16 +70,17 @@ public static partial class SceneList
 		fz.fightPoint2 = At(Make("FightPoint2", pc.fightZone), 0, 0, 1.2f);
 		fz.fightCloud = Make("FightCloud", pc.fightZone).AddComponent<ParticleSystem>();
 
-		var go = At(Make("Fight Cam", (Transform)null), 500, 1, -4);
+		// Its arena lies off the field's near edge: a computer ant that wins comes back from there.
+		var go = At(Make("Fight Cam", (Transform)null), 0, 1, -36);
 		var cam = go.AddComponent<Camera>();
 		cam.fieldOfView = 60;
 		// Drawn over the battle's HUD while a fight is on.
 		cam.depth = 2;
 		cam.enabled = false;
 		var fc = go.AddComponent<FightController>();
-		fc.antPoint1 = At(Make("AntPoint1", (Transform)null), 499, 0, 0).transform;
+		fc.antPoint1 = At(Make("AntPoint1", (Transform)null), -1, 0, -32).transform;
 		fc.antPoint1.rotation = Quaternion.Euler(0, 90, 0);
-		fc.antPoint2 = At(Make("AntPoint2", (Transform)null), 501, 0, 0).transform;
+		fc.antPoint2 = At(Make("AntPoint2", (Transform)null), 1, 0, -32).transform;
 		fc.antPoint2.rotation = Quaternion.Euler(0, -90, 0);
 		// By ant type: the fighters, their portraits and names on the left (the player's) and the right.
 		for (int t = 0; t < 13; t++)

@@ -776,7 +776,8 @@ public class AntAIController : MonoBehaviour {
 	}
 	
 	public void Attack(){		
-		if (canFight && myAnt.myTarget != null)
+		// One fight at a time: the level has one fight camera.
+		if (canFight && myAnt.myTarget != null && FindObjectOfType(typeof(FightZone)) == null)
 			StartFight(myAnt.myTarget);
 		if (!canCheapAttack) {
 			SeekAndDestroy();

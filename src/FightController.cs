@@ -77,8 +77,8 @@ public class FightController : MonoBehaviour {
         pcam = c;
         pcControlled = pCon;
         // Falls back to the zone's two ants when the zone has not yet filled these in, for example
-        // when the timer ran out before both arrived.
-        if (pcStartAnt == null || aiStartAnt == null) {
+        // when the timer ran out before both arrived (those of an earlier fight may still be here).
+        if (!fz.a1Start || !fz.a2Start) {
             pcStartAnt = fz.a1;
             aiStartAnt = fz.a2;
         }
@@ -168,6 +168,9 @@ public class FightController : MonoBehaviour {
 
             pcStartAnt.fightMode = false;
             aiStartAnt.fightMode = false;
+            // Out of the zone, or Arrived below would take them back into it.
+            pcStartAnt.fightCon = null;
+            aiStartAnt.fightCon = null;
 
             pcStartAnt.currentState = AntController.State.idle;
             aiStartAnt.currentState = AntController.State.idle;

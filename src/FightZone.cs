@@ -71,6 +71,8 @@ public class FightZone : MonoBehaviour {
                 fightStarted = true;
                 fightCloud.Stop();
                 fc.StartFight(false, mCam);
+                // Settled at once: the zone goes, as after a fight fought on screen.
+                Destroy(gameObject);
             }
         }
 	}

@@ -50,5 +50,17 @@ public class BeetlesAndFight
 		Assert.False(theirs.gameObject.activeSelf || theirs.canRevive);
 		Assert.Equal(0, theirs.health);
 		Assert.NotNull(Camera.main);
+
+		// The next fight, left alone, is settled when its zone's time runs out: both ants come back for good.
+		ai.ForEach(a => a.aiCon.fightChance = 100);
+		for (int i = 0; i < 50 && (zone = (FightZone)Object.FindObjectOfType(typeof(FightZone))) == null; i++) play.Do("wait 0.2");
+		ai.ForEach(a => a.aiCon.fightChance = 0);
+		mine = zone.a1;
+		theirs = zone.a2;
+		play.Do("wait 12");
+		Assert.True(zone == null);
+		Assert.True(mine.gameObject.activeSelf && theirs.gameObject.activeSelf);
+		Assert.DoesNotContain(mine.currentState, new[] { AntController.State.fight, AntController.State.fightMove });
+		Assert.DoesNotContain(theirs.currentState, new[] { AntController.State.fight, AntController.State.fightMove });
 	}
 }
