@@ -78,6 +78,7 @@ public class Coin : MonoBehaviour
 		}
 		taken = true;
 		ant.pC.AddItem(item);
+		ant.pC.SetItemNums();
 		ant.PickedUpItem();
 		Destroy(gameObject);
 	}
