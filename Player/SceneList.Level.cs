@@ -55,7 +55,7 @@ public static partial class SceneList
 			animation.AddClip(new AnimationClip { name = n, length = 1f }, n);
 	}
 
-	static void Level()
+	static void Level(string name)
 	{
 		LayerMask.names[19] = "Blue_Icon";
 		LayerMask.names[20] = "Red_Icon";
@@ -103,6 +103,9 @@ public static partial class SceneList
 		gp.aiPlayer = ai;
 
 		gp.endCam = EndCamera(player);
+		// The tutorial's lesson has no beetles roaming through it.
+		if (name != "TutorialScene") Beetles(gp);
+		FightCam(player);
 		TutorialGuide();
 	}
 

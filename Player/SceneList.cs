@@ -37,7 +37,7 @@ public static partial class SceneList
 			case "SplitScreenPrototype": return SplitScreenPrototype;
 			case "In-Game-Toolbar": return InGameToolbar;
 			case "MovieTest": return MovieTest;
-			default: return IsLevel(name) ? Level : (Action)null;
+			default: return IsLevel(name) ? () => Level(name) : (Action)null;
 		}
 	}
 

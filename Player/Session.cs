@@ -247,6 +247,9 @@ public class Session
 			sb.Append("  ").Append(e.name).Append(": enemy at ").Append(Ground(e.transform.position)).Append(' ').Append(e.state).Append('\n');
 		Cameras(sb);
 		Wires(sb);
+		foreach (var b in (Beetle[])UnityEngine.Object.FindObjectsOfType(typeof(Beetle)))
+			sb.Append("  ").Append(b.name).Append(": beetle at ").Append((int)b.transform.position.x).Append(' ').Append((int)b.transform.position.z)
+				.Append(" health ").Append(Mathf.CeilToInt(b.health)).Append('/').Append(Mathf.CeilToInt(b.maxHealth)).Append(' ').Append(b.curState).Append('\n');
 		foreach (var b in GUI.buttons)
 			sb.Append("  GUI button \"").Append(b.Key).Append("\": tap ")
 				.Append((int)(b.Value.x + b.Value.width / 2)).Append(' ')

@@ -776,6 +776,9 @@ public class AntAIController : MonoBehaviour {
 	}
 	
 	public void Attack(){		
+		// One fight at a time: the level has one fight camera.
+		if (canFight && myAnt.myTarget != null && FindObjectOfType(typeof(FightZone)) == null)
+			StartFight(myAnt.myTarget);
 		if (!canCheapAttack) {
 			SeekAndDestroy();
 		}

@@ -31,12 +31,12 @@ public class Battle
 	[Fact]
 	public void AnOrderedAttackHurtsTheTargetUntilItFalls()
 	{
-		var play = new Play("Tutorial", "1").ToBattle(10).Do("tap 568 200", "wait 2", "tap TeamButton", "wait 0.5", "tap " + Enemy, "wait 1");
+		var play = new Play("Tutorial", "1").ToBattle(10).StartMatch().Do("wait 2", "tap TeamButton", "wait 0.5", "tap " + Enemy, "wait 1");
 		var enemy = Play.Ant(Enemy);
 		Assert.Same(enemy, Play.Ant(Mine).myTarget);
-		play.Do("wait 14");
+		for (int i = 0; i < 60 && enemy.health >= enemy.maxHealth; i++) play.Do("wait 0.5");
 		Assert.True(enemy.health < enemy.maxHealth);
-		play.Do("wait 15");
+		for (int i = 0; i < 60 && enemy.health > 0; i++) play.Do("wait 0.5");
 		Assert.True(enemy.health <= 0);
 	}
 
@@ -87,7 +87,7 @@ public class Battle
 		Assert.True(PlayerPrefs.GetInt("Player_Coins") > 0);
 
 		// The tap that starts the match also sends the first ant to that spot.
-		new Play("Tutorial", "1").ToBattle().TapAt(new Vector3(-12.4f, 0, -0.5f)).Do("wait 240");
+		new Play("Tutorial", "1").ToBattle().StartMatch().Do("wait 240");
 		Assert.Equal("NewMenu", Application.loadedLevelName);
 		Assert.Equal("LOST", Play.Menu.results);
 		Assert.True(Play.Menu.EndMenu.GetComponent<EndMenu>().loseStats.activeSelf);

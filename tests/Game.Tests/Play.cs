@@ -59,6 +59,9 @@ public class Play
 		return Do("tap " + ((int)p.x) + " " + ((int)p.y));
 	}
 
+	/// <summary>The tap that starts a match; it also sends the first ant to that ground point, near the middle.</summary>
+	public Play StartMatch() { return TapAt(new Vector3(-12.4f, 0, -0.5f)); }
+
 	public static AntController Ant(string name) { return GameObject.Find(name).GetComponent<AntController>(); }
 
 	/// <summary>The keys a finished battle of level 1 leaves for the menu.</summary>
