@@ -688,7 +688,7 @@ public class FloatingIcon : MonoBehaviour
 
             if (myCont.mechSelected && !myAnt.medicComing && myAnt.currentState == AntController.State.dead)
             {
-                if (myCont.medicTimer >= myCont.medicTimerTotal)
+                if (myCont.mechTimer >= myCont.mechTimerTotal)
                 {
                     if (myAnt.antType == 1 || myAnt.antType == 9 || myAnt.antType == 12)
                     {
@@ -700,8 +700,7 @@ public class FloatingIcon : MonoBehaviour
                             myAnt.unitIcons[0].MedicComing();
                             myAnt.selectedTimer = 0.2f;
                             myCont.nextMech.GetComponent<MechScript>().SetTarget(myAnt);
-                            // The mechanic branch checks medicTimer but resets mechTimer. It
-                            // returns so the tap is not also handled as a selection.
+                            // It returns so the tap is not also handled as a selection.
                             myCont.mechTimer = 0;
                             myCont.SpawnMech();
                             myCont.TurnOffHold();

@@ -2395,7 +2395,7 @@ public class PlayerController : MonoBehaviour {
 										TurnOffHold();
 										return;
 									}
-									else if (waterSelected && enoughItems)
+									else if (waterSelected && water)
 									{
 										hitTransform.gameObject.GetComponent<AntController>().WaterMine();
 										mineSelected = false;
@@ -2452,7 +2452,7 @@ public class PlayerController : MonoBehaviour {
 											mineSelected = false;
 											TurnOffHold();
 										}
-										else if (waterSelected && enoughItems)
+										else if (waterSelected && water)
 										{
 											myAnt.WaterMine();													
 											mineSelected = false;
@@ -2574,7 +2574,6 @@ public class PlayerController : MonoBehaviour {
 											// kamikaze charge.
 											myAnt.willKama = true;
 											kamaSelected = false;
-											kamaNum --;
 											kamaTimer = 0;
 											TurnOffHold();
 											myAnt.Move(hitTransform.position, true);

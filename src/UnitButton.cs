@@ -370,7 +370,7 @@ public class UnitButton : MonoBehaviour {
 				}
 				// Mechanics handle only types 1, 9 and 12, under the same dead and flag
 				// conditions.
-				if(myCont.mechSelected && !myUnit.medicComing && myUnit.currentState == AntController.State.dead && myCont.medicTimer >= myCont.medicTimerTotal ){
+				if(myCont.mechSelected && !myUnit.medicComing && myUnit.currentState == AntController.State.dead && myCont.mechTimer >= myCont.mechTimerTotal ){
 					if(myUnit.antType == 1 || myUnit.antType == 9 || myUnit.antType == 12){
 						if(!myCont.gP.MyFlagCapped(myCont.teamNumber,myCont.teamColor)){
 							bOn=true;
