@@ -13,7 +13,7 @@ public static partial class SceneList
 	const int GroundLayer = 13, AntLayer = 11, UILayer = 5;
 
 	// Per class (the "Ant_" key order): the ant type its icons and animations go by, and its attack.
-	static readonly int[] antTypes = { 0, 7, 2, 3, 4, 5, 6, 12, 8, 11, 10, 1, 9 };
+	static readonly int[] antTypes = { 6, 7, 2, 3, 4, 5, 0, 1, 8, 11, 10, 12, 9 };
 	static readonly AntController.Attacks[] antAttacks = {
 		AntController.Attacks.bullet, AntController.Attacks.shotGun, AntController.Attacks.grenade, AntController.Attacks.alternating,
 		AntController.Attacks.sniper, AntController.Attacks.rocket, AntController.Attacks.flame, AntController.Attacks.bullet,
@@ -55,7 +55,7 @@ public static partial class SceneList
 			animation.AddClip(new AnimationClip { name = n, length = 1f }, n);
 	}
 
-	static void Level()
+	static void Level(string name)
 	{
 		LayerMask.names[19] = "Blue_Icon";
 		LayerMask.names[20] = "Red_Icon";
@@ -102,6 +102,7 @@ public static partial class SceneList
 
 		gp.endCam = EndCamera(player);
 		TutorialGuide();
+		LevelItems(name, gp, prefabs);
 	}
 
 	/// <summary>A camp: five spawn points, the support spawn and waiting spots, and its flags.</summary>
@@ -146,7 +147,7 @@ public static partial class SceneList
 	}
 
 	/// <summary>The prefabs a battle instantiates (made once for the scene, kept out of it).</summary>
-	class BattlePrefabs
+	partial class BattlePrefabs
 	{
 		public readonly GameObject[] blueAnts = new GameObject[13], redAnts = new GameObject[13];
 		public readonly GameObject[] medics = new GameObject[2], mechs = new GameObject[2];
@@ -229,6 +230,7 @@ public static partial class SceneList
 			killCam = Engine.Prefab(Make("KillCam", (Transform)null));
 			killCam.AddComponent<Camera>().enabled = false;
 			killCam.AddComponent<KillCamera>();
+			ItemParts();
 		}
 
 		/// <summary>A medic or mechanic: it walks, and plays the clips its script names.</summary>

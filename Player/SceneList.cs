@@ -28,7 +28,7 @@ public static partial class SceneList
 			case "JALRARA_SPlash_Movie": return SplashMovie;
 			case "Loading": return Loading;
 			case "NewMenu": return NewMenu;
-			default: return IsLevel(name) ? Level : (Action)null;
+			default: return IsLevel(name) ? () => Level(name) : (Action)null;
 		}
 	}
 

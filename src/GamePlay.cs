@@ -43,6 +43,10 @@ public class GamePlay : MonoBehaviour {
 	public List<Transform> blue_DefencePoints = new List<Transform>();
 	public List<Transform> red_DefencePoints = new List<Transform>();
 	public List<AnimationTrigger> at = new List<AnimationTrigger>();
+	// The level's health pick-ups grow back on their points a while after one is taken.
+	public GameObject healthPickUp;
+	public List<Transform> pickUpPoints = new List<Transform>();
+	public float pickUpTime = 10f;
 
 	// The level's controllers: team 1 is always the player; team 2 the computer or a second player.
 	public PlayerController player;
@@ -175,6 +179,24 @@ public class GamePlay : MonoBehaviour {
 
 	public void PickUpGone (ItemPickUp.item i) {
 		pickUpsGone++;
+		Invoke("BringPickUp", pickUpTime);
+	}
+
+	/// <summary>
+	/// A new health pick-up on the first point that has none.
+	/// </summary>
+	void BringPickUp () {
+		ItemPickUp[] left = FindObjectsOfType(typeof(ItemPickUp)) as ItemPickUp[];
+		foreach (Transform p in pickUpPoints) {
+			bool free = true;
+			foreach (ItemPickUp u in left)
+				if (Vector3.Distance(u.transform.position, p.position) < 1f)
+					free = false;
+			if (free) {
+				Instantiate(healthPickUp, p.position, p.rotation);
+				return;
+			}
+		}
 	}
 
 	/// <summary>

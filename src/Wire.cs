@@ -2,9 +2,9 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Barbed wire. Laid out as a plan that an ant walks to movePoint to build; a plan left unbuilt for
-/// buildTime goes away. Built, it slows and cuts the enemy ants inside it ("Barbwire_3_*" stats) and
-/// wears out by the damage it deals.
+/// Barbed wire. Laid out as a plan that an ant walks to movePoint to build; a plan no ant is on its
+/// way to build goes away after buildTime. Built, it slows and cuts the enemy ants inside it
+/// ("Barbwire_3_*" stats) and wears out by the damage it deals.
 /// </summary>
 public class Wire : MonoBehaviour
 {
@@ -63,7 +63,11 @@ public class Wire : MonoBehaviour
 
 		if (timing)
 		{
-			timer -= Time.deltaTime;
+			// The plan waits for the ant sent to build it, however far it walks.
+			if (!Awaited())
+			{
+				timer -= Time.deltaTime;
+			}
 			if (timer <= 0)
 			{
 				Destroy(gameObject);
@@ -115,6 +119,21 @@ public class Wire : MonoBehaviour
 		{
 			FreeAnt(ant);
 		}
+	}
+
+	/// <summary>
+	/// Whether a living ant is on its way to build this plan, or building it.
+	/// </summary>
+	bool Awaited ()
+	{
+		foreach (AntController a in FindObjectsOfType(typeof(AntController)) as AntController[])
+		{
+			if (a.wire == this && a.health > 0 && (a.willPlaceWire || a.currentState == AntController.State.placeWire))
+			{
+				return true;
+			}
+		}
+		return false;
 	}
 
 	/// <summary>

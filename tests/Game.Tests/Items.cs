@@ -1,0 +1,64 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Items and ant classes in battle, used from their HUD buttons. Where an enemy "steps" somewhere,
+/// the test puts it there: the computer picks its own ways.</summary>
+public class Items
+{
+	/// <summary>Level N on EASY with every class and item unlocked, the squad and the items picked on their
+	/// screens, and the tap that starts the match.</summary>
+	static Play Battle(int level, string[] squad, params string[] items)
+	{
+		var play = new Play("PlayerLoadedOnce", "13", "Level_1_EASY", "100", "Tutorial", "1", "Level_state_" + level + "_EASY", "-1").ToMainMenu()
+			.Do("click CampaignButton", "wait 3", "click EasyButton", "wait 3", "click BlueTeamButton", "wait 4",
+				"click Target " + level + " Blue", "click Play " + level, "wait 3");
+		foreach (var a in squad) play.Do("click Blue " + a, "wait 0.1", "click AddButton");
+		play.Do("click FinishButton", "wait 3");
+		foreach (var i in items) play.Do("click Item " + i, "wait 0.1", "click ItemAddButton");
+		return play.Do("click LaunchButton", "wait 10", "tap 568 200", "wait 1");
+	}
+
+	static readonly string[] Assaults = { "Assault", "Assault", "Assault", "Assault", "Assault" };
+	static PlayerController Player { get { return GameObject.Find("Game_Play").GetComponent<GamePlay>().player; } }
+	static AntController Blue(int i) { return Play.Ant("blue_Assault(Clone)_" + i); }
+	static AntController Red(int i) { return Play.Ant("red_Assault(Clone)_" + i); }
+	static T[] All<T>() where T : Object { return (T[])Object.FindObjectsOfType(typeof(T)); }
+
+	[Fact]
+	public void MinesStayAndGoOffUnderAnEnemyTheFireOneBurnsOnAndTheWaterOneGoesOnlyInWater()
+	{
+		var play = Battle(5, Assaults, "LandMine", "FireMine", "WaterMine");
+		var pc = Player;
+		play.Do("tap " + Blue(1).name, "tap ItemButton0", "wait 0.2").TapAt(new Vector3(-12, 0, -3)).Do("wait 5");
+		var mine = All<LandMine>().Single();
+		Assert.Equal(2, pc.mineNum);
+		var enemy = Red(1);
+		float before = enemy.health;
+		enemy.transform.position = mine.transform.position + Vector3.right * 0.9f;
+		play.Do("wait 0.2");
+		Assert.True(mine == null);
+		Assert.True(enemy.health < before);
+
+		// Away from both armies, so only the fire hurts the enemy standing in it.
+		play.Do("tap " + Blue(2).name, "tap ItemButton1", "wait 0.2").TapAt(new Vector3(-4, 0, 12)).Do("wait 10");
+		Assert.Equal(2, pc.flameNum);
+		enemy = Red(2);
+		enemy.transform.position = All<LandMine>().Single().transform.position + Vector3.right * 0.9f;
+		play.Do("wait 0.2");
+		Assert.Single(All<AnimationTrigger>().Where(t => t.triggerType == AnimationTrigger.TriggerType.Fire));
+		float burnt = enemy.health;
+		Assert.True(burnt < enemy.maxHealth);
+		play.Do("wait 1.2");
+		Assert.True(enemy.health < burnt);
+
+		play.Do("tap " + Blue(3).name, "tap ItemButton2", "wait 0.2").TapAt(new Vector3(-12, 0, -7)).Do("wait 2");
+		Assert.Empty(All<LandMine>());
+		play.TapAt(new Vector3(-6, 0, -12)).Do("wait 9");
+		Assert.Equal(2, pc.waterNum);
+		// The level's pond: 16 by 8 around (0, -14).
+		var at = All<LandMine>().Single().transform.position;
+		Assert.InRange(at.x, -8, 8);
+		Assert.InRange(at.z, -18, -10);
+	}
+}
