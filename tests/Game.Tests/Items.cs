@@ -61,4 +61,82 @@ public class Items
 		Assert.InRange(at.x, -8, 8);
 		Assert.InRange(at.z, -18, -10);
 	}
+
+	[Fact]
+	public void AFarWireIsBuiltAndCatchesAnEnemyAndAKamikazeAtAnEnemyTakesOneCharge()
+	{
+		var play = Battle(1, Assaults, "Barbwire", "Kamikaze");
+		var pc = Player;
+		// Some 34 units off: more than the plan's 10 s at a run.
+		play.Do("tap " + Blue(2).name, "tap ItemButton0", "wait 0.2").TapAt(new Vector3(10, 0, 0)).Do("wait 13");
+		Assert.Equal(2, pc.wireNum);
+		var wire = All<Wire>().Single(w => w.blueWire.activeSelf);
+		var enemy = Red(1);
+		enemy.transform.position = wire.transform.position;
+		play.Do("wait 1.5");
+		Assert.True(enemy.health < enemy.maxHealth);
+		Assert.Equal(enemy.limpSpeed, enemy.navAgent.speed);
+
+		enemy = Red(2);
+		enemy.transform.position = new Vector3(-18, 0, 3);
+		play.Do("tap " + Blue(4).name, "tap ItemButton1", "wait 0.2", "tap " + enemy.name);
+		Assert.Equal(3, pc.kamaNum);
+		// It steps aside as the kamikaze runs at it.
+		enemy.transform.position = new Vector3(-18, 0, 4.5f);
+		play.Do("wait 4");
+		Assert.Equal(2, pc.kamaNum);
+		Assert.True(enemy.health <= 0);
+		Assert.Equal(1, pc.killsK);
+	}
+
+	[Fact]
+	public void AHealthPickUpHealsAndGrowsBackAndAnAirStrikeFliesInAndBombs()
+	{
+		var play = Battle(1, Assaults, "AtomBomb");
+		var pc = Player;
+		var ant = Blue(4);
+		ant.health = 30;
+		play.Do("tap " + ant.name).TapAt(new Vector3(-14, 0, 8));
+		play.Do("tap " + Blue(3).name, "tap ItemButton0", "wait 0.2").TapAt(new Vector3(-4, 0, 12)).Do("wait 5");
+		Assert.True(ant.health > 30);
+		Assert.Single(All<ItemPickUp>());
+		play.Do("tap " + ant.name).TapAt(new Vector3(-20, 0, 8));
+
+		play.Do("wait 4");
+		Assert.Equal(2, pc.magNum);
+		var fly = GameObject.Find("DragonFly(Clone)").transform;
+		var flare = All<DragonFlyFlare>().Single().transform.position;
+		Assert.True(Vector3.Distance(fly.position, flare) > 10);
+		var enemy = Red(1);
+		enemy.transform.position = flare + Vector3.right * 2;
+		play.Do("wait 1");
+		Assert.Equal(enemy.maxHealth, enemy.health);
+		play.Do("wait 4");
+		Assert.Null(GameObject.Find("DragonFly(Clone)"));
+		Assert.True(enemy.health < enemy.maxHealth);
+		Assert.Equal(2, All<ItemPickUp>().Length);
+	}
+
+	[Fact]
+	public void TheQueensGunHurtsHerTargetAndAMechanicIsNotHeldUpByTheMedicsTimer()
+	{
+		var play = Battle(1, new[] { "Queen", "Assault", "Assault", "Assault", "Assault" }, "Medic", "Mechanic").Do("wait 4");
+		var pc = Player;
+		var queen = Play.Ant("blue_Queen(Clone)_1");
+		var enemy = Red(1);
+		// In her gun's band (7 to 10 units) and out of the other ants' reach.
+		enemy.transform.position = queen.transform.position + Vector3.right * 9;
+		play.Do("tap " + queen.name, "tap " + enemy.name, "wait 2");
+		Assert.True(enemy.health < enemy.maxHealth);
+
+		// A medic sent to a fallen ant restarts the medics' timer, not the mechanics'.
+		Blue(2).GunShot(1000, 1, null, 1);
+		queen.GunShot(1000, 1, null, 1);
+		play.Do("wait 0.5", "tap ItemButton0", "tap UnitButton1", "wait 0.5");
+		Assert.True(pc.medicTimer < pc.medicTimerTotal);
+		int mechs = pc.mechNum;
+		play.Do("tap ItemButton1", "tap UnitButton0", "wait 0.5");
+		Assert.Equal(mechs - 1, pc.mechNum);
+		Assert.True(queen.medicComing);
+	}
 }
