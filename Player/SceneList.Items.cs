@@ -56,8 +56,9 @@ public static partial class SceneList
 			go.AddComponent<ParticleScript>().timer = 8f;
 			var patch = Make(type.ToString(), go);
 			patch.layer = VolumeLayer;
-			patch.AddComponent<SphereCollider>().radius = 2.5f;
-			patch.GetComponent<SphereCollider>().isTrigger = true;
+			var sphere = patch.AddComponent<SphereCollider>();
+			sphere.radius = 2.5f;
+			sphere.isTrigger = true;
 			patch.AddComponent<UISprite>().spriteName = type == AnimationTrigger.TriggerType.Fire ? "fire" : "gas";
 			var trigger = patch.AddComponent<AnimationTrigger>();
 			trigger.triggerType = type;
@@ -70,7 +71,7 @@ public static partial class SceneList
 	}
 
 	/// <summary>What lies on a level's field: the dragonfly's entry points, water, health pick-ups and an item coin.</summary>
-	static void LevelItems(string level, GamePlay gp, BattlePrefabs prefabs)
+	static void LevelItems(string level, GamePlay gp)
 	{
 		At(Make("DragonFly_Enter_1", (Transform)null), -45, 8, 0);
 		At(Make("DragonFly_Enter_2", (Transform)null), 45, 8, 0);

@@ -102,7 +102,7 @@ public static partial class SceneList
 
 		gp.endCam = EndCamera(player);
 		TutorialGuide();
-		LevelItems(name, gp, prefabs);
+		LevelItems(name, gp);
 	}
 
 	/// <summary>A camp: five spawn points, the support spawn and waiting spots, and its flags.</summary>

@@ -86,7 +86,8 @@ public class Battle
 		Assert.Equal(-1, PlayerPrefs.GetInt("Level_state_2_EASY"));
 		Assert.True(PlayerPrefs.GetInt("Player_Coins") > 0);
 
-		new Play("Tutorial", "1").ToBattle().Do("tap 568 200", "wait 240");
+		// A squad sent into the enemy's defences falls (one left idle may hold out now that mines stay).
+		new Play("Tutorial", "1").ToBattle().Do("tap 568 200", "wait 2", "tap TeamButton", "wait 0.5", "tap RedDefencePoint0", "wait 90");
 		Assert.Equal("NewMenu", Application.loadedLevelName);
 		Assert.Equal("LOST", Play.Menu.results);
 		Assert.True(Play.Menu.EndMenu.GetComponent<EndMenu>().loseStats.activeSelf);
