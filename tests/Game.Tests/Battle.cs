@@ -86,8 +86,9 @@ public class Battle
 		Assert.Equal(-1, PlayerPrefs.GetInt("Level_state_2_EASY"));
 		Assert.True(PlayerPrefs.GetInt("Player_Coins") > 0);
 
-		// The tap that starts the match also sends the first ant to that spot.
-		new Play("Tutorial", "1").ToBattle().StartMatch().Do("wait 240");
+		// A squad sent into the enemy's defences falls (one left idle may hold out now that mines stay).
+		var lost = new Play("Tutorial", "1").ToBattle().StartMatch().Do("wait 2", "tap TeamButton", "wait 0.5", "tap RedDefencePoint0");
+		for (int i = 0; i < 24 && Application.loadedLevelName != "NewMenu"; i++) lost.Do("wait 10");
 		Assert.Equal("NewMenu", Application.loadedLevelName);
 		Assert.Equal("LOST", Play.Menu.results);
 		Assert.True(Play.Menu.EndMenu.GetComponent<EndMenu>().loseStats.activeSelf);

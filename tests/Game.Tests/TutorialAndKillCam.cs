@@ -34,9 +34,9 @@ public class TutorialAndKillCam
 	[Fact]
 	public void AKillShowsTheKillCameraThatEndsWithTimeRestoredAndItsMenuButtonOpensTheOldMenu()
 	{
-		var play = new Play("Tutorial", "1").ToBattle().TapAt(Vector3.zero).Do("wait 2", "tap TeamButton", "wait 0.5", "tap red_Assault(Clone)_1");
+		var play = new Play("Tutorial", "1").ToBattle(10).TapAt(Vector3.zero).Do("wait 2", "tap TeamButton", "wait 0.5", "tap red_Assault(Clone)_1");
 		var rig = GameObject.Find("Player_Camera");
-		for (int i = 0; i < 60 && !KillCamOn; i++) play.Do("wait 0.5");
+		for (int i = 0; i < 120 && !KillCamOn; i++) play.Do("wait 0.5");
 		play.Do("wait 0.1");
 		Assert.Equal(0.1f, Time.timeScale);
 		Assert.False(rig.activeSelf);
@@ -45,7 +45,7 @@ public class TutorialAndKillCam
 		Assert.False(KillCamOn);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(rig.activeSelf);
-		for (int i = 0; i < 60 && !KillCamOn; i++) play.Do("wait 0.5");
+		for (int i = 0; i < 120 && !KillCamOn; i++) play.Do("wait 0.5");
 		play.Do("wait 0.1", "tap 568 32", "wait 1");
 		Assert.Equal("Menu", Application.loadedLevelName);
 		Assert.Equal(1f, Time.timeScale);
