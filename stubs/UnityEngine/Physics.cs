@@ -237,7 +237,8 @@ namespace UnityEngine
 	}
 
 	/// <summary>Walks straight towards its destination at its speed (there is no navmesh here), and, as Unity's
-	/// avoidance does, never ends a step inside another enabled agent's radius: it stops at the edge or slides round.</summary>
+	/// avoidance does, never ends a step inside another enabled agent's radius: it slides round another agent, or
+	/// stops at its edge, and pushes one that stands on its destination aside.</summary>
 	public class NavMeshAgent : Behaviour
 	{
 		public float speed = 3.5f, stoppingDistance, radius = 0.5f;
@@ -261,8 +262,9 @@ namespace UnityEngine
 		public bool Warp(Vector3 position) { transform.position = position; moving = false; return true; }
 		public void Move(Vector3 offset) { transform.position += offset; }
 
-		/// <summary>The point pushed out, on the ground plane, of every other enabled agent's radius (blanks standing
-		/// in for art are not agents that walk).</summary>
+		/// <summary>The point pushed out, on the ground plane, of every other enabled agent's radius; an agent that
+		/// stands on this one's destination is pushed out of this one's instead (blanks standing in for art are not
+		/// agents that walk).</summary>
 		Vector3 OutOfOthers(Vector3 p, NavMeshAgent[] all)
 		{
 			foreach (var o in all)
@@ -274,6 +276,14 @@ namespace UnityEngine
 				if (away.sqrMagnitude >= keep * keep) continue;
 				if (away.sqrMagnitude < 1e-8f) away = new Vector3(transform.position.x - p.x, 0f, transform.position.z - p.z);
 				if (away.sqrMagnitude < 1e-8f) away = Vector3.right;
+				var onTarget = target - o.transform.position;
+				onTarget.y = 0f;
+				if ((!o.moving || o.stopped) && o.updatePosition && onTarget.sqrMagnitude < keep * keep)
+				{
+					var pushed = p - away.normalized * keep;
+					o.transform.position = new Vector3(pushed.x, o.transform.position.y, pushed.z);
+					continue;
+				}
 				var edge = o.transform.position + away.normalized * keep;
 				p = new Vector3(edge.x, p.y, edge.z);
 			}

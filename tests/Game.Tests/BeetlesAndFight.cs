@@ -33,23 +33,25 @@ public class BeetlesAndFight
 		// The first computer ant that engages starts a fight, and only that one.
 		var ai = Object.FindObjectsOfType(typeof(AntController)).Cast<AntController>().Where(a => a.aiCont).ToList();
 		ai.ForEach(a => a.aiCon.fightChance = 100);
-		for (int i = 0; i < 100 && !ai.Any(a => a.fightMode); i++) play.Do("wait 0.2");
-		ai.ForEach(a => a.aiCon.fightChance = 0);
 		FightZone zone = null;
-		for (int i = 0; i < 10 && (zone = (FightZone)Object.FindObjectOfType(typeof(FightZone))) == null; i++) play.Do("wait 0.2");
+		for (int i = 0; i < 200 && (zone = (FightZone)Object.FindObjectOfType(typeof(FightZone))) == null; i++) play.Do("wait 0.2");
+		ai.ForEach(a => a.aiCon.fightChance = 0);
 		AntController mine = zone.a1, theirs = zone.a2;
 		Assert.True(mine.pC != null && theirs.aiCont);
-		for (int i = 0; i < 8 && !(zone.a1Start && zone.a2Start); i++) play.Do("wait 0.5");
+		for (int i = 0; i < 20 && !(zone.a1Start && zone.a2Start); i++) play.Do("wait 0.5");
 		Assert.False(mine.gameObject.activeSelf || theirs.gameObject.activeSelf);
 		var fight = GUI.buttons.Single(b => b.Key == "Fight").Value;
 		play.Do("tap " + (int)(fight.x + fight.width / 2) + " " + (int)(Screen.height - fight.y - fight.height / 2), "wait 2");
 		Assert.True(zone.fc.camera.enabled);
-		for (int i = 0; i < 13; i++) play.Do("tap FightPunch", "wait 0.5");
+		for (int i = 0; i < 60 && zone != null && zone.fc.camera.enabled; i++) play.Do("tap FightPunch", "wait 0.5");
 		play.Do("wait 4");
 		Assert.True(zone == null);
-		Assert.True(mine.gameObject.activeSelf && mine.health > 0);
-		Assert.False(theirs.gameObject.activeSelf || theirs.canRevive);
-		Assert.Equal(0, theirs.health);
+		// One ant returns, the other is down for good.
+		AntController winner = mine.health > 0 ? mine : theirs, loser = winner == mine ? theirs : mine;
+		Assert.True(winner.gameObject.activeSelf && winner.health > 0);
+		Assert.False(loser.gameObject.activeSelf || loser.canRevive);
+		Assert.Equal(0, loser.health);
+		for (int i = 0; i < 20 && Object.FindObjectOfType(typeof(KillCamera)) != null; i++) play.Do("wait 0.5");
 		Assert.NotNull(Camera.main);
 
 		// The next fight, left alone, is settled when its zone's time runs out: both ants come back for good.

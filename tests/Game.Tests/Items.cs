@@ -85,8 +85,6 @@ public class Items
 		enemy.transform.position = new Vector3(-18, 0, 3);
 		play.Do("tap " + Blue(4).name, "tap ItemButton1", "wait 0.2", "tap " + enemy.name);
 		Assert.Equal(3, pc.kamaNum);
-		// It steps aside as the kamikaze runs at it.
-		enemy.transform.position = new Vector3(-18, 0, 4.5f);
 		play.Do("wait 4");
 		Assert.Equal(2, pc.kamaNum);
 		Assert.True(enemy.health <= 0);
