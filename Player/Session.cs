@@ -10,7 +10,7 @@ using UnityEngine;
 /// Plays the Unity player's part: loads the first scene of the scene list, runs frames, and turns the
 /// typed commands (click, tap, key, wait, show, quit) into input.
 /// </summary>
-public class Session
+public partial class Session
 {
 	public bool Stopped { get; private set; }
 	readonly Action<string> write;
@@ -58,9 +58,10 @@ public class Session
 			case "key": Input.Press(Input.ParseKey(arg)); RunInput(); break;
 			case "slide": Slide(arg); break;
 			case "wait": Wait(float.Parse(arg, CultureInfo.InvariantCulture)); break;
+			case "waitfor": WaitFor(arg); break;
 			case "show": write(Screen()); break;
 			case "quit": Quit(); break;
-			default: write("Unknown command: " + line.Trim() + " (click NAME, tap X Y, tap NAME, key K, slide NAME VALUE, wait S, show, quit)"); break;
+			default: write("Unknown command: " + line.Trim() + " (click NAME, tap X Y, tap NAME, key K, slide NAME VALUE, wait S, waitfor S NAME, show, quit)"); break;
 		}
 		return !Stopped;
 	}
@@ -150,12 +151,13 @@ public class Session
 				return;
 			}
 			// The camera drawn over the main one (the HUD's) when it shows the object, else the camera of
-			// the player whose ant it is (with two players, each on its half), else the main camera.
+			// the player whose ant it is (with two players, each on its half; not an online opponent's, which is off),
+			// else the main camera.
 			var main = Camera.main;
 			var cams = new List<Camera>(Camera.allCameras).FindAll(c => main == null || c.depth > main.depth);
 			cams.Sort((a, b) => b.depth.CompareTo(a.depth));
 			var ant = go.GetComponent<AntController>();
-			var cam = cams.Find(c => InView(c, go.transform.position)) ?? (ant != null && ant.pC != null ? ant.pC.camera : main);
+			var cam = cams.Find(c => InView(c, go.transform.position)) ?? (ant != null && ant.pC != null && ant.pC.camera.enabled ? ant.pC.camera : main);
 			if (cam == null)
 			{
 				write("No camera to tap through.");

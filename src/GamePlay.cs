@@ -44,7 +44,7 @@ public class GamePlay : MonoBehaviour {
 	public List<Transform> red_DefencePoints = new List<Transform>();
 	public List<AnimationTrigger> at = new List<AnimationTrigger>();
 
-	// The level's controllers: team 1 is always the player; team 2 the computer or a second player.
+	// The level's controllers: team 1 is always the player; team 2 the computer, a second player or the online opponent.
 	public PlayerController player;
 	public AIController aiPlayer;
 	public PlayerController secondPlayer;
@@ -70,6 +70,14 @@ public class GamePlay : MonoBehaviour {
 			splitScreen = true;
 			aiPlayer.gameObject.SetActive(false);
 			secondPlayer.teamNumber = 2;
+			players.Add(secondPlayer);
+			teamControllers.Add(secondPlayer.gameObject);
+		}
+		else if (Multiplayer.realTimeMatch && secondPlayer != null) {
+			// Online, team 2 is the other player's side, ordered by its messages (StartGame hands it on).
+			aiPlayer.gameObject.SetActive(false);
+			secondPlayer.teamNumber = 2;
+			secondPlayer.remoteController = true;
 			players.Add(secondPlayer);
 			teamControllers.Add(secondPlayer.gameObject);
 		}
@@ -222,7 +230,9 @@ public class GamePlay : MonoBehaviour {
 		PlayerController pc = players[0];
 		foreach (PlayerController p in players) {
 			p.antsLeft = p.LiveTeam();
-			p.ActivateVictoryCam(endCam.camera, p.teamNumber == winner);
+			// Online, the other player's copy ends and saves its own side.
+			if (!p.remoteController)
+				p.ActivateVictoryCam(endCam.camera, p.teamNumber == winner);
 		}
 		string winColor = winner == 1 ? pc.teamColorString : (pc.teamColorString == "Blue" ? "Red" : "Blue");
 		endCam.numAlive = pc.antsLeft;

@@ -94,7 +94,7 @@ public class Multiplayer : MonoBehaviour {
 		string currentLocalPlayerID = GKLocalPlayer.LocalPlayer().playerID;
 		// Same rule as a found match: a lower numeric ID than the inviter's makes the local player
 		// second.
-		if(GetPlayerId(currentLocalPlayerID) < GetPlayerId(e.inviter.playerID))
+		if(e != null && GetPlayerId(currentLocalPlayerID) < GetPlayerId(e.inviter.playerID))
 			isSecondPlayer = true;
 		if(e != null)
 		{

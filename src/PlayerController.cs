@@ -2167,7 +2167,7 @@ public class PlayerController : MonoBehaviour {
 							{
 								stopSending = true;
 								StopCoroutine("KeepSendingInfo");
-								StartCoroutine(KeepSendingInfo());
+								StartCoroutine("KeepSendingInfo");
 							}
 						}
 					}
@@ -2254,7 +2254,9 @@ public class PlayerController : MonoBehaviour {
 		
 									// The placement branches above do not return, so the same tap
 									// also issues the move that carries the ant, or the whole
-									// team, to the spot.
+									// team, to the spot. In an online match the order gets the next pack number.
+									if (Multiplayer.realTimeMatch && !remoteController)
+										movePackNum++;
 									if (teamMove)
 									{
 										if(GamePlay.isTutorialOn)
@@ -2289,7 +2291,7 @@ public class PlayerController : MonoBehaviour {
 									{
 										stopSending = true;
 										StopCoroutine("KeepSendingInfo");
-										StartCoroutine(KeepSendingInfo());
+										StartCoroutine("KeepSendingInfo");
 									}
 								}
 							}
@@ -2561,7 +2563,7 @@ public class PlayerController : MonoBehaviour {
 													enemyToBeSent = theAnt;
 													stopSending = true;
 													StopCoroutine("KeepSendingInfo");
-													StartCoroutine(KeepSendingInfo());
+													StartCoroutine("KeepSendingInfo");
 												}
 												AttackAnt(theAnt);
 											}

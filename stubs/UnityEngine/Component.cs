@@ -45,7 +45,7 @@ namespace UnityEngine
 		[NonSerialized] internal bool awoken, started;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
-		public Coroutine StartCoroutine(string methodName, object value)
+		public Coroutine StartCoroutine(string methodName, object value = null)
 		{
 			var routine = Engine.CallMethod(this, methodName, value, value != null) as IEnumerator;
 			return routine == null ? null : Engine.StartCoroutine(this, routine, methodName);

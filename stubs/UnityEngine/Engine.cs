@@ -28,6 +28,8 @@ namespace UnityEngine
 		/// <summary>References the scene leaves at None (state a script sets as it plays): no placeholder
 		/// fills them, in the scene or in what it instantiates, until the next scene replaces it.</summary>
 		public static readonly HashSet<FieldInfo> leftNone = new HashSet<FieldInfo>();
+		/// <summary>Raised at the start of each frame, after time advances (what arrived for a plug-in is handed on here).</summary>
+		public static event Action FrameBegun;
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
@@ -719,6 +721,8 @@ namespace UnityEngine
 		{
 			if (missingScene != null) return;
 			Time.Advance();
+			try { if (FrameBegun != null) FrameBegun(); }
+			catch (Exception e) { LogException(e); }
 			Input.BeginFrame();
 			foreach (var b in Scripts())
 				if (!b.started && live.Contains(b) && b.isActiveAndEnabled)

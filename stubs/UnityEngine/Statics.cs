@@ -71,7 +71,8 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static bool isDebugBuild { get { return false; } }
+		/// <summary>A development build (the start's --debug-build); a release build by default.</summary>
+		public static bool isDebugBuild { get; set; }
 		public static void Log(object message) { Engine.Print(message == null ? "Null" : message.ToString()); }
 		public static void LogError(object message) { Engine.Print("Error: " + message); }
 	}
