@@ -28,7 +28,7 @@ public partial class Session
 		Engine.sceneNames = SceneList.names;
 		Engine.sceneTable = SceneList.Builder;
 		PlayerPrefs.Open(prefsFile);
-		FB.Reset(); GoogleIAB.Reset(); // the plug-ins start afresh with the app
+		FB.Reset(); GoogleIAB.Reset(); U3DXT.iOS.GameKit.RealTimeMatchesController.Reset(); // the plug-ins start afresh with the app
 		if (Engine.LoadScene(firstScene ?? SceneList.names[0])) SceneChanged();
 		else
 		{

@@ -92,6 +92,8 @@ namespace U3DXT.iOS.GameKit
 
 		static bool authenticated;
 
+		internal static void Reset() { LocalPlayerAuthenticated = null; authenticated = false; }
+
 		/// <summary>The signed-in player, null before AuthenticateLocalPlayer.</summary>
 		public static GKLocalPlayer localPlayer { get { return authenticated ? GKLocalPlayer.LocalPlayer() : null; } }
 
@@ -136,6 +138,13 @@ namespace U3DXT.iOS.GameKit
 		public static event EventHandler PlayerDisconnected;
 
 		static GKMatch currentMatch;
+
+		/// <summary>A new start of the app: no one listens yet to the events raised here.</summary>
+		public static void Reset()
+		{
+			MatchMakerFoundMatch = null; MatchMakerFailed = null; PlayerDisconnected = null; DataReceived = null;
+			GameKitXT.Reset();
+		}
 
 		public static void Init() { Engine.Print("[Game Center] real-time matches ready"); }
 

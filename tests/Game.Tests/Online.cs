@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -48,6 +50,9 @@ public class OnlineMatch : IDisposable
 
 	void Send(string message) { peer.Send(Encoding.UTF8.GetBytes(message)); }
 
+	/// <summary>An order of the other side, sent at this side's match time.</summary>
+	void Order(string message) { Send(message + ";" + MessageReceiver.msSingleton.syncTimer.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
+
 	static GamePlay Game { get { return GameObject.Find("Game_Play").GetComponent<GamePlay>(); } }
 
 	/// <summary>Found match, level 1 picked, five Assault ants and a medic against the other side's five CQC ants: the battle.</summary>
@@ -72,11 +77,9 @@ public class OnlineMatch : IDisposable
 	}
 
 	[Fact]
-	public void TheReceiverCarriesOutTheOtherPlayersMessages()
+	public void TheReceiverCarriesOutTheOtherPlayersMessagesOnceAndAcknowledgesOrders()
 	{
-		var play = ToBattle();
-		Assert.Equal("lvl01_picnic_rush", Application.loadedLevelName);
-		play.Do("tap 568 200", "wait 2");
+		var play = ToBattle().Do("tap 568 200", "wait 2");
 		Assert.False(GamePlay.started);
 		Send("GetReady:0.1");
 		play.Do("wait 2");
@@ -84,7 +87,85 @@ public class OnlineMatch : IDisposable
 		var gp = Game;
 		Assert.False(gp.aiPlayer.gameObject.activeSelf);
 		Assert.Same(gp.secondPlayer, MessageReceiver.msSingleton.enemyPlayerController);
-		play.Do("tap blue_Assault(Clone)_3").TapAt(new Vector3(-16, 0, 4)).Do("wait 3");
-		Assert.True(false, play.session.Screen() + "\n" + string.Join(" | ", Got()));
+		Assert.Equal(new[] { "GetReady:0" }, Got());
+
+		// The other side's points are on its field, where it plays from team 1's camp: mirrored onto this one.
+		Order("AntMove:0;(-16.0, 0.0, 4.0);1");
+		Order("AntMove:0;(-20.0, 0.0, -8.0);1");
+		Send("TeamSelect:");
+		play.Do("wait 5");
+		var red = Enumerable.Range(1, 5).Select(i => Play.Ant("red_CQC(Clone)_" + i)).ToArray();
+		Assert.True(Vector3.Distance(red[0].transform.position, new Vector3(16, 0, 4)) < 1.5f);
+		Assert.True(gp.secondPlayer.teamMove);
+		Order("TeamMove:(-10.0, 0.0, 0.0);0;2");
+		play.Do("wait 3");
+		Assert.All(red, a => Assert.InRange(a.transform.position.x, 8, 18));
+		Send("TeamDeSelect:");
+		Order("Attack:1;2;3");
+		Send("AntDead:4");
+		play.Do("wait 1");
+		Assert.False(gp.secondPlayer.teamMove);
+		Assert.Same(Play.Ant("blue_Assault(Clone)_3"), red[1].myTarget);
+		Assert.Null(red[2].myTarget);
+		Assert.Equal(AntController.State.dead, red[4].currentState);
+		Assert.Equal(new[] { "Ack:1", "Ack:1", "Ack:2", "Ack:3" }, Got());
+
+		// This side's orders go out once a frame until the other side acknowledges the last one.
+		play.Do("tap blue_Assault(Clone)_3").TapAt(new Vector3(-16, 0, 4)).TapAt(new Vector3(-14, 0, 0));
+		Got();
+		play.Do("wait 1");
+		var sent = Got();
+		Assert.InRange(sent.Count, 25, 32);
+		Assert.All(sent, m => Assert.Equal(new[] { "AntMove:2", "2" }, m.Split(';').Where((part, i) => i == 0 || i == 2)));
+		Send("Ack:2");
+		play.Do("wait 0.5");
+		Got();
+		play.Do("wait 0.5");
+		Assert.Empty(Got());
+
+		// A lost link ends the match: back to the menu.
+		peer.Dispose();
+		play.Do("wait 1");
+		Assert.Equal("NewMenu", Application.loadedLevelName);
+		Assert.False(Multiplayer.realTimeMatch);
+	}
+
+	static readonly string[] Squad = { "click AddButton", "click AddButton", "click AddButton", "click AddButton", "click AddButton",
+		"click FinishButton", "wait 3", "click ItemAddButton", "click LaunchButton", "waitfor 120 lvl01_picnic_rush" };
+
+	[Fact]
+	public void TwoStartsOfTheGameFindEachOtherAndBothLoadTheLevelTheFirstPlayerPicked()
+	{
+		var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "online-match-" + port)).FullName;
+		File.WriteAllText(Path.Combine(dir, "prefs"), "i\tNumberOfWins\t1\ni\tTutorial\t1\n");
+		File.WriteAllLines(Path.Combine(dir, "script"), new[] { "wait 4", "tap 50 215", "waitfor 60 AddButton", "wait 2" }.Concat(Squad).Concat(new[] { "wait 2", "show", "quit" }));
+		var second = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false };
+		foreach (var arg in new[] { typeof(Session).Assembly.Location, "--debug-build", "--match", "connect:" + port, "--player-id", "1",
+			"--scene", "NewMenu", "--prefs", Path.Combine(dir, "prefs"), Path.Combine(dir, "script") })
+			second.ArgumentList.Add(arg);
+		using (new Match("listen:" + port, 2))
+		using (var other = Process.Start(second))
+		{
+			try
+			{
+				var shown = other.StandardOutput.ReadToEndAsync();
+				var session = new Session(null, got.Add, "NewMenu");
+				PlayerPrefs.SetInt("NumberOfWins", 1);
+				PlayerPrefs.SetInt("Tutorial", 1);
+				UnityEngine.Debug.isDebugBuild = true;
+				foreach (var c in new[] { "wait 4", "tap 50 215", "waitfor 60 Target 1 Blue", "click Target 1 Blue", "click Play 1", "wait 3" }.Concat(Squad))
+					session.Do(c);
+				Assert.Empty(Engine.exceptions);
+				Assert.Equal("lvl01_picnic_rush", Application.loadedLevelName);
+				Assert.True(other.WaitForExit(60000));
+				Assert.Contains("== scene lvl01_picnic_rush", shown.Result);
+				Assert.Contains("blue_Assault(Clone)_1: ant Blue team 2", shown.Result);
+			}
+			finally
+			{
+				if (!other.HasExited) other.Kill();
+				Directory.Delete(dir, true);
+			}
+		}
 	}
 }
