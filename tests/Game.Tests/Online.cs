@@ -148,7 +148,9 @@ public class OnlineMatch : IDisposable
 		{
 			try
 			{
-				var shown = other.StandardOutput.ReadToEndAsync();
+				var shown = new System.Text.StringBuilder();
+				other.OutputDataReceived += (sender, e) => { lock (shown) shown.AppendLine(e.Data); };
+				other.BeginOutputReadLine();
 				var session = new Session(null, got.Add, "NewMenu");
 				PlayerPrefs.SetInt("NumberOfWins", 1);
 				PlayerPrefs.SetInt("Tutorial", 1);
@@ -158,8 +160,9 @@ public class OnlineMatch : IDisposable
 				Assert.Empty(Engine.exceptions);
 				Assert.Equal("lvl01_picnic_rush", Application.loadedLevelName);
 				Assert.True(other.WaitForExit(60000));
-				Assert.Contains("== scene lvl01_picnic_rush", shown.Result);
-				Assert.Contains("blue_Assault(Clone)_1: ant Blue team 2", shown.Result);
+				other.WaitForExit();
+				Assert.Contains("== scene lvl01_picnic_rush", shown.ToString());
+				Assert.Contains("blue_Assault(Clone)_1: ant Blue team 2", shown.ToString());
 			}
 			finally
 			{
