@@ -8,9 +8,9 @@ using UnityEngine;
 
 /// <summary>
 /// Plays the Unity player's part: loads the first scene of the scene list, runs frames, and turns the
-/// typed commands (click, tap, key, drag, pinch, wait, show, quit) into input.
+/// typed commands (click, tap, key, slide, drag, pinch, wait, waitfor, show, quit) into input.
 /// </summary>
-public class Session
+public partial class Session
 {
 	public bool Stopped { get; private set; }
 	readonly Action<string> write;
@@ -28,7 +28,7 @@ public class Session
 		Engine.sceneNames = SceneList.names;
 		Engine.sceneTable = SceneList.Builder;
 		PlayerPrefs.Open(prefsFile);
-		FB.Reset(); GoogleIAB.Reset(); // the plug-ins start afresh with the app
+		FB.Reset(); GoogleIAB.Reset(); U3DXT.iOS.GameKit.RealTimeMatchesController.Reset(); // the plug-ins start afresh with the app
 		if (Engine.LoadScene(firstScene ?? SceneList.names[0])) SceneChanged();
 		else
 		{
@@ -60,9 +60,10 @@ public class Session
 			case "drag": Drag(Numbers(arg, 4)); break;
 			case "pinch": Pinch(Numbers(arg, 4)); break;
 			case "wait": Wait(float.Parse(arg, CultureInfo.InvariantCulture)); break;
+			case "waitfor": WaitFor(arg); break;
 			case "show": write(Screen()); break;
 			case "quit": Quit(); break;
-			default: write("Unknown command: " + line.Trim() + " (click NAME, tap X Y, tap NAME, key K, slide NAME VALUE, drag X1 Y1 X2 Y2 [S], pinch X Y D1 D2 [S], wait S, show, quit)"); break;
+			default: write("Unknown command: " + line.Trim() + " (click NAME, tap X Y, tap NAME, key K, slide NAME VALUE, drag X1 Y1 X2 Y2 [S], pinch X Y D1 D2 [S], wait S, waitfor S NAME, show, quit)"); break;
 		}
 		return !Stopped;
 	}
@@ -152,12 +153,13 @@ public class Session
 				return;
 			}
 			// The camera drawn over the main one (the HUD's) when it shows the object, else the camera of
-			// the player whose ant it is (with two players, each on its half), else the main camera.
+			// the player whose ant it is (with two players, each on its half; not an online opponent's, which is off),
+			// else the main camera.
 			var main = Camera.main;
 			var cams = new List<Camera>(Camera.allCameras).FindAll(c => main == null || c.depth > main.depth);
 			cams.Sort((a, b) => b.depth.CompareTo(a.depth));
 			var ant = go.GetComponent<AntController>();
-			var cam = cams.Find(c => InView(c, go.transform.position)) ?? (ant != null && ant.pC != null ? ant.pC.camera : main);
+			var cam = cams.Find(c => InView(c, go.transform.position)) ?? (ant != null && ant.pC != null && ant.pC.camera.enabled ? ant.pC.camera : main);
 			if (cam == null)
 			{
 				write("No camera to tap through.");

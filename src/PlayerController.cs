@@ -2168,7 +2168,7 @@ public class PlayerController : MonoBehaviour {
 							{
 								stopSending = true;
 								StopCoroutine("KeepSendingInfo");
-								StartCoroutine(KeepSendingInfo());
+								StartCoroutine("KeepSendingInfo");
 							}
 						}
 					}
@@ -2255,7 +2255,9 @@ public class PlayerController : MonoBehaviour {
 		
 									// The placement branches above do not return, so the same tap
 									// also issues the move that carries the ant, or the whole
-									// team, to the spot.
+									// team, to the spot. In an online match the order gets the next pack number.
+									if (Multiplayer.realTimeMatch && !remoteController)
+										movePackNum++;
 									if (teamMove)
 									{
 										if(GamePlay.isTutorialOn)
@@ -2290,7 +2292,7 @@ public class PlayerController : MonoBehaviour {
 									{
 										stopSending = true;
 										StopCoroutine("KeepSendingInfo");
-										StartCoroutine(KeepSendingInfo());
+										StartCoroutine("KeepSendingInfo");
 									}
 								}
 							}
@@ -2562,7 +2564,7 @@ public class PlayerController : MonoBehaviour {
 													enemyToBeSent = theAnt;
 													stopSending = true;
 													StopCoroutine("KeepSendingInfo");
-													StartCoroutine(KeepSendingInfo());
+													StartCoroutine("KeepSendingInfo");
 												}
 												AttackAnt(theAnt);
 											}
