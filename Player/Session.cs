@@ -235,9 +235,8 @@ public partial class Session
 		}
 		foreach (var ant in (AntController[])UnityEngine.Object.FindObjectsOfType(typeof(AntController)))
 		{
-			var p = ant.transform.position;
 			sb.Append("  ").Append(ant.name).Append(": ant ").Append(ant.antColor).Append(" team ").Append(ant.team)
-				.Append(" at ").Append(((int)p.x).ToString(CultureInfo.InvariantCulture)).Append(' ').Append(((int)p.z).ToString(CultureInfo.InvariantCulture))
+				.Append(" at ").Append(Ground(ant.transform.position))
 				.Append(" health ").Append(Mathf.CeilToInt(ant.health)).Append('/').Append(Mathf.CeilToInt(ant.maxHealth))
 				.Append(' ').Append(ant.currentState).Append(ant.pC != null && ant.pC.myAnt == ant ? " (selected)" : "").Append('\n');
 		}
@@ -250,7 +249,7 @@ public partial class Session
 		Cameras(sb);
 		Wires(sb);
 		foreach (var b in (Beetle[])UnityEngine.Object.FindObjectsOfType(typeof(Beetle)))
-			sb.Append("  ").Append(b.name).Append(": beetle at ").Append((int)b.transform.position.x).Append(' ').Append((int)b.transform.position.z)
+			sb.Append("  ").Append(b.name).Append(": beetle at ").Append(Ground(b.transform.position))
 				.Append(" health ").Append(Mathf.CeilToInt(b.health)).Append('/').Append(Mathf.CeilToInt(b.maxHealth)).Append(' ').Append(b.curState).Append('\n');
 		foreach (var b in GUI.buttons)
 			sb.Append("  GUI button \"").Append(b.Key).Append("\": tap ")
@@ -288,8 +287,7 @@ public partial class Session
 	{
 		foreach (var wire in (Wire[])UnityEngine.Object.FindObjectsOfType(typeof(Wire)))
 		{
-			var p = wire.transform.position;
-			sb.Append("  ").Append(wire.name).Append(": wire at ").Append((int)p.x).Append(' ').Append((int)p.z)
+			sb.Append("  ").Append(wire.name).Append(": wire at ").Append(Ground(wire.transform.position))
 				.Append(" facing ").Append(Mathf.RoundToInt(wire.transform.eulerAngles.y)).Append('\n');
 		}
 	}
