@@ -71,10 +71,10 @@ public static partial class SceneList
 	}
 
 	/// <summary>What lies on a level's field: the dragonfly's entry points, water, health pick-ups and an item coin.</summary>
-	static void LevelItems(string level, GamePlay gp)
+	static void LevelItems(string level, GamePlay gp, float side)
 	{
-		At(Make("DragonFly_Enter_1", (Transform)null), -45, 8, 0);
-		At(Make("DragonFly_Enter_2", (Transform)null), 45, 8, 0);
+		At(Make("DragonFly_Enter_1", (Transform)null), side * 45, 8, 0);
+		At(Make("DragonFly_Enter_2", (Transform)null), -side * 45, 8, 0);
 		if (Array.IndexOf(waterLevels, level) >= 0)
 		{
 			var water = At(Box("Water", null, new Vector3(16, 1, 8), "water", VolumeLayer, true), 0, 0, -14);

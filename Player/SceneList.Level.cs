@@ -76,8 +76,12 @@ public static partial class SceneList
 			gp.blue_DefencePoints.Add(At(Make("BlueDefencePoint" + i, (Transform)null), -16, 0, i * 8 - 4).transform);
 			gp.red_DefencePoints.Add(At(Make("RedDefencePoint" + i, (Transform)null), 16, 0, i * 8 - 4).transform);
 		}
-		var team1 = Camp("Team_1", -24);
-		var team2 = Camp("Team_2", 24);
+		// The blue army camps at -x, the red one at +x (the tutorial's lesson keeps the player at -x).
+		string playerColour = PlayerPrefs.GetString("Player_Team") == "red" ? "Red" : "Blue";
+		string aiColour = playerColour == "Red" ? "Blue" : "Red";
+		float side = playerColour == "Red" && name != "TutorialScene" ? 1 : -1;
+		var team1 = Camp("Team_1", side * 24);
+		var team2 = Camp("Team_2", -side * 24);
 		Tent(team1);
 
 		var prefabs = new BattlePrefabs();
@@ -86,8 +90,6 @@ public static partial class SceneList
 		gp.secondPlayer = SecondRig(gp, team2, prefabs);
 
 		// Each camp's flag starts in the colour of the army camped there.
-		string playerColour = PlayerPrefs.GetString("Player_Team") == "red" ? "Red" : "Blue";
-		string aiColour = playerColour == "Red" ? "Blue" : "Red";
 		var flag1 = Flag("Flag_1", team1, 1, playerColour);
 		var flag2 = Flag("Flag_2", team2, 2, aiColour);
 
@@ -107,7 +109,7 @@ public static partial class SceneList
 		if (name != "TutorialScene") Beetles(gp);
 		FightCam(player);
 		TutorialGuide();
-		LevelItems(name, gp);
+		LevelItems(name, gp, side);
 	}
 
 	/// <summary>A camp: five spawn points, the support spawn and waiting spots, and its flags.</summary>

@@ -144,7 +144,7 @@ public class MessageReceiver : MonoBehaviour {
 					b.MultiplayerDead();
 				}
 				else {
-					b.movePos = OnMyField(bee[1]);
+					b.movePos = Point(bee[1]);
 					b.GetComponent<NavMeshAgent>().SetDestination(b.movePos);
 				}
 			}
@@ -169,11 +169,11 @@ public class MessageReceiver : MonoBehaviour {
 		lastSyncTime = Number(parts[3]);
 		if (name == "AntMove") {
 			pc.myAnt = enemyControllers[int.Parse(parts[0])];
-			pc.myAnt.Move(OnMyField(parts[1]), false);
+			pc.myAnt.Move(Point(parts[1]), false);
 		}
 		else if (name == "TeamMove") {
 			pc.myAnt = enemyControllers[int.Parse(parts[1])];
-			pc.TeamMove(OnMyField(parts[0]), false);
+			pc.TeamMove(Point(parts[0]), false);
 		}
 		else {
 			pc.myAnt = enemyControllers[int.Parse(parts[0])];
@@ -186,16 +186,11 @@ public class MessageReceiver : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// A point "(x, y, z)" of the sender's field. Each side plays from team 1's camp, so the sender's
-	/// field is this one with the camps swapped: the point is mirrored across the middle between them.
+	/// A point "(x, y, z)" of the sender's field, which is this one: blue camps at -x, red at +x on both sides.
 	/// </summary>
-	static Vector3 OnMyField (string point) {
+	static Vector3 Point (string point) {
 		string[] xyz = point.Trim('(', ')', ' ').Split(',');
-		Vector3 p = new Vector3(Number(xyz[0]), Number(xyz[1]), Number(xyz[2]));
-		Vector3 camp1 = GameObject.Find("Team_1").transform.position;
-		Vector3 camp2 = GameObject.Find("Team_2").transform.position;
-		Vector3 across = (camp2 - camp1).normalized;
-		return p - 2 * Vector3.Dot(p - (camp1 + camp2) / 2, across) * across;
+		return new Vector3(Number(xyz[0]), Number(xyz[1]), Number(xyz[2]));
 	}
 
 	/// <summary>

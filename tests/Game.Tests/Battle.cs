@@ -41,6 +41,17 @@ public class Battle
 	}
 
 	[Fact]
+	public void ARedPlayerLooksFromBehindItsCampAtTheEnemyAndAttacksItByATap()
+	{
+		var play = new Play("Tutorial", "1").ToItems("Red").Do("click ItemAddButton", "click LaunchButton", "wait 10", "tap 568 320", "wait 3");
+		float camp = GameObject.Find("Team_1").transform.position.x;
+		var enemy = Play.Ant("blue_Assault(Clone)_1");
+		Assert.True(Camera.main.transform.position.x > camp && camp > 0 && enemy.transform.position.x < 0);
+		play.Do("tap TeamButton", "wait 0.5", "tap blue_Assault(Clone)_1", "wait 1");
+		Assert.Equal(2, Play.Ant("red_Assault(Clone)_1").myTarget.team);
+	}
+
+	[Fact]
 	public void PauseStopsTheAntsAndResumeGoesOn()
 	{
 		var play = new Play("Tutorial", "1").ToBattle().Do("tap 568 200", "wait 2", "tap " + Mine);

@@ -93,15 +93,15 @@ public class OnlineMatch : IDisposable
 		Assert.Same(gp.secondPlayer, MessageReceiver.msSingleton.enemyPlayerController);
 		Assert.Equal(new[] { "GetReady:0" }, Got());
 
-		// The other side's points are on its field, where it plays from team 1's camp: mirrored onto this one.
-		Order("AntMove:0;(-16.0, 0.0, 4.0);1");
-		Order("AntMove:0;(-20.0, 0.0, -8.0);1");
+		// Both sides hold the same field (blue at -x, red at +x): points are used as sent.
+		Order("AntMove:0;(16.0, 0.0, 4.0);1");
+		Order("AntMove:0;(20.0, 0.0, -8.0);1");
 		Send("TeamSelect:");
 		play.Do("wait 5");
 		var red = Enumerable.Range(1, 5).Select(i => Play.Ant("red_CQC(Clone)_" + i)).ToArray();
 		Assert.True(Vector3.Distance(red[0].transform.position, new Vector3(16, 0, 4)) < 1.5f);
 		Assert.True(gp.secondPlayer.teamMove);
-		Order("TeamMove:(-10.0, 0.0, 0.0);0;2");
+		Order("TeamMove:(10.0, 0.0, 0.0);0;2");
 		play.Do("wait 3");
 		Assert.All(red, a => Assert.InRange(a.transform.position.x, 8, 18));
 		Send("TeamDeSelect:");
@@ -114,8 +114,8 @@ public class OnlineMatch : IDisposable
 		Assert.Equal(AntController.State.dead, red[4].currentState);
 		Assert.Equal(new[] { "Ack:1", "Ack:1", "Ack:2", "Ack:3" }, Got());
 
-		// The other side's beetles: one moved (to a point of its field), one gone with its item left.
-		Send("BetMove:0;(10.0, 0.0, 10.0)");
+		// The other side's beetles: one moved, one gone with its item left.
+		Send("BetMove:0;(-10.0, 0.0, 10.0)");
 		Send("RemoveBee:1");
 		play.Do("wait 0.1");
 		var beetles = (Beetle[])UnityEngine.Object.FindObjectsOfType(typeof(Beetle));
@@ -175,7 +175,7 @@ public class OnlineMatch : IDisposable
 				Assert.True(other.WaitForExit(60000));
 				other.WaitForExit();
 				Assert.Contains("== scene lvl01_picnic_rush", shown.ToString());
-				Assert.Contains("blue_Assault(Clone)_1: ant Blue team 2", shown.ToString());
+				Assert.Contains("blue_Assault(Clone)_1: ant Blue team 2 at -24", shown.ToString());
 			}
 			finally
 			{

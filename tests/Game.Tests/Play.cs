@@ -30,17 +30,17 @@ public class Play
 	/// <summary>Splash, loading, title, and a touch on the title: the main menu.</summary>
 	public Play ToMainMenu() { return Do("wait 12", "click TitleButton", "wait 4"); }
 
-	/// <summary>Campaign, EASY, the blue army and level 1: the squad screen.</summary>
-	public Play ToSquad()
+	/// <summary>Campaign, EASY, the blue (or red) army and level 1: the squad screen.</summary>
+	public Play ToSquad(string team = "Blue")
 	{
-		return ToMainMenu().Do("click CampaignButton", "wait 3", "click EasyButton", "wait 3", "click BlueTeamButton", "wait 4",
+		return ToMainMenu().Do("click CampaignButton", "wait 3", "click EasyButton", "wait 3", "click " + team + "TeamButton", "wait 4",
 			"click Target 1 Blue", "click Play 1", "wait 3");
 	}
 
 	/// <summary>Five Assault ants, then the items screen.</summary>
-	public Play ToItems()
+	public Play ToItems(string team = "Blue")
 	{
-		return ToSquad().Do("click AddButton", "click AddButton", "click AddButton", "click AddButton", "click AddButton",
+		return ToSquad(team).Do("click AddButton", "click AddButton", "click AddButton", "click AddButton", "click AddButton",
 			"click FinishButton", "wait 3");
 	}
 
