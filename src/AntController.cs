@@ -4511,9 +4511,9 @@ public class AntController : MonoBehaviour {
 			else {
 				DeathAnim();
 				
-				// This count only goes up for team 2 in single player while the first easy level
+				// This count only goes up for the computer's team 2 in single player while the first easy level
 				// has not been recorded as done.
-				if (team == 2 && ConvertToES.GetInt("SinglePlayer") == 1 && ConvertToES.GetInt("Level_state_1_EASY") <= 0)
+				if (team == 2 && aiController != null && ConvertToES.GetInt("SinglePlayer") == 1 && ConvertToES.GetInt("Level_state_1_EASY") <= 0)
 					aiController.deadAnts++;
 				
 				if (GamePlay.isTutorialOn && aiController != null) {
@@ -4581,6 +4581,7 @@ public class AntController : MonoBehaviour {
 	
 	public void DeadCheckForRemote() {
 		if (health <= 0 && currentState != State.dead && currentState != State.realDead && !deathAnim) {
+			StopAllCoroutines();
 			deathAnim = true;
 			showHealth = false;
 			for(int i = 0; i < floatingHealthBars.Count; i++) {

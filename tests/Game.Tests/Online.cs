@@ -114,6 +114,13 @@ public class OnlineMatch : IDisposable
 		Assert.Equal(AntController.State.dead, red[4].currentState);
 		Assert.Equal(new[] { "Ack:1", "Ack:1", "Ack:2", "Ack:3" }, Got());
 
+		// An ant that falls on its last round while its shot's reload check still waits stays down.
+		red[1].curAmmoCount = 1;
+		for (int i = 0; i < 700 && red[1].curAmmoCount > 0; i++) play.Do("wait 0.03");
+		Send("AntDead:1");
+		play.Do("wait 2");
+		Assert.Equal(AntController.State.dead, red[1].currentState);
+
 		// The other side's beetles: one moved, one gone with its item left.
 		Send("BetMove:0;(-10.0, 0.0, 10.0)");
 		Send("RemoveBee:1");
@@ -151,7 +158,7 @@ public class OnlineMatch : IDisposable
 	{
 		var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "online-match-" + port)).FullName;
 		File.WriteAllText(Path.Combine(dir, "prefs"), "i\tNumberOfWins\t1\ni\tTutorial\t1\n");
-		File.WriteAllLines(Path.Combine(dir, "script"), new[] { "wait 4", "tap 50 215", "waitfor 60 AddButton", "wait 2" }.Concat(Squad).Concat(new[] { "wait 2", "show", "quit" }));
+		File.WriteAllLines(Path.Combine(dir, "script"), new[] { "wait 4", "tap 50 215", "waitfor 60 AddButton" }.Concat(Squad).Concat(new[] { "wait 2", "show", "quit" }));
 		var second = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false };
 		foreach (var arg in new[] { typeof(Session).Assembly.Location, "--debug-build", "--match", "connect:" + port, "--player-id", "1",
 			"--scene", "NewMenu", "--prefs", Path.Combine(dir, "prefs"), Path.Combine(dir, "script") })
@@ -175,6 +182,7 @@ public class OnlineMatch : IDisposable
 				Assert.True(other.WaitForExit(60000));
 				other.WaitForExit();
 				Assert.Contains("== scene lvl01_picnic_rush", shown.ToString());
+				Assert.DoesNotContain("Exception", shown.ToString());
 				Assert.Contains("blue_Assault(Clone)_1: ant Blue team 2 at -24", shown.ToString());
 			}
 			finally
