@@ -41,7 +41,10 @@ public static partial class SceneList
 	{
 		var go = Engine.Prefab(Make("Beetle_" + itemName, (Transform)null));
 		go.tag = "Beetle";
-		go.AddComponent<BoxCollider>().center = new Vector3(0, 0.5f, 0);
+		// As long as a beetle along its heading, and as tall as an ant for the line of sight.
+		var box = go.AddComponent<BoxCollider>();
+		box.center = new Vector3(0, 0.75f, 0);
+		box.size = new Vector3(1, 1.5f, 2);
 		// Narrower than an ant: it gets within its bite's reach (1) of one.
 		go.AddComponent<NavMeshAgent>().radius = 0.3f;
 		Clips(go.AddComponent<Animation>(), "idle", "walk", "attack");

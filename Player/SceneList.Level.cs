@@ -267,8 +267,9 @@ public static partial class SceneList
 			go.tag = "Ant";
 			go.layer = AntLayer;
 			var box = go.AddComponent<BoxCollider>();
-			box.center = new Vector3(0, 0.5f, 0);
-			box.size = new Vector3(1, 1, 1);
+			// Taller than the line of sight's ray (CanSee aims 0.8 above the ground at the target).
+			box.center = new Vector3(0, 0.75f, 0);
+			box.size = new Vector3(1, 1.5f, 1);
 			go.AddComponent<Rigidbody>().isKinematic = true;
 			var agent = go.AddComponent<NavMeshAgent>();
 			Clips(go.AddComponent<Animation>(), antClips);

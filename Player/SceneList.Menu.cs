@@ -317,6 +317,9 @@ public static partial class SceneList
 		cm.backButton.AddComponent<UIImageButton>();
 		cm.shopButton = mc.shopButton;
 		cm.shopButton2 = Polled("CharacterShopButton", cm.CharMenu);
+		var toShop = cm.shopButton2.AddComponent<UIButtonMessage>();
+		toShop.target = mc.gameObject;
+		toShop.functionName = "OpenShop";
 		cm.BlueButtons = Make("BlueButtons", cm.CharMenu);
 		cm.BlueButtons.tag = "GUI_BLUE";
 		cm.BlueButtons.AddComponent<UIDraggablePanel>();

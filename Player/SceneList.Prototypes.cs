@@ -108,10 +108,10 @@ public static partial class SceneList
 		Make<Test>("Test");
 	}
 
-	/// <summary>A tent by a camp: its trigger prints what walks in (on the layer raycasts skip).</summary>
+	/// <summary>A tent by a camp: its trigger prints what walks in (on the volumes' layer, which the orders' and sight's rays skip).</summary>
 	static void Tent(TeamSetUp camp)
 	{
-		var tent = Box("Tent", camp.gameObject, new Vector3(3, 2, 3), "Untagged", IgnoreRaycastLayer, true);
+		var tent = Box("Tent", camp.gameObject, new Vector3(3, 2, 3), "Untagged", VolumeLayer, true);
 		At(tent, -Mathf.Sign(camp.transform.position.x) * 3, 1, 6);
 		tent.AddComponent<TentZone>();
 	}

@@ -23,7 +23,8 @@ public class Battle
 		var play = new Play("Tutorial", "1").ToBattle().Do("tap 568 200", "wait 2", "tap " + Mine);
 		var ant = Play.Ant(Mine);
 		Assert.Same(ant, ant.pC.myAnt);
-		var to = new Vector3(-16, 0, 4);
+		// Just past the tent, which the tap's ray passes through.
+		var to = new Vector3(-19.5f, 0, 6);
 		play.TapAt(to).Do("wait 5");
 		Assert.True(Vector3.Distance(ant.transform.position, to) < 1.5f);
 	}
@@ -49,6 +50,17 @@ public class Battle
 		Assert.True(Camera.main.transform.position.x > camp && camp > 0 && enemy.transform.position.x < 0);
 		play.Do("tap TeamButton", "wait 0.5", "tap blue_Assault(Clone)_1", "wait 1");
 		Assert.Equal(2, Play.Ant("red_Assault(Clone)_1").myTarget.team);
+	}
+
+	[Fact]
+	public void AnIdleAntSeesAndFiresAtAnEnemyTenUnitsAway()
+	{
+		var play = new Play("Tutorial", "1").ToBattle().Do("tap 568 200", "wait 5", "tap " + Mine);
+		var ant = Play.Ant(Mine);
+		play.TapAt(new Vector3(8, 0, -6));
+		for (int i = 0; i < 40 && ant.myTarget == null; i++) play.Do("wait 0.5");
+		Assert.NotNull(ant.myTarget);
+		Assert.InRange(Vector3.Distance(ant.transform.position, ant.myTarget.transform.position), 8, 12);
 	}
 
 	[Fact]

@@ -10,12 +10,12 @@ public class BeetlesAndFight
 		var play = new Play("Tutorial", "1").ToItems().Do("click ItemAddButton");
 		// Only the barbed wire's beetle may come next.
 		for (int i = 0; i < 10; i++) PlayerPrefs.SetInt(SceneList.itemClassNames[i] + "_" + i + "_LK", i == 3 ? 0 : 1);
-		PlayerPrefs.SetInt("Assault_0_LV", 10);
-		play.Do("click LaunchButton", "wait 10").StartMatch().Do("wait 2", "tap TeamButton", "wait 0.5");
+		// Right after the start the squad fires across the beetle's way.
+		play.Do("click LaunchButton", "wait 10", "tap 568 200", "tap TeamButton");
 		var pc = GameObject.Find("Game_Play").GetComponent<GamePlay>().player;
 		int medics = pc.medicNum;
 		play.Do("tap Beetle_Medic");
-		for (int i = 0; i < 20 && GameObject.Find("Beetle_Medic") != null; i++) play.Do("wait 0.5");
+		for (int i = 0; i < 10 && GameObject.Find("Beetle_Medic") != null; i++) play.Do("wait 0.5");
 		Assert.Null(GameObject.Find("Beetle_Medic"));
 		Assert.Equal(medics, pc.medicNum);
 		play.Do("tap ItemCoin_Medic(Clone)", "wait 4");

@@ -30,6 +30,10 @@ public class MenuJobs
 		Assert.Equal("CHARACTER", Play.Menu.MenuState);
 		Assert.True(Play.Menu.characterMenu.activeInHierarchy);
 		Assert.False(Play.Menu.LevelMenu.activeInHierarchy);
+		// The squad screen's own shop button opens the shop.
+		play.Do("click CharacterShopButton", "wait 3");
+		Assert.Equal("SHOP", Play.Menu.MenuState);
+		Assert.True(Play.Menu.ShopMenu.activeInHierarchy);
 	}
 
 	[Fact]
