@@ -29,7 +29,7 @@ public class BeetlesAndFight
 	[Fact]
 	public void AComputerAntStartsACloseFightThatIsFoughtToItsEnd()
 	{
-		var play = new Play("Tutorial", "1").ToBattle(10).StartMatch().Do("wait 2", "tap blue_Assault(Clone)_3", "tap red_Assault(Clone)_1");
+		var play = new Play("Tutorial", "1").ToBattle().StartMatch().Do("wait 2", "tap blue_Assault(Clone)_3", "tap red_Assault(Clone)_1");
 		// The first computer ant that engages starts a fight, and only that one.
 		var ai = Object.FindObjectsOfType(typeof(AntController)).Cast<AntController>().Where(a => a.aiCont).ToList();
 		ai.ForEach(a => a.aiCon.fightChance = 100);
@@ -44,11 +44,12 @@ public class BeetlesAndFight
 		play.Do("tap " + (int)(fight.x + fight.width / 2) + " " + (int)(Screen.height - fight.y - fight.height / 2), "wait 2");
 		Assert.True(zone.fc.camera.enabled);
 		for (int i = 0; i < 60 && zone != null && zone.fc.camera.enabled; i++) play.Do("tap FightPunch", "wait 0.5");
+		AntController winner = mine.health > 0 ? mine : theirs, loser = winner == mine ? theirs : mine;
+		Assert.True(winner.health > 0);
 		play.Do("wait 4");
 		Assert.True(zone == null);
-		// One ant returns, the other is down for good.
-		AntController winner = mine.health > 0 ? mine : theirs, loser = winner == mine ? theirs : mine;
-		Assert.True(winner.gameObject.activeSelf && winner.health > 0);
+		// One ant returns (where the others' fire may meet it), the other is down for good.
+		Assert.True(winner.gameObject.activeSelf);
 		Assert.False(loser.gameObject.activeSelf || loser.canRevive);
 		Assert.Equal(0, loser.health);
 		for (int i = 0; i < 20 && Object.FindObjectOfType(typeof(KillCamera)) != null; i++) play.Do("wait 0.5");

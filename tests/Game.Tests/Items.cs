@@ -83,9 +83,12 @@ public class Items
 
 		enemy = Red(2);
 		enemy.transform.position = new Vector3(-18, 0, 3);
+		// Once it stands and fires, the kamikaze is sent at it from close by.
+		for (int i = 0; i < 20 && enemy.currentState != AntController.State.attack; i++) play.Do("wait 0.2");
+		Blue(4).transform.position = enemy.transform.position - new Vector3(1.2f, 0, 0);
 		play.Do("tap " + Blue(4).name, "tap ItemButton1", "wait 0.2", "tap " + enemy.name);
 		Assert.Equal(3, pc.kamaNum);
-		play.Do("wait 4");
+		play.Do("wait 2");
 		Assert.Equal(2, pc.kamaNum);
 		Assert.True(enemy.health <= 0);
 		Assert.Equal(1, pc.killsK);

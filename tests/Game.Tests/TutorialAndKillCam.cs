@@ -16,7 +16,8 @@ public class TutorialAndKillCam
 			.TapAt(new Vector3(-3.1f, 0, 4.2f)).Do("wait 6", "click DialogButton", "wait 1");
 		Assert.Equal(Tutorial.StepWiseText.kStep2, Guide.currentStepText);
 		play.Do("tap LockButton", "wait 1");
-		foreach (var to in new[] { new Vector3(-8.3f, 0, 5.9f), new Vector3(1.9f, 0, 9.7f), new Vector3(-7.7f, 0, 2.8f), new Vector3(2.7f, 0, 5.9f), new Vector3(-2.4f, 0, 0.8f) })
+		// The led ant ends out of range of the team attack's enemy: that lesson waits for the leader to walk up to it.
+		foreach (var to in new[] { new Vector3(-8.3f, 0, 5.9f), new Vector3(1.9f, 0, 9.7f), new Vector3(-7.7f, 0, 2.8f), new Vector3(2.7f, 0, 5.9f), new Vector3(-6.4f, 0, 0.8f) })
 			play.TapAt(to).Do("wait 4");
 		play.Do("click DialogButton", "wait 1");
 		var fallen = Guide.currentAnt;
