@@ -45,7 +45,7 @@ namespace UnityEngine
 	public static class SleepTimeout { public const int NeverSleep = -1; }
 
 	public enum RuntimePlatform { IPhonePlayer }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
 	public static class Application
 	{
