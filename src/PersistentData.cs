@@ -286,8 +286,8 @@ public class PersistentData : Singleton<PersistentData>
     public static void LevelUp()
     {
         Stats.currentPlayerLevel++;
-        // Throws if nothing is subscribed, because the event is called without a null check.
-        PlayerLevelUpEvent();
+        if (PlayerLevelUpEvent != null)
+            PlayerLevelUpEvent();
         Instance.Save();
     }
 
@@ -430,8 +430,8 @@ public class PersistentData : Singleton<PersistentData>
             DataClearedEvent();
         }
         SerializedCharacterSetup();
-        // Raised without a null check, so it throws when no listener is subscribed.
-        DataUpdatedEvent();
+        if (DataUpdatedEvent != null)
+            DataUpdatedEvent();
     }
 
     /// <summary>
@@ -472,9 +472,9 @@ public class PersistentData : Singleton<PersistentData>
             else
             {
                 ProfileHolder.profiles.Add(createdProfile);
-                // After appending, the stats switch to the first profile, not the new one.
-                Instance.playerStats = ProfileHolder.profiles[0].profileStats;
             }
+            // The stats stay the current profile's, the new one's when it took the current slot.
+            Instance.playerStats = ProfileHolder.profiles[Instance.currentProfile].profileStats;
 
             Instance.Save();
         }
@@ -495,9 +495,13 @@ public class PersistentData : Singleton<PersistentData>
     /// </summary>
     public static void DeleteAccount(int slot)
     {
-        // Removing a profile shifts later profiles down, so a stored currentProfile may then point
-        // at a different profile.
+        // Removing a profile shifts later profiles down, so currentProfile follows its profile; when
+        // the current one goes, the first profile left is picked.
         Instance.profileHolder.profiles.RemoveAt(slot);
+        if (slot < Instance.currentProfile)
+            Instance.currentProfile--;
+        else if (slot == Instance.currentProfile)
+            PickProfile(0);
         Instance.Save();
     }
 
@@ -514,7 +518,8 @@ public class PersistentData : Singleton<PersistentData>
             Instance.playerStats = ProfileHolder.profiles[slot].profileStats;
             Instance.currentProfile = slot;
             Instance.Save();
-            DataUpdatedEvent();
+            if (DataUpdatedEvent != null)
+                DataUpdatedEvent();
         }
     }
 

@@ -81,4 +81,43 @@ public class EndingsAndPersistentData
 			PersistentData.DataClearedEvent -= onClear;
 		}
 	}
+
+	[Fact]
+	public void WithNoListenerALevelUpAPickAndAClearStillSave()
+	{
+		new Play().Do("wait 0.1");
+		PersistentData.LevelUp();
+		Assert.Contains("<currentPlayerLevel>1<", PlayerPrefs.GetString("PlayerData"));
+		PersistentData.CreateProfile("Ann");
+		PersistentData.CreateProfile("Bob");
+		PersistentData.PickProfile(1);
+		Assert.Contains("<lastPickedProfile>1<", PlayerPrefs.GetString("PlayerData"));
+		PersistentData.ClearData();
+		Assert.Equal("New Account", PersistentData.GetCurrentProfileName());
+	}
+
+	[Fact]
+	public void CreatedAndDeletedProfilesLeaveTheCurrentProfileAndItsStats()
+	{
+		new Play().Do("wait 0.1");
+		PersistentData.CreateProfile("Ann");
+		PersistentData.PurchaseCoins(30);
+		PersistentData.CreateProfile("Bob");
+		Assert.Equal(30, Stats.currentGold);
+		PersistentData.PickProfile(1);
+		PersistentData.PurchaseCoins(5);
+		PersistentData.CreateProfile("Cid");
+		Assert.Equal(5, Stats.currentGold);
+
+		PersistentData.DeleteAccount(0);
+		Assert.Equal("Bob", PersistentData.GetCurrentProfileName());
+		Assert.Equal(5, Stats.currentGold);
+		PersistentData.DeleteAccount(0);
+		Assert.Equal("Cid", PersistentData.GetCurrentProfileName());
+		Assert.Equal(0, Stats.currentGold);
+		var saved = PlayerPrefs.GetString("PlayerData");
+		new Play().Set("PlayerData", saved).Do("wait 0.1");
+		Assert.Equal("Cid", PersistentData.GetCurrentProfileName());
+		Assert.Single(PersistentData.ProfileHolder.profiles);
+	}
 }
