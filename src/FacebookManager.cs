@@ -224,6 +224,7 @@ public class FacebookManager : MonoBehaviour {
         tex.Apply();
         // Encode texture into PNG
         var screenshot = tex.EncodeToPNG();
+        Destroy(tex);
 
         var wwwForm = new WWWForm();
 

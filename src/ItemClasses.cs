@@ -98,9 +98,9 @@ public class ItemClasses : MonoBehaviour {
 		// stats, so changing inspector ranges has no effect until the marker differs.
 		if (ConvertToES.GetInt(name + "_" + itemType.ToString() + "_Loaded_Once") != 3)
 		{
-			ConvertToES.SetInt(name + "_" + itemType.ToString() + "_Loaded_Once", 3);
-
 			SaveStats();	
+
+			ConvertToES.SetInt(name + "_" + itemType.ToString() + "_Loaded_Once", 3);
 		}
 	}
 

@@ -48,7 +48,9 @@ public class NGUIRepeatButton : MonoBehaviour
 	
 				if(mIsPressed)
 				{
-			
+						// Each press steps on from where the panel is now, after a drag or the other arrow.
+						xVal = panel.transform.localPosition.x;
+						clipValue = panel.clipRange.x;
 						PerformAction();
 			
 

@@ -11,7 +11,7 @@ public class PopOut : MonoBehaviour {
 	StartCoroutine(StartPop());
 	}
 	void OnEnable(){
-	this.gameObject.transform.localScale = new Vector3(0,0,0);
+	this.gameObject.transform.localScale = new Vector3(3.5f,3.5f,3.5f);
 	DisableCompleted();
 	StartCoroutine(StartPop());
 	}

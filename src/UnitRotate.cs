@@ -53,14 +53,16 @@ public class UnitRotate : MonoBehaviour {
 				}
 		
 		if(turrning == true){
-							float dPos = Input.mousePosition.x - mDelta.x;
+							// The pointer that started the drag: the mouse while its button is held, else the touch.
+							Vector3 pos = Input.GetMouseButton(0) ? Input.mousePosition : (Vector3)Input.GetTouch(0).position;
+							float dPos = pos.x - mDelta.x;
 							
 							// Example: a 10 pixel drag to the right turns the model by -10 degrees
 							// about y.
 							transform.Rotate(0, -dPos, 0);
 							// The reference resets every frame, so each step uses only that
 							// frame's movement.
-							mDelta = Input.mousePosition;
+							mDelta = pos;
 		}
 		
 	}
