@@ -118,11 +118,11 @@ public class AntClasses:MonoBehaviour{
 	
 	void  Awake (){
 		// The stored flag is compared with 3, so any other stored value, including none at all,
-		// rebuilds the levels and saves them again. The flag is written before SaveStats runs, so
-		// if SaveStats throws partway, it is not retried on the next launch.
+		// rebuilds the levels and saves them again. The flag is written after SaveStats, so if
+		// SaveStats throws partway, it is retried on the next launch.
 		if (ConvertToES.GetInt(name +"_"+ antType.ToString()+"_Loaded_Once")!=3){
-			ConvertToES.SetInt(name +"_"+ antType.ToString()+"_Loaded_Once",3);
 			SaveStats();
+			ConvertToES.SetInt(name +"_"+ antType.ToString()+"_Loaded_Once",3);
 		}
 	}
 	void  Update (){
