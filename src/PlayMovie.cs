@@ -14,7 +14,10 @@ public class PlayMovie : MonoBehaviour {
 	void Start () {
 		if (Application.loadedLevel == 0) {
 			if (Application.internetReachability != NetworkReachability.NotReachable) {
-				PlayerPrefs.SetString("Date", GetFastestNISTDate().ToString());
+				// No server answered well (MinValue): the stored date is kept, as offline.
+				DateTime date = GetFastestNISTDate();
+				if (date != DateTime.MinValue)
+					PlayerPrefs.SetString("Date", date.ToString());
 			} else {
 				// When offline, a stored date is kept and today's date is written only if none
 				// exists.
@@ -37,8 +40,18 @@ public class PlayMovie : MonoBehaviour {
 			try
 			{
 				var r = string.Empty;
-				using (var sr = new StreamReader(new TcpClient(host, serverPort).GetStream()))
-					r = sr.ReadToEnd();
+				// A server that is slow or silent is given up after 3 seconds, so the launch does
+				// not freeze.
+				using (var client = new TcpClient())
+				{
+					var connect = client.BeginConnect(host, serverPort, null, null);
+					if (!connect.AsyncWaitHandle.WaitOne(3000))
+						continue;
+					client.EndConnect(connect);
+					client.ReceiveTimeout = 3000;
+					using (var sr = new StreamReader(client.GetStream()))
+						r = sr.ReadToEnd();
+				}
 
 				if (!string.IsNullOrEmpty(r))
 				{

@@ -1,5 +1,10 @@
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -22,6 +27,26 @@ public class Boot
 		Assert.Equal("Loading", Application.loadedLevelName);
 		session.Wait(2f);
 		Assert.Equal("NewMenu", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void OnlineStartWithASilentTimeServerGoesOnSoonAndKeepsTheStoredDate()
+	{
+		using (new Online())
+		{
+			// A server that takes the connection and never answers (it closes after 10 s).
+			var silent = new TcpListener(IPAddress.Loopback, 0);
+			silent.Start();
+			PlayMovie.serverPort = ((IPEndPoint)silent.LocalEndpoint).Port;
+			using (new Timer(_ => silent.Stop(), null, 10000, Timeout.Infinite))
+			{
+				var play = new Play().Set("Date", "first start");
+				var clock = Stopwatch.StartNew();
+				play.Do("wait 0.2");
+				Assert.True(clock.Elapsed < TimeSpan.FromSeconds(8));
+				Assert.Equal("first start", PlayerPrefs.GetString("Date"));
+			}
+		}
 	}
 
 	[Fact]
