@@ -360,8 +360,8 @@ public class NewMenuController : MonoBehaviour
                 // streak including this win. Example: a stored streak of 4 gives 4 + 1 = 5 and
                 // submits the achievement, and 5 is then written back.
                 canGet10 = true;
-                WinRowCheck();
                 SetDifficulty(ConvertToES.GetInt("Difficulty"));
+                WinRowCheck();
 
                 // This is the same increment WinRowCheck performs locally; the stored streak only
                 // changes here.
@@ -707,12 +707,13 @@ public class NewMenuController : MonoBehaviour
         Vector3 endscale = new Vector3(425, 268, 1);
 
         Color touchColor = touchNotice.GetComponent<UISprite>().color;
-        Color copyrColor = touchNotice.GetComponent<UISprite>().color;
+        Color copyrColor = copyNotice.GetComponent<UISprite>().color;
         copyNotice.GetComponent<UISprite>().color = new Color(1, 1, 1, 0);
         touchNotice.GetComponent<UISprite>().color = new Color(1, 1, 1, 0);
 
         float fade_in_time = 2.0f;
         TweenColor.Begin(copyNotice, fade_in_time, copyrColor);
+        TweenColor.Begin(touchNotice, fade_in_time, touchColor);
 
         titleButton.GetComponent<UIButtonSound>().enabled = true;
 
@@ -1543,17 +1544,17 @@ public class NewMenuController : MonoBehaviour
     }
     /// <summary>
     /// Shows the unlock cost while crystals are below the unlock amount. Otherwise it takes the
-    /// price of the current count only when num is nonzero, raises the count only if the result
-    /// stays within itemMax, and refreshes the price, total and comma display. A price above 999
-    /// shows the comma.
+    /// price of the current count only when num is nonzero and the raised count stays within
+    /// itemMax, raises the count then, and refreshes the price, total and comma display. A price
+    /// above 999 shows the comma.
     /// </summary>
-    public void UpdateItemButton(int num, int itemNum, int itemMax, GameObject priceObj, GameObject unlockObj, GameObject totalObj, List<UISprite> tNums, List<int> prices, List<UISprite> priceNums, GameObject comma, List<UISprite> uNums,int unlock)
+    public void UpdateItemButton(int num, ref int itemNum, int itemMax, GameObject priceObj, GameObject unlockObj, GameObject totalObj, List<UISprite> tNums, List<int> prices, List<UISprite> priceNums, GameObject comma, List<UISprite> uNums,int unlock)
     {
         if (crystals >= unlock)
         {
             if (coins >= prices[itemNum - 1])
             {
-                if (num != 0)
+                if (num != 0 && itemNum + num <= itemMax)
                 {
                     coins -= prices[itemNum - 1];
                     UpdateCoins();

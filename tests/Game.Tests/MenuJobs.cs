@@ -6,7 +6,10 @@ public class MenuJobs
 	[Fact]
 	public void BootReachesTheMainMenuWithTheFirstRunKeys()
 	{
-		new Play().ToMainMenu();
+		// The title's touch notice fades back in.
+		var play = new Play().Do("wait 12");
+		Assert.Equal(1f, Play.Menu.touchNotice.GetComponent<UISprite>().color.a);
+		play.Do("click TitleButton", "wait 4");
 		Assert.Equal("MAIN", Play.Menu.MenuState);
 		Assert.True(Play.Menu.mainMenu.activeInHierarchy);
 		Assert.Equal(25, PlayerPrefs.GetInt("Player_Crystals"));
