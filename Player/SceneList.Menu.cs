@@ -484,6 +484,8 @@ public static partial class SceneList
 		}
 		im.blueMedicInfoDialogue = Dialog("MedicInfoBlue", SoldierType.General, SoldierType.Assault, "Take a Medic: it brings fallen ants back.");
 		im.blueMedicInfoDialogue.GetComponent<DialogController2>().showOnlyOnce = true;
+		im.redMedicInfoDialogue = Dialog("MedicInfoRed", SoldierType.General, SoldierType.Assault, "Take a Medic: it brings fallen ants back.");
+		im.redMedicInfoDialogue.GetComponent<DialogController2>().showOnlyOnce = true;
 
 		im.upgradeConfirm = Prompt("ItemUpgrade", "Upgrade this item?", itemGo, "UpgradeConfirm", "UpgradeCancel", out im.upgradeConfirmCost);
 		im.counterLevel_u = Counter("ItemUpgradeToLevel", im.upgradeConfirm);

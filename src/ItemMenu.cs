@@ -334,7 +334,7 @@ public class ItemMenu : MonoBehaviour {
 			blueMedicInfoDialogue.SetActive(true);
 		}
 		if (NewMenuController.Instance.team == "red"){
-			blueMedicInfoDialogue.SetActive(false);
+			redMedicInfoDialogue.SetActive(true);
 		}
 
 	}
