@@ -166,11 +166,11 @@ public class CharacterMenu : MonoBehaviour
 	
 	/// <summary>
 	/// Five calls to clearSlot0 empty all five slots, because each call removes the front entry and
-	/// shifts the others forward.
+	/// shifts the others forward. The queen lock is lifted first; Start sets it again for its round.
 	/// </summary>
 	public void GoToStart()
 	{
-		
+		queenLock=false;
 		clearSlot0();
 		clearSlot0();
 		clearSlot0();
@@ -189,6 +189,7 @@ public class CharacterMenu : MonoBehaviour
 	/// </summary>
 	public void ReOpen()
 	{
+		queenLock=false;
 		clearSlot0();
 		clearSlot0();
 		clearSlot0();

@@ -158,14 +158,14 @@ public class MainMenuController : MonoBehaviour {
 		// Moves ls 2 units per second toward xOut or xIn, then snaps it to the exact x so it does
 		// not drift past the limit.
 		if(needBack){
-		if(ls.transform.localPosition.x < xOut){
-		ls.transform.Translate(new Vector3(2f * Time.deltaTime, 0.0f, 0.0f));
+		if(ls.transform.localPosition.x > xOut){
+		ls.transform.Translate(new Vector3(-2f * Time.deltaTime, 0.0f, 0.0f));
 		} else {
 		ls.transform.localPosition = new Vector3(xOut, ls.transform.localPosition.y, ls.transform.localPosition.z);
 		}
 		} else {
-		if(ls.transform.localPosition.x > xIn){
-		ls.transform.Translate(new Vector3(-2f * Time.deltaTime, 0.0f, 0.0f));
+		if(ls.transform.localPosition.x < xIn){
+		ls.transform.Translate(new Vector3(2f * Time.deltaTime, 0.0f, 0.0f));
 		} else {
 		ls.transform.localPosition = new Vector3(xIn, ls.transform.localPosition.y, ls.transform.localPosition.z);
 		}

@@ -42,7 +42,7 @@ private int curButton;
 		Invoke("ShowDialog",1.0f);
 	}
 	void UpdateButtons(){
-		for(int i = 0;i<2;i++){
+		for(int i = 0;i<3;i++){
 			if(currentButton == buttons[i]){
 				hidots[i].SetActive(true);
 				lodots[i].SetActive(false);

@@ -62,6 +62,14 @@ public class SquadAndResults
 	}
 
 	[Fact]
+	public void TheRedArmyIsShownItsOwnMedicDialog()
+	{
+		new Play().ToItems("Red");
+		Assert.True(Items.redMedicInfoDialogue.activeSelf);
+		Assert.False(Items.blueMedicInfoDialogue.activeSelf);
+	}
+
+	[Fact]
 	public void AnItemUnlocksForCrystals()
 	{
 		new Play().ToItems().Do("click Item Barbwire", "wait 0.1", "click ItemUpButton", "click ItemUnlockYesButton", "wait 0.2");
@@ -99,6 +107,15 @@ public class SquadAndResults
 		Assert.True(Play.Menu.LevelMenu.activeSelf);
 		Assert.Equal(2, PlayerPrefs.GetInt("Battle_Round"));
 		Assert.True(GameObject.Find("Target 2 Blue") != null);
+	}
+
+	[Fact]
+	public void AFifthWinInARowOnNormGetsTheNormAchievement()
+	{
+		GameCenterExample.instance.achievements.Clear();
+		AfterBattle("WON", "Battle_Stars", "1", "WinInARow", "4", "Difficulty", "2").Do("wait 5");
+		Assert.True(GameCenterExample.instance.achievements.ContainsKey("ach_normRow"));
+		Assert.False(GameCenterExample.instance.achievements.ContainsKey("ach_easyRow"));
 	}
 
 	[Fact]

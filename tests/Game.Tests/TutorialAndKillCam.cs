@@ -91,6 +91,19 @@ public class TutorialAndKillCam
 	}
 
 	[Fact]
+	public void TheSidePanelSlidesOutAndBackIn()
+	{
+		var play = InOldMenu().Do("click SlideOutButton", "wait 2");
+		var x = GameObject.Find("SidePanel").transform.localPosition.x;
+		Assert.True(x < OldMenu.xIn && x > OldMenu.xOut);
+		play.Do("wait 32");
+		Assert.Equal(OldMenu.xOut, GameObject.Find("SidePanel").transform.localPosition.x);
+		play.Do("click SlideInButton", "wait 2");
+		x = GameObject.Find("SidePanel").transform.localPosition.x;
+		Assert.True(x < OldMenu.xIn && x > OldMenu.xOut);
+	}
+
+	[Fact]
 	public void ATempMenuLevelButtonLoadsItsLevel()
 	{
 		// Where `show` lists its buttons "split screen", "single" and "lvl02_muddy_tracks".
