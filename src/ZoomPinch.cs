@@ -120,7 +120,7 @@ public class ZoomPinch : MonoBehaviour {
 			// Only the direction of the pinch counts. Spreading the fingers lowers the target
 			// field of view by factor (zoom in), pinching raises it, and the change is then
 			// limited to speed times frame time.
-			target = cam.fieldOfView + Mathf.Sign(initialDist-distance) * factor;
+			target = cam.fieldOfView + System.Math.Sign(initialDist-distance) * factor;
             target = Mathf.Clamp(target,20,maxZoomValue);
 			cam.fieldOfView = Mathf.MoveTowards( cam.fieldOfView, target, Time.smoothDeltaTime * speed);
 			// The baseline moves forward each frame, so the direction is judged per frame, not

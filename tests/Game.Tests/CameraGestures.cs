@@ -19,6 +19,10 @@ public class CameraGestures
 
 		play.Do("pinch 568 320 100 300", "wait 0.5");
 		Assert.True(cam.fieldOfView < 40);
+		// Two fingers that keep their spacing leave the zoom as it is.
+		float fov = cam.fieldOfView;
+		play.Do("pinch 568 320 200 200", "wait 0.5");
+		Assert.Equal(fov, cam.fieldOfView);
 
 		// The arrow turns the view each frame it is held: a tap holds it for two.
 		float yaw = cam.transform.eulerAngles.y;
