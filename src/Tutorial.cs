@@ -275,8 +275,6 @@ public class Tutorial : MonoBehaviour {
 			hasSelectedAnt = true;
 			currentAnt = playerController.myAnts[antIndex].GetComponent<AntController>();
 			currentAnt.isRemotelyControlled = true;
-			// Stopping by name only affects coroutines started by name, and Fade is started by
-			// reference.
 			StopCoroutine("Fade");
 			interactiveObj.SetActive(false);
 			// Centres the camera one unit to the right of the enemy so the player can target it.
@@ -523,7 +521,7 @@ public class Tutorial : MonoBehaviour {
 				touchCam.azimuthTarget = 15.9f;
 				interactiveObj.transform.position = new Vector3(4f,-6.3f,0f);
 				interactiveLabel.text = "Select an ant";
-				StartCoroutine(Fade(interactiveLabel));
+				StartCoroutine("Fade", interactiveLabel);
 				arrow.SetActive(false);
 				interactiveLabel.transform.localPosition = new Vector3(-0.01f,-0.05f,1f);
 				interactiveLabel.transform.localScale = Vector3.one * 0.1f;

@@ -25,7 +25,11 @@ public class TutorialAndKillCam
 		play.Do("tap ItemButton0", "wait 1", "tap " + fallen.name, "wait 24");
 		Assert.True(fallen.health > 0);
 		Assert.Equal(Tutorial.StepWiseText.kStep4, Guide.currentStepText);
-		play.Do("tap blue_Assault(Clone)_1", "wait 1", "tap red_Assault(Clone)_1", "wait 36");
+		// The hint's fade ends once an ant is selected.
+		play.Do("tap blue_Assault(Clone)_1", "wait 1");
+		float alpha = Guide.interactiveLabel.color.a;
+		play.Do("wait 0.5", "tap red_Assault(Clone)_1", "wait 36");
+		Assert.Equal(alpha, Guide.interactiveLabel.color.a);
 		Assert.Equal(Tutorial.StepWiseText.kStep5, Guide.currentStepText);
 		play.Do("tap TeamButton", "wait 1", "tap red_Assault(Clone)_2", "wait 24", "click DialogButton", "wait 4");
 		Assert.Equal("lvl01_picnic_rush", Application.loadedLevelName);
