@@ -77,9 +77,8 @@ public class Multiplayer : MonoBehaviour {
 		{
 			string currentLocalPlayerID = GKLocalPlayer.LocalPlayer().playerID;
 			// The local player goes second only when the numeric part of their ID is lower than
-			// the first listed match player's; equal or higher leaves the flag as it was.
-			if(GetPlayerId(currentLocalPlayerID) < GetPlayerId(e.realTimeMatch.players[0].playerID))
-				isSecondPlayer = true;
+			// the first listed match player's.
+			isSecondPlayer = GetPlayerId(currentLocalPlayerID) < GetPlayerId(e.realTimeMatch.players[0].playerID);
 			realTimeMatch = true;
 			mRGenerated = Instantiate(messageReceiver) as GameObject;
 			// Cuts the last 7 characters, the "(Clone)" suffix Unity appends to instantiated
@@ -94,8 +93,8 @@ public class Multiplayer : MonoBehaviour {
 		string currentLocalPlayerID = GKLocalPlayer.LocalPlayer().playerID;
 		// Same rule as a found match: a lower numeric ID than the inviter's makes the local player
 		// second.
-		if(e != null && GetPlayerId(currentLocalPlayerID) < GetPlayerId(e.inviter.playerID))
-			isSecondPlayer = true;
+		if(e != null)
+			isSecondPlayer = GetPlayerId(currentLocalPlayerID) < GetPlayerId(e.inviter.playerID);
 		if(e != null)
 		{
 			// The inviter is always recorded as first player and the local player as second,

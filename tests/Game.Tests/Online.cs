@@ -150,6 +150,30 @@ public class OnlineMatch : IDisposable
 		Assert.False(Multiplayer.realTimeMatch);
 	}
 
+	[Fact]
+	public void AMatchAfterOneAsTheSecondPlayerTakesItsTurnOrderFromTheNewMatch()
+	{
+		UnityEngine.Debug.isDebugBuild = true;
+		MatchLink.Open(true, port, 1);
+		peer = new MatchLink(false, port, 2);
+		var play = new Play("NumberOfWins", "1", "Tutorial", "1").ToMainMenu();
+		peer.Find();
+		play.Do("tap 50 215", "wait 3");
+		Assert.True(Multiplayer.isSecondPlayer);
+		Assert.Equal("red", Play.Menu.team);
+		// The other player leaves: back to the menu, where a match with a lower id than this copy's is found.
+		peer.Dispose();
+		play.Do("wait 1");
+		MatchLink.current.Dispose();
+		int next = FreePort();
+		MatchLink.Open(true, next, 2);
+		peer = new MatchLink(false, next, 1);
+		peer.Find();
+		play.Do("wait 12", "click TitleButton", "wait 4", "tap 50 215", "wait 3");
+		Assert.False(Multiplayer.isSecondPlayer);
+		Assert.Equal("blue", Play.Menu.team);
+	}
+
 	static readonly string[] Squad = { "click AddButton", "click AddButton", "click AddButton", "click AddButton", "click AddButton",
 		"click FinishButton", "wait 3", "click ItemAddButton", "click LaunchButton", "waitfor 120 lvl01_picnic_rush" };
 
