@@ -383,9 +383,7 @@ public class TouchCamera : MonoBehaviour {
 			if(Vector3.Distance(sphericalCenterTarget, centerOfPlay.position) > size){
 				Vector3 pos1 = sphericalCenterTarget - centerOfPlay.position;
 				pos1.y = 0;
-				// The clamped point is offset from the world origin, not from centerOfPlay, so the
-				// two match only when centerOfPlay sits at the origin.
-				sphericalCenterTarget = pos1.normalized * size ;
+				sphericalCenterTarget = centerOfPlay.position + pos1.normalized * size ;
 			}
 			
 		
@@ -418,7 +416,7 @@ public class TouchCamera : MonoBehaviour {
 		if(Vector3.Distance(sphericalCenter, centerOfPlay.position) > size){
 			Vector3 pos1 = sphericalCenter - centerOfPlay.position;
 			pos1.y = 0;
-			sphericalCenterTarget = pos1.normalized * size ;
+			sphericalCenterTarget = centerOfPlay.position + pos1.normalized * size ;
 		}
 	}
 	
@@ -442,7 +440,6 @@ public class TouchCamera : MonoBehaviour {
 		
 		Vector3 mPos = pos;
 		
-		// mPos is overwritten and never read afterward.
 		mPos = new Vector3(Screen.width * .5f, Screen.height * .5f,0);
 		
 		if(zoomMaxed){ 
@@ -453,7 +450,7 @@ public class TouchCamera : MonoBehaviour {
 				return;
 			}
 			
-			Ray ray = Camera.main.ScreenPointToRay(pos);
+			Ray ray = Camera.main.ScreenPointToRay(mPos);
 				
 			RaycastHit hit;
 				
