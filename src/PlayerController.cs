@@ -1684,7 +1684,7 @@ public class PlayerController : MonoBehaviour {
 				Touch touch = Input.GetTouch(touchOne);
 				splitTouch = touch;
 				ray2 = guiCam.ScreenPointToRay(touch.position);
-				if(Physics.Raycast(ray2, out hit, 300))
+				if(doStep && Physics.Raycast(ray2, out hit, 300))
 				{
 					if (hit.transform.gameObject.tag == "ArrowButton")
 					{
@@ -1702,7 +1702,7 @@ public class PlayerController : MonoBehaviour {
 					arrowL.GetComponent<GUIButton>().TurnOff();
 					arrowR.GetComponent<GUIButton>().TurnOff();
 				}
-				if (touch.phase == TouchPhase.Moved)
+				if (doStep && touch.phase == TouchPhase.Moved)
 				{
 					myCamera.Pan(touch.deltaPosition, touch.position);
 				}
@@ -2108,7 +2108,7 @@ public class PlayerController : MonoBehaviour {
 							tag = "Orderable";   
 							lastobjHit = "Play Zone";
 						}
-						else if (tag == "FloatingIcon")
+						else if (hitFI != null)
 						{
 							hitFI.gameObject.GetComponent<FloatingIcon>().OnClick();
 						}
