@@ -88,8 +88,10 @@ public class DialogController2 : MonoBehaviour
 		
 		team = PlayerPrefs.GetString ("Player_Team", "blue");
 		
-		// CurrentTeam and Enemy are replaced by a fixed colour, so later enables keep the colour
-		// resolved on the first.
+		// CurrentTeam and Enemy are resolved into these copies, so each enable follows the team
+		// saved then.
+		PicTypes leftTeam = this.leftTeam;
+		PicTypes rightTeam = this.rightTeam;
 		if(leftTeam == PicTypes.CurrentTeam )
 		{
 			if(team == "blue")

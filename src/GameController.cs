@@ -27,9 +27,8 @@ public class GameController : MonoBehaviour
 		inst.GetComponent<TouchCamera>().player = p;
 
 		AsyncOperation async = Application.LoadLevelAdditiveAsync("In-Game-Toolbar");
-		// The additive load is not awaited; the toolbar is looked up after 0.1 s and renamed only
-		// if it has appeared by then.
-		yield return new WaitForSeconds(.1f);			
+		// The toolbar is looked up once its additive load is done.
+		yield return async;
 		inst = GameObject.Find("Toolbar");
 
 		if (inst != null)

@@ -40,10 +40,14 @@ public class TreeHide : MonoBehaviour {
 	void Update () {
 		
 		if(canHide){
-			// Every camera writes the same tree in turn, so the last one in the list decides its
-			// state.
+			// Every camera writes the same tree in turn, but only one nearer than those before it,
+			// so the nearest camera decides its state.
+			float nearest = Mathf.Infinity;
 			for(int  i = 0; i < pCamera.Count; i++){
 				float distance = Vector3.Distance(new Vector3(transform.position.x,0,transform.position.z),new Vector3(pCamera[i].transform.position.x,0,pCamera[i].transform.position.z));
+				if(distance >= nearest)
+					continue;
+				nearest = distance;
 				
 				if(max > distance &&  min < distance){
 					tree.SetActive(true);
