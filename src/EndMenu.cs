@@ -127,9 +127,14 @@ public class EndMenu : MonoBehaviour {
 		}
 	}
 
+	void OnDestroy()
+	{
+		Everyplay.UploadDidComplete -= UploadDidCompleteDelegate;
+	}
+
 	/// <summary>
-	/// Subscribed in Start. A finished video upload gives 20 crystals only after a win, but marks
-	/// the upload as done either way, which lets EveryplayRetry go ahead.
+	/// Subscribed in Start and let go in OnDestroy. A finished video upload gives 20 crystals only
+	/// after a win, but marks the upload as done either way, which lets EveryplayRetry go ahead.
 	/// </summary>
 	public void UploadDidCompleteDelegate (int videoId)
 	{
@@ -355,8 +360,8 @@ public class EndMenu : MonoBehaviour {
 			Invoke("Star2", 2);
 			Invoke("Star3", 3);
 			goodJob.SetActive(false);
-			greatJob.SetActive(true);
-			awesomeJob.SetActive(false);
+			greatJob.SetActive(false);
+			awesomeJob.SetActive(true);
 			break;
 		}
 		
@@ -473,7 +478,7 @@ public class EndMenu : MonoBehaviour {
 				GameCenterExample.instance.SubmitAchivementAmount(GameCenterExample.instance.ach_redQueen,100f,true);
 				Application.LoadLevel("Ending_Blue");
 			}
-			else if(NewMenuController.Instance.battleRound == 18)
+			else
 			{ // Lost Ending Cut scene Red
 				Application.LoadLevel("Ending_Red_lose");
 			}

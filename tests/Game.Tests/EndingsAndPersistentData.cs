@@ -4,13 +4,17 @@ using Xunit;
 public class EndingsAndPersistentData
 {
 	[Fact]
-	public void ABlueWinAtRound19PlaysTheBlueEndingThenTheMenuComesBack()
+	public void TheBlueWinAndTheRedLossAtRound19PlayTheirEndings()
 	{
 		var play = Play.AfterBattle("WON", "Battle_Stars", "1", "Battle_Round", "18").Do("wait 11", "click ContinueButton", "wait 1");
 		Assert.Contains("-- scene Ending_Blue loaded", play.log);
 		Assert.Contains(play.log, l => l.StartsWith("[Movie] playing Ending_Blue.mp4"));
 		Assert.Equal("NewMenu", Application.loadedLevelName);
 		Assert.Equal(19, PlayerPrefs.GetInt("Battle_Round"));
+
+		// A red player's loss at round 18 takes the round to 19 too: the red ending plays.
+		play = Play.AfterBattle("LOST", "Battle_Round", "18").Set("Player_Team", "red").Do("wait 11", "click ContinueButton", "wait 1");
+		Assert.Contains("-- scene Ending_Red_lose loaded", play.log);
 	}
 
 	static PersistentData.PlayerStats Stats { get { return PersistentData.Stats; } }

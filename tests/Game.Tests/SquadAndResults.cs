@@ -114,9 +114,13 @@ public class SquadAndResults
 	}
 
 	[Fact]
-	public void EverySecondWinAsksForARatingAndRetryLoadsTheLevelAgain()
+	public void AThreeStarWinSaysAwesomeEverySecondWinAsksForARatingAndRetryLoadsTheLevelAgain()
 	{
-		var play = AfterBattle("WON", "Battle_Stars", "1", "Rate", "1").Do("wait 11", "click ContinueButton", "wait 2");
+		var play = AfterBattle("WON", "Battle_Stars", "3", "Rate", "1").Do("wait 11");
+		var end = Play.Menu.EndMenu.GetComponent<EndMenu>();
+		Assert.True(end.awesomeJob.activeSelf);
+		Assert.False(end.greatJob.activeSelf);
+		play.Do("click ContinueButton", "wait 2");
 		Assert.True(Play.Menu.rateMePopup.activeSelf);
 		Assert.False(Play.Menu.LevelMenu.activeSelf);
 		play.Do("click RateLaterButton", "wait 2");
