@@ -322,6 +322,7 @@ public class EndCam : MonoBehaviour
     private float shakeAmount = 30f;
 
     public bool camShake;
+    private Vector3 shakeOffset;
     private int camShakeCount = 0;
     public int numberOfShakes = 2;
 
@@ -436,11 +437,11 @@ public class EndCam : MonoBehaviour
             base.StartCoroutine(StopKamCord());
 
             StatsPageCoins();
-            // FirstPage runs up to its first wait before SaveTotals executes. On the win path
-            // need_amtFirst is therefore set before SpinCoinFirstPanel starts.
+            // SaveTotals sets need_amtFirst before FirstPage starts, since on a loss FirstPage
+            // starts SpinCoinFirstPanel at once.
+            SaveTotals();
             base.StartCoroutine(FirstPage());
 
-            SaveTotals();
             
 
             sparks1.enableEmission = false;
@@ -490,6 +491,8 @@ public class EndCam : MonoBehaviour
         print("NextLevel levelUp");
         levelUp = true;
         yield return new WaitForSeconds(1.5f);
+        // The spinners rebuild xpCurrent from xpAtStart, so the XP of the level passed leaves it.
+        xpAtStart -= xpNeedPerLevel[playerLevel];
         playerLevel++;
         //Set new level in XP area
         UpdateNumbers(tbLevelNum, playerLevel, null);
@@ -979,9 +982,12 @@ public class EndCam : MonoBehaviour
             }
             if (camShake)
             {
-                // The shake timer runs down five times faster than real time. The camera moves
-                // along all three axes by the cosine of the timer times shakeAmount times 0.5.
+                // The shake timer runs down five times faster than real time. The camera is offset
+                // along all three axes by the cosine of the timer times shakeAmount times 0.5. Each
+                // frame first takes back the frame before's offset, so the shake ends where it began.
                 shakeTimer -= Time.deltaTime * 5;
+                transform.position -= shakeOffset;
+                shakeOffset = Vector3.zero;
                 if (shakeTimer <= 0)
                 {
                     camShake = false;
@@ -990,7 +996,8 @@ public class EndCam : MonoBehaviour
                 else
                 {
                     float x = (float)Mathf.Cos(shakeTimer * shakeAmount * 0.5f);
-                    transform.position += new Vector3(x, x, x);
+                    shakeOffset = new Vector3(x, x, x);
+                    transform.position += shakeOffset;
                 }
             }
         }
@@ -1386,7 +1393,7 @@ public class EndCam : MonoBehaviour
 
     IEnumerator SpinKillCoins()
     {
-        while (cur_kills < coinskills)
+        while (cur_kills <= coinskills)
         {
             still_kills = true;
             yield return new WaitForEndOfFrame();
@@ -1423,6 +1430,7 @@ public class EndCam : MonoBehaviour
                 yield return new WaitForSeconds(0.25f);
                 still_kills = false;
                 NextSpinnerCoins();
+                yield break;
             }
 
         }
@@ -1637,7 +1645,7 @@ public class EndCam : MonoBehaviour
 
     IEnumerator SpinVicCoins()
     {
-        while(cur_VicCoins < coinsVicCoins)
+        while(cur_VicCoins <= coinsVicCoins)
         {
             yield return new WaitForEndOfFrame();
             if (cur_VicCoins + 25 <= coinsVicCoins)
@@ -1667,6 +1675,7 @@ public class EndCam : MonoBehaviour
 
                 yield return new WaitForSeconds(5f);
                 NextSpinnerCoins();
+                yield break;
             }
         }
 
@@ -1674,7 +1683,7 @@ public class EndCam : MonoBehaviour
 
     IEnumerator SpinKillXP()
     {
-        while (cur_xpkills < xpkills)
+        while (cur_xpkills <= xpkills)
         {
             yield return new WaitForEndOfFrame();
             // While NextLevel is running, levelUp pauses the counting. Frames still pass, but no
@@ -1706,9 +1715,8 @@ public class EndCam : MonoBehaviour
             xpCurrent = xpAtStart + cur_xpkills;
             UpdateNumbers(xpStats, xpCurrent, null);
             UpdateXPBar();
-            // NextLevel starts only when xpCurrent equals the requirement for the current level
-            // exactly.
-            if (xpCurrent == xpNeedPerLevel[playerLevel])
+            // NextLevel starts once xpCurrent reaches the requirement for the current level.
+            if (xpCurrent >= xpNeedPerLevel[playerLevel])
             {
                 base.StartCoroutine(NextLevel());
             }
@@ -1717,6 +1725,7 @@ public class EndCam : MonoBehaviour
                 
                 yield return new WaitForSeconds(0.25f);
                 NextSpinnerXP();
+                yield break;
             }
         }
         }
@@ -1751,7 +1760,7 @@ public class EndCam : MonoBehaviour
             xpCurrent = xpAtStart + cur_xpkills + cur_xpkillsLM;
             UpdateNumbers(xpStats, xpCurrent, null);
             UpdateXPBar();
-            if (xpCurrent == xpNeedPerLevel[playerLevel])
+            if (xpCurrent >= xpNeedPerLevel[playerLevel])
             {
                 base.StartCoroutine(NextLevel());
             }
@@ -1793,7 +1802,7 @@ public class EndCam : MonoBehaviour
             xpCurrent = xpAtStart + cur_xpkills + cur_xpkillsLM + cur_xpkillsGM;
             UpdateNumbers(xpStats, xpCurrent, null);
             UpdateXPBar();
-            if (xpCurrent == xpNeedPerLevel[playerLevel])
+            if (xpCurrent >= xpNeedPerLevel[playerLevel])
             {
                 base.StartCoroutine(NextLevel());
             }
@@ -1835,7 +1844,7 @@ public class EndCam : MonoBehaviour
             xpCurrent = xpAtStart + cur_xpkills + cur_xpkillsLM + cur_xpkillsGM + cur_xpkillsFM;
             UpdateNumbers(xpStats, xpCurrent, null);
             UpdateXPBar();
-            if (xpCurrent == xpNeedPerLevel[playerLevel])
+            if (xpCurrent >= xpNeedPerLevel[playerLevel])
             {
                 base.StartCoroutine(NextLevel());
             }
@@ -1877,7 +1886,7 @@ public class EndCam : MonoBehaviour
             xpCurrent = xpAtStart + cur_xpkills + cur_xpkillsLM + cur_xpkillsGM + cur_xpkillsFM + cur_xpkillsWM;
             UpdateNumbers(xpStats, xpCurrent, null);
             UpdateXPBar();
-            if (xpCurrent == xpNeedPerLevel[playerLevel])
+            if (xpCurrent >= xpNeedPerLevel[playerLevel])
             {
                 base.StartCoroutine(NextLevel());
             }
@@ -1919,7 +1928,7 @@ public class EndCam : MonoBehaviour
             xpCurrent = xpAtStart + cur_xpkills + cur_xpkillsLM + cur_xpkillsGM + cur_xpkillsFM + cur_xpkillsWM + cur_xpkillsK;
             UpdateNumbers(xpStats, xpCurrent, null);
             UpdateXPBar();
-            if (xpCurrent == xpNeedPerLevel[playerLevel])
+            if (xpCurrent >= xpNeedPerLevel[playerLevel])
             {
                 base.StartCoroutine(NextLevel());
             }
@@ -1961,7 +1970,7 @@ public class EndCam : MonoBehaviour
             xpCurrent = xpAtStart + cur_xpkills + cur_xpkillsLM + cur_xpkillsGM + cur_xpkillsFM + cur_xpkillsWM + cur_xpkillsK + cur_xpkillsB;
             UpdateNumbers(xpStats, xpCurrent, null);
             UpdateXPBar();
-            if (xpCurrent == xpNeedPerLevel[playerLevel])
+            if (xpCurrent >= xpNeedPerLevel[playerLevel])
             {
                 base.StartCoroutine(NextLevel());
             }
@@ -1978,7 +1987,7 @@ public class EndCam : MonoBehaviour
 
     IEnumerator SpinVicXP()
     {
-        while (cur_xpVicCoins < xpVicCoins)
+        while (cur_xpVicCoins <= xpVicCoins)
         {
             yield return new WaitForEndOfFrame();
             if (!levelUp)
@@ -2003,7 +2012,7 @@ public class EndCam : MonoBehaviour
             xpCurrent = xpAtStart + cur_xpkills + cur_xpkillsLM + cur_xpkillsGM + cur_xpkillsFM + cur_xpkillsWM + cur_xpkillsK + cur_xpkillsB + cur_xpVicCoins;
             UpdateNumbers(xpStats, xpCurrent, null);
             UpdateXPBar();
-            if (xpCurrent == xpNeedPerLevel[playerLevel])
+            if (xpCurrent >= xpNeedPerLevel[playerLevel])
             {
                 base.StartCoroutine(NextLevel());
             }
@@ -2013,6 +2022,7 @@ public class EndCam : MonoBehaviour
                 // before xpDone lets Update continue.
                 yield return new WaitForSeconds(5f);
                 NextSpinnerXP();
+                yield break;
             }
         }
         }
