@@ -101,7 +101,7 @@ public class FightAIAntController : MonoBehaviour {
     {
         if (fac.health > 0)
         {
-            if (Percent(kickHighChance))
+            if (Percent(punchHighChance))
             {
                 fac.Attack("punch");
             }
@@ -116,7 +116,7 @@ public class FightAIAntController : MonoBehaviour {
     {
         if (fac.health > 0)
         {
-            if (Percent(punchHighChance))
+            if (Percent(kickHighChance))
             {
                 fac.Attack("kick");
             }

@@ -106,14 +106,15 @@ public class FightAntController : MonoBehaviour {
         {
             return;
         }
-        // Cheap stays put until the grace interval runs out, then drains 5 points per second.
+        // Cheap stays put until the grace interval runs out, then drains 5 points per second
+        // down to 0.
         if (cheapCurInt>0)
         {
             cheapCurInt -= Time.deltaTime;
         }
         else
         {
-            cheap -= Time.deltaTime * 5;
+            cheap = Mathf.Max(0, cheap - Time.deltaTime * 5);
         }
 
 	    //switch case base on current state
@@ -231,6 +232,7 @@ public class FightAntController : MonoBehaviour {
                     else
                     {
                         blockingH = false;
+                        blockingL = false;
                         ChangeState(FightState.fightIdle);
                     }
                 }
@@ -249,6 +251,7 @@ public class FightAntController : MonoBehaviour {
                     }
                     else
                     {
+                        blockingH = false;
                         blockingL = false;
                         ChangeState(FightState.fightIdle);
                     }
@@ -602,12 +605,12 @@ public class FightAntController : MonoBehaviour {
             }
         }
 
-        // Attacks need fightIdle; blocks are allowed from any state except the hit and won states
-        // below.
+        // Attacks need fightIdle; blocks are allowed from any state except the hit, won and
+        // knocked-out states below.
         if (curState == FightState.fightIdle||atk == "blockLow"||atk=="block")
         {
             // Checks >= 0, so an opponent at exactly zero health can still be hit.
-            if (eAnt.health >= 0 &&curState!=FightState.hitHigh && curState!=FightState.hitLow && curState!= FightState.won)
+            if (eAnt.health >= 0 &&curState!=FightState.hitHigh && curState!=FightState.hitLow && curState!= FightState.won && curState!= FightState.knockOut)
             {
                 switch (atk)
                 {

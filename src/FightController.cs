@@ -335,11 +335,11 @@ public class FightController : MonoBehaviour {
 
         //iPhone Punch / Kick Version
         if (Input.touchCount > 0 || Input.GetMouseButton(0)) {
-            // First pass: low is set if any touch lies on the low button, so a second finger can
-            // press attacks while it is held.
-            for (int v = 0; v < Input.touchCount; v++) {
+            // First pass: low is set if any touch (or, with none, the mouse) lies on the low button,
+            // so a second finger can press attacks while it is held.
+            for (int v = 0; v < Mathf.Max(Input.touchCount, 1); v++) {
                 print (v);
-                ray = camera.ScreenPointToRay(Input.GetTouch(v).position);
+                ray = camera.ScreenPointToRay(Input.touchCount > 0 ? (Vector3)Input.GetTouch(v).position : Input.mousePosition);
                 if (Physics.Raycast(ray, out hit, 300f)) {
                     if (hit.transform.gameObject.tag == "ButtonLow") {
                         hitHigh = true;
@@ -355,9 +355,9 @@ public class FightController : MonoBehaviour {
 
             // Every touch on an attack button calls Attack again on each frame it is held.
             // FightAntController has to handle the repeats.
-            for (int v = 0; v < Input.touchCount; v++) {
+            for (int v = 0; v < Mathf.Max(Input.touchCount, 1); v++) {
                 print (v);
-                ray = camera.ScreenPointToRay(Input.GetTouch(v).position);
+                ray = camera.ScreenPointToRay(Input.touchCount > 0 ? (Vector3)Input.GetTouch(v).position : Input.mousePosition);
                 if (Physics.Raycast(ray, out hit, 300f)) {
                     if (hit.transform.gameObject.tag == "ButtonA") {
                         pcAnt.Attack("punch");

@@ -85,7 +85,7 @@ public class FightZone : MonoBehaviour {
         Vector3 vC = mCam.WorldToScreenPoint(transform.position);
         if (!fightStarted) {
             if (fightTimer > 0f) {
-                if (GUI.Button(new Rect(vC.x, vC.y, Screen.width*0.1f, Screen.width*0.1f), "Fight")) {
+                if (GUI.Button(new Rect(vC.x, Screen.height - vC.y, Screen.width*0.1f, Screen.width*0.1f), "Fight")) {
                     fightStarted = true;
                     fightCloud.Stop();
                     fc.StartFight(true, mCam);

@@ -724,7 +724,7 @@ public class GUIButton : MonoBehaviour
 			StopCoroutine("ToggleClick");
 			sprite.spriteName = highLightButton;
 			sprite.transform.localScale = hlScale;
-			StartCoroutine(ToggleClick());
+			StartCoroutine("ToggleClick");
 			break;
 
 		case buttonType.fight_LowBlock:
@@ -734,7 +734,7 @@ public class GUIButton : MonoBehaviour
 			StopCoroutine("ToggleClick");
 			sprite.spriteName = highLightButton;
 			sprite.transform.localScale = hlScale;
-			StartCoroutine(ToggleClick());
+			StartCoroutine("ToggleClick");
 			break;
 
 		case buttonType.fight_HighPunch:
@@ -745,7 +745,7 @@ public class GUIButton : MonoBehaviour
 			StopCoroutine("ToggleClick");
 			sprite.spriteName = highLightButton;
 			sprite.transform.localScale = hlScale;
-			StartCoroutine(ToggleClick());
+			StartCoroutine("ToggleClick");
 			break;
 
 		case buttonType.fight_LowPunch:
@@ -755,7 +755,7 @@ public class GUIButton : MonoBehaviour
 			StopCoroutine("ToggleClick");
 			sprite.spriteName = highLightButton;
 			sprite.transform.localScale = hlScale;
-			StartCoroutine(ToggleClick());
+			StartCoroutine("ToggleClick");
 			break;
 
 		case buttonType.fight_HighKick:
@@ -765,7 +765,7 @@ public class GUIButton : MonoBehaviour
 			StopCoroutine("ToggleClick");
 			sprite.spriteName = highLightButton;
 			sprite.transform.localScale = hlScale;
-			StartCoroutine(ToggleClick());
+			StartCoroutine("ToggleClick");
 			break;
 
 		case buttonType.fight_LowKick:
@@ -775,7 +775,7 @@ public class GUIButton : MonoBehaviour
 			StopCoroutine("ToggleClick");
 			sprite.spriteName = highLightButton;
 			sprite.transform.localScale = hlScale;
-			StartCoroutine(ToggleClick());
+			StartCoroutine("ToggleClick");
 			break;
 
 

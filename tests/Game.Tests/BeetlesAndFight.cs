@@ -41,8 +41,22 @@ public class BeetlesAndFight
 		for (int i = 0; i < 20 && !(zone.a1Start && zone.a2Start); i++) play.Do("wait 0.5");
 		Assert.False(mine.gameObject.activeSelf || theirs.gameObject.activeSelf);
 		var fight = GUI.buttons.Single(b => b.Key == "Fight").Value;
+		// The button hangs from the zone's point on the screen (GUI y runs down from the top).
+		Assert.True(Mathf.Abs(Screen.height - zone.mCam.WorldToScreenPoint(zone.transform.position).y - fight.y) < 2);
 		play.Do("tap " + (int)(fight.x + fight.width / 2) + " " + (int)(Screen.height - fight.y - fight.height / 2), "wait 2");
 		Assert.True(zone.fc.camera.enabled);
+		var fc = zone.fc;
+		// No attack yet: the special bar stays empty, not below it.
+		Assert.Equal(0f, fc.pcAnt.cheap);
+		// A low block, then a high one before it ends: back on guard, the fighter holds neither.
+		play.Do("tap FightBlockLow", "tap FightBlock", "wait 0.6");
+		Assert.False(fc.pcAnt.blockingL || fc.pcAnt.blockingH);
+		// A computer fighter set to punch high and kick low does so.
+		fc.aiAnt.aiAnt.punchHighChance = 100;
+		fc.aiAnt.aiAnt.kickHighChance = 0;
+		var moves = new[] { FightAntController.FightState.punch, FightAntController.FightState.punchLow, FightAntController.FightState.kick, FightAntController.FightState.kickLow };
+		for (int i = 0; i < 150 && !moves.Contains(fc.aiAnt.curState); i++) play.Do("wait 0.05");
+		Assert.Contains(fc.aiAnt.curState, new[] { FightAntController.FightState.punch, FightAntController.FightState.kickLow });
 		for (int i = 0; i < 60 && zone != null && zone.fc.camera.enabled; i++) play.Do("tap FightPunch", "wait 0.5");
 		AntController winner = mine.health > 0 ? mine : theirs, loser = winner == mine ? theirs : mine;
 		Assert.True(winner.health > 0);
