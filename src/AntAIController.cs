@@ -276,7 +276,7 @@ public class AntAIController : MonoBehaviour {
 				//shoot a land mine
 				shootLmChance = GetChance(shootLmChanceMedMin, shootLmChanceHardMin);			
 				//rush
-				rushChance = GetChance(rushChanceEasyMin, rushChanceMedMin);			
+				rushChance = GetChance(rushChanceMedMin, rushChanceHardMin);			
 				//health pick up chance
 				healthPickUpChance = GetChance(healthPickUpChanceMedMin, healthPickUpChanceHardMin);			
 				//useKama Chance
@@ -307,9 +307,9 @@ public class AntAIController : MonoBehaviour {
 				midTimer = midTimerHard;
 				endTimer = endTimerHard;
 				//shoot a land mine
-				shootLmChance = GetChance(shootLmChanceEasyMin, shootLmChanceMedMin);			
+				shootLmChance = GetChance(shootLmChanceHardMin, shootLmChanceKamaMin);			
 				//rush
-				rushChance = GetChance(rushChanceEasyMin, rushChanceMedMin);			
+				rushChance = GetChance(rushChanceHardMin, rushChanceKamaMin);			
 				//health pick up chance
 				healthPickUpChance = GetChance(healthPickUpChanceHardMin, healthPickUpChanceKamaMin);			
 				//useKama Chance
@@ -340,9 +340,9 @@ public class AntAIController : MonoBehaviour {
 				midTimer = midTimerKama;
 				endTimer = endTimerKama;
 				//shoot a land mine
-				shootLmChance = GetChance(shootLmChanceEasyMin, shootLmChanceMedMin);			
+				shootLmChance = GetChance(shootLmChanceKamaMin, shootLmChanceKamaMax);			
 				//rush
-				rushChance = GetChance(rushChanceEasyMin, rushChanceMedMin);			
+				rushChance = GetChance(rushChanceKamaMin, rushChanceKamaMax);			
 				//health pick up chance
 				healthPickUpChance = GetChance(healthPickUpChanceKamaMin, healthPickUpChanceKamaMax);			
 				//useKama Chance
@@ -587,7 +587,7 @@ public class AntAIController : MonoBehaviour {
 	/// charges its target with willKama set.
 	/// </summary>
 	bool CheckKama(){
-		if (canGetHelp && aiState != State.retreating && aiState != State.helping && myAnt.myTarget != null && myAnt.health / myAnt.maxHealth < kamaHealth / 100.0f){				
+		if (canUseKama && myAnt.aiController.numOfKm > 0 && aiState != State.retreating && aiState != State.helping && myAnt.myTarget != null && myAnt.health / myAnt.maxHealth < kamaHealth / 100.0f){				
 			//drop kama
 			canUseKama = false;
 			if (useKamaChance > UnityEngine.Random.Range(0, 100)){
@@ -907,17 +907,20 @@ public class AntAIController : MonoBehaviour {
 		if (CheckMines()) return;
 		if (myAnt.currentState != AntController.State.pursue && myAnt.health > 0 && myAnt.currentState != AntController.State.fightPause && aiState != State.retreating){
 			aiState = State.normal;
-			StartCoroutine(WaitTimer());
+			StartCoroutine("WaitTimer");
 		}
 	}
 	
 	/// <summary>
-	/// Keeps rolling until no team member already holds the point. The exact Vector3 match works
-	/// because every point comes from the same lists.
+	/// Keeps rolling until no team member already holds the point, at most 10 more times, so with
+	/// every point held the last roll is used. The exact Vector3 match works because every point
+	/// comes from the same lists.
 	/// </summary>
 	void ChooseRandomPoint(List<Vector3> l){
 		int randNum = UnityEngine.Random.Range(0,l.Count);
-		while (OtherAntsThere(l[randNum])) {
+		int num = 10;
+		while (OtherAntsThere(l[randNum]) && num > 0) {
+			num--;
 			randNum = UnityEngine.Random.Range(0,l.Count);
 		}
 		myWayPoint = l[randNum];

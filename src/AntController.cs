@@ -1597,10 +1597,8 @@ public class AntController : MonoBehaviour {
 							}
 							
 							GameObject kam = Instantiate(kama, transform.position+ new Vector3(0,0.01f,0), Quaternion.Euler(90,0,90)) as GameObject;
-							if(aiCont) {
-								aiController.numOfKm--;
-							}
-							else {
+							// The computer's charge was taken when its ant chose to go (CheckKama).
+							if(!aiCont) {
 								pC.kamaNum--;
 								pC.SetItemNums();
 							}
@@ -2287,6 +2285,11 @@ public class AntController : MonoBehaviour {
 			return;
 		attackStopped = true;
 		flameHit = false;
+		canFire = true;
+		for(int i = 0; i < flames.Count;i++) {
+			StopSound(PlaySpot.weapon);
+			flames[i].emit = false;
+		}
 		StopCoroutine("Shoot");
 		StopCoroutine("Sniper");
 		StopCoroutine("ThrowGrenade");
@@ -2375,7 +2378,6 @@ public class AntController : MonoBehaviour {
 				// A voice line plays only for the player's selected ant, only when a roll passes
 				// moveChance, and only while no more than 5 voice lines are already playing.
 				if (UnityEngine.Random.Range(0, 100) > moveChance && !aiCont && pC != null && this == pC.myAnt && gP.totalSounds <= 5) {
-					gP.totalSounds++;
 					if (pC.teamMove) {
 						WhoSoundsPlay(teamVoiceSound, 1f, PlaySpot.voice);
 					}
@@ -2830,31 +2832,31 @@ public class AntController : MonoBehaviour {
 		attacking = true;
 		smallBarTimer = 3f;
 		if(attackType == Attacks.bullet) {
-			StartCoroutine(Shoot());
+			StartCoroutine("Shoot");
 		}
 		else if (attackType == Attacks.grenade) {
-			StartCoroutine(ThrowGrenade());
+			StartCoroutine("ThrowGrenade");
 		}
 		else if(attackType == Attacks.rocket) {
-			StartCoroutine(FireRocket());
+			StartCoroutine("FireRocket");
 		}
 		else if(attackType == Attacks.flame) {
-			StartCoroutine(FlameThrower());
+			StartCoroutine("FlameThrower");
 		}
 		else if(attackType == Attacks.alternating) {
-			StartCoroutine(ShootAlternate());
+			StartCoroutine("ShootAlternate");
 		}
 		else if(attackType == Attacks.knife) {
-			StartCoroutine(ShootKnife());
+			StartCoroutine("ShootKnife");
 		}
 		else if(attackType == Attacks.shotGun) {
-			StartCoroutine(ShotGun());
+			StartCoroutine("ShotGun");
 		}
 		else if(attackType == Attacks.sniper) {
-			StartCoroutine(Sniper());
+			StartCoroutine("Sniper");
 		}
 		else if(attackType == Attacks.melee) {
-			StartCoroutine(Sniper());
+			StartCoroutine("Sniper");
 		}
 	}
 	public void AttackDummy(Dummy d) {
@@ -3384,8 +3386,8 @@ public class AntController : MonoBehaviour {
 				if(EnemyInFiringRange()) {
 					stillInRange = true;
 				} else {
-					// If the ant is alive but out of range at this point, canFire is not turned
-					// back on.
+					// If the ant is alive but out of range at this point, nothing is thrown and
+					// canFire is turned back on at once.
 					stillInRange = false;
 				}
 			}
@@ -3426,6 +3428,9 @@ public class AntController : MonoBehaviour {
 				ReloadCheck();
 				
 				yield return new WaitForSeconds(fireRate);
+				canFire = true;
+			}
+			else {
 				canFire = true;
 			}
 		}
@@ -3906,19 +3911,19 @@ public class AntController : MonoBehaviour {
 		}
 		else if(Vector3.Distance(transform.position,g.transform.position) < queenFlameRange) {
 			fireRate = queenFlameFireRate;
-			StartCoroutine(FlameThrower());
+			StartCoroutine("FlameThrower");
 			damage = queenFlameDmg;
 		}
 		else if(Vector3.Distance(transform.position,g.transform.position) < queenGunRange) {
 			bullet = queenBullet;
 			fireRate = queenGunFireRate;
-			StartCoroutine(Shoot());
+			StartCoroutine("Shoot");
 			damage = queenGunDmg;
 		}
 		else if(Vector3.Distance(transform.position,g.transform.position) < queenMissleRange) {
 			bullet = queenMissle;
 			fireRate = queenMissleFireRate;
-			StartCoroutine(FireRocket());
+			StartCoroutine("FireRocket");
 			damage = queenMissleDmg;
 		}
 	}
@@ -3929,31 +3934,31 @@ public class AntController : MonoBehaviour {
 		attacking = true;
 		smallBarTimer = 3f;
 		if(attackType == Attacks.bullet) {
-			StartCoroutine(Shoot());
+			StartCoroutine("Shoot");
 		}
 		else if (attackType == Attacks.grenade) {
-			StartCoroutine(ThrowGrenade());
+			StartCoroutine("ThrowGrenade");
 		}
 		else if(attackType == Attacks.rocket) {
-			StartCoroutine(FireRocket());
+			StartCoroutine("FireRocket");
 		}
 		else if(attackType == Attacks.flame) {
-			StartCoroutine(FlameThrower());
+			StartCoroutine("FlameThrower");
 		}
 		else if(attackType == Attacks.alternating) {
-			StartCoroutine(ShootAlternate());
+			StartCoroutine("ShootAlternate");
 		}
 		else if(attackType == Attacks.knife) {
-			StartCoroutine(ShootKnife());
+			StartCoroutine("ShootKnife");
 		}
 		else if(attackType == Attacks.shotGun) {
-			StartCoroutine(ShotGun());
+			StartCoroutine("ShotGun");
 		}
 		else if(attackType == Attacks.sniper) {
-			StartCoroutine(Sniper());
+			StartCoroutine("Sniper");
 		}
 		else if(attackType == Attacks.melee) {
-			StartCoroutine(Sniper());
+			StartCoroutine("Sniper");
 		}
 	}
 	
@@ -4141,8 +4146,8 @@ public class AntController : MonoBehaviour {
 			}
 			
 			// Stun needs the hit not to be lethal, no immunity window, and a state that can be
-			// stunned. Gunshots add up to a random count of 10–13; explosions stun at once; fire
-			// stuns on the fifth hit.
+			// stunned. Gunshots add up to a random count of 10–13, rolled again with the count set
+			// back to 0 when they stun; explosions stun at once; fire stuns on the fifth hit.
 			if(currentState != State.stun && !UnStunable() && health > dmg && !stunFree && stunTimer <= 0) {
 				if(dmgType == 1) {
 					gunShotNum += stunAmt;
@@ -4155,6 +4160,7 @@ public class AntController : MonoBehaviour {
 					StopAttacks();
 					currentState = AntController.State.stun;
 					stunTimer = explosionStunTimer;
+					GetShotsNeeded();
 					
 					if(!inWater){
 						if (antType != 12 && antType != 1 && antType != 9) {
@@ -4260,9 +4266,6 @@ public class AntController : MonoBehaviour {
 					flameStunNum = 0;
 				}
 			}
-			// The shot count needed is rolled again after every hit, and gunShotNum is set back to
-			// 0.
-			GetShotsNeeded();
 			if(aiCont && attacker != null) {
 				if(currentState == State.move || currentState == State.idle || currentState == State.watch || currentState == State.watchDummy || currentState == State.watchLandMine) {
 					Attack(attacker);
@@ -4858,15 +4861,13 @@ public class AntController : MonoBehaviour {
 	
 	/// <summary>
 	/// Each AudioSource plays one clip at a time, and a new request is dropped while it is busy.
-	/// Pursue lines are limited to 5 at once across the game; SoundCheck frees the slot when the
-	/// clip ends.
+	/// Pursue lines are limited to 5 at once across the game; a pursue, team or charge line takes
+	/// its slot only when it plays, and SoundCheck, run by GamePlay so that the ant's own
+	/// StopAllCoroutines cannot end it, frees the slot when the clip ends.
 	/// </summary>
 	private void WhoSoundsPlay(List<AudioClip> clip, float volume, PlaySpot area) {
 		if (clip == pursueSounds) {
-			if (gP.totalAiSounds < 5) {
-				gP.totalAiSounds++;
-			}
-			else {
+			if (gP.totalAiSounds >= 5) {
 				return;
 			}
 		}
@@ -4897,7 +4898,13 @@ public class AntController : MonoBehaviour {
 			wan.clip = sClip;
 			wan.Play();
 			if (clip == pursueSounds || clip == teamVoiceSound || clip == chargeSound) {
-				StartCoroutine(SoundCheck(wan, clip));
+				if (clip == pursueSounds) {
+					gP.totalAiSounds++;
+				}
+				else {
+					gP.totalSounds++;
+				}
+				gP.StartCoroutine(SoundCheck(wan, clip));
 			}
 		}
 	}
