@@ -97,11 +97,13 @@ public class AnimationTrigger : MonoBehaviour
 			{		
 				if(ants[i] != null)
 				{
-					// RemoveAt shifts the list, so the next ant is processed at this same index in
-					// this pass and the following one is skipped. The Count checks below guard the
-					// shortened list.
+					// RemoveAt shifts the list, so the next ant is checked at this same index on
+					// the next turn of the loop.
 					if(ants[i].health <= 0)
-						ants.RemoveAt(i);
+					{
+						ants.RemoveAt(i--);
+						continue;
+					}
 					
 					if(triggerType == TriggerType.Fire)
 					{
