@@ -25,8 +25,14 @@ public class Battle
 		Assert.Same(ant, ant.pC.myAnt);
 		// Just past the tent, which the tap's ray passes through.
 		var to = new Vector3(-19.5f, 0, 6);
+		// A move line that cannot play while the ant's voice is busy takes no voice slot.
+		ant.chargeSound.Add(new AudioClip { name = "charge", length = 1 });
+		ant.moveChance = -1;
+		ant.ant_voice.audio.clip = new AudioClip { name = "busy", length = 30 };
+		ant.ant_voice.audio.Play();
 		play.TapAt(to).Do("wait 5");
 		Assert.True(Vector3.Distance(ant.transform.position, to) < 1.5f);
+		Assert.Equal(0, ant.gP.totalSounds);
 	}
 
 	[Fact]
@@ -39,6 +45,87 @@ public class Battle
 		Assert.True(enemy.health < enemy.maxHealth);
 		for (int i = 0; i < 60 && enemy.health > 0; i++) play.Do("wait 0.5");
 		Assert.True(enemy.health <= 0);
+	}
+
+	[Fact]
+	public void GunfireStunsOnceItsShotsAddUpAndAStunCancelsTheShotOnItsWay()
+	{
+		var play = new Play("Tutorial", "1").ToBattle(10);
+		var red = Play.Ant("red_Assault(Clone)_5");
+		for (int i = 0; i < 14 && red.currentState != AntController.State.stun; i++) red.GunShot(0.01f, 1, null, 1);
+		Assert.Equal(AntController.State.stun, red.currentState);
+
+		play.StartMatch().Do("wait 2", "tap TeamButton", "wait 0.5", "tap " + Enemy, "wait 1");
+		var ant = Play.Ant(Mine);
+		for (int i = 0; i < 60 && ant.currentState != AntController.State.attack; i++) play.Do("wait 0.5");
+		for (int i = 0; i < 60 && ant.canFire; i++) play.Do("wait 0");
+		Assert.False(ant.canFire);
+		int rounds = ant.curAmmoCount;
+		ant.GunShot(0, 2, null, 1);
+		play.Do("wait 1");
+		Assert.Equal(AntController.State.stun, ant.currentState);
+		Assert.Equal(rounds, ant.curAmmoCount);
+		// It can fire again once it is up.
+		Assert.True(ant.canFire);
+	}
+
+	[Fact]
+	public void TheComputersAntsKeepToTheirKamikazeStockAndTheirRetreatAndTheirPursueLinesEnd()
+	{
+		var play = new Play("Tutorial", "1").ToBattle();
+		var gp = GameObject.Find("Game_Play").GetComponent<GamePlay>();
+		var ai = Play.Ant("red_Assault(Clone)_1").aiCon;
+		ai.waitMin = ai.waitMax = 1;
+		play.StartMatch();
+
+		// No kamikaze without a charge left; one that goes off spends one charge.
+		var low = Play.Ant("red_Assault(Clone)_3");
+		low.aiCon.useKamaChance = 100;
+		low.aiCon.canUsePickUp = false;
+		low.aiController.numOfKm = 0;
+		low.health = low.maxHealth * 0.2f;
+		low.myTarget = Play.Ant(Mine);
+		low.GunShot(0.1f, 1, null, 0);
+		Assert.False(low.willKama);
+		low.aiController.numOfKm = 1;
+		low.GunShot(0.1f, 1, null, 0);
+		Assert.True(low.willKama);
+		low.GunShot(1000, 1, null, 0);
+		play.Do("wait 1.5");
+		Assert.False(low.gameObject.activeSelf);
+		Assert.Equal(0, low.aiController.numOfKm);
+
+		// A pursue line frees its slot when it ends, though the pursuit stops the ant's coroutines.
+		var chaser = Play.Ant("red_Assault(Clone)_4");
+		chaser.pursueSounds.Add(new AudioClip { name = "pursue", length = 0.5f });
+		int lines = gp.totalAiSounds;
+		chaser.Attack(Play.Ant(Mine));
+		Assert.Equal(lines + 1, gp.totalAiSounds);
+		play.Do("wait 1");
+		Assert.Equal(lines, gp.totalAiSounds);
+
+		// A retreat is not cut short by the patrol's wait.
+		var ant = ai.GetComponent<AntController>();
+		for (int i = 0; i < 40 && ant.currentState != AntController.State.idle; i++) play.Do("wait 0.2");
+		Assert.Equal(AntController.State.idle, ant.currentState);
+		ai.Retreat();
+		var to = ant.movePos;
+		for (int i = 0; i < 45; i++)
+		{
+			play.Do("wait 0");
+			Assert.Equal(to, ant.movePos);
+		}
+	}
+
+	[Fact]
+	public void OnHardTheComputerShootsMinesAndRushesAtHardRates()
+	{
+		var play = new Play("Tutorial", "1").ToItems().Do("click ItemAddButton");
+		PlayerPrefs.SetInt("Difficulty", 3);
+		play.Do("click LaunchButton", "wait 10");
+		var ai = Play.Ant("red_Assault(Clone)_1").aiCon;
+		Assert.True(ai.shootLmChance >= ai.shootLmChanceHardMin);
+		Assert.True(ai.rushChance >= ai.rushChanceHardMin);
 	}
 
 	[Fact]

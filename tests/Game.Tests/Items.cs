@@ -54,6 +54,13 @@ public class Items
 		Assert.True(burnt < enemy.maxHealth);
 		play.Do("wait 1.2");
 		Assert.True(enemy.health < burnt);
+		// Two that fall on the same tick are each counted once.
+		int kills = pc.killsFM;
+		foreach (var a in new[] { Red(3), Red(4) }) a.transform.position = enemy.transform.position;
+		play.Do("wait 0.2");
+		foreach (var a in new[] { enemy, Red(3), Red(4) }) a.health = 0.01f;
+		play.Do("wait 1.5");
+		Assert.Equal(kills + 3, pc.killsFM);
 
 		play.Do("tap " + Blue(3).name, "tap ItemButton2", "wait 0.2").TapAt(new Vector3(-12, 0, -7)).Do("wait 2");
 		Assert.Empty(All<LandMine>());
@@ -92,6 +99,21 @@ public class Items
 		Assert.Equal(2, pc.kamaNum);
 		Assert.True(enemy.health <= 0);
 		Assert.Equal(1, pc.killsK);
+	}
+
+	[Fact]
+	public void AGrenadierWhoseTargetRunsOffDuringTheWindUpCanFireAgain()
+	{
+		var play = Battle(1, new[] { "Grenadier", "Assault", "Assault", "Assault", "Assault" });
+		var ant = Play.Ant("blue_Grenadier(Clone)_1");
+		var enemy = Red(1);
+		enemy.transform.position = ant.transform.position + Vector3.right * 6;
+		play.Do("tap " + ant.name, "tap " + enemy.name);
+		for (int i = 0; i < 60 && ant.canFire; i++) play.Do("wait 0");
+		Assert.False(ant.canFire);
+		enemy.transform.position = ant.transform.position + new Vector3(30, 0, 0);
+		play.Do("wait 1.5");
+		Assert.True(ant.canFire);
 	}
 
 	[Fact]
