@@ -80,7 +80,7 @@ public class AntScript : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(isSelected == true){
-			selector.gameObject.SetActive(false);	
+			selector.gameObject.SetActive(true);	
 			DoSelector();
 		}else{
 			selector.gameObject.SetActive(false);

@@ -77,8 +77,8 @@ public class EnemyScript : MonoBehaviour {
 
 
         // Only enters idle and runs the move timer while not walking and not attacking; an
-        // attacking enemy never counts down to its next move.
-        if (isMoving == false && state != EnemyState.ATTACK) {
+        // enemy attacking a target never counts down to its next move.
+        if (isMoving == false && (state != EnemyState.ATTACK || enemyTarget == null)) {
 
             state = EnemyState.IDLE;
 
@@ -167,6 +167,11 @@ public class EnemyScript : MonoBehaviour {
     private void FindNextWayPoint() {
 
         numwayPointsVisited++;
+
+        // With no waypoint (index 0 aside) within 1.5, nextWayPoint stays and the enemy walks back to it.
+        if (wayPointList.FindIndex(1, w => Vector3.Distance(transform.position, w.position) <= 1.5f) < 0) {
+            return;
+        }
 
         do {
 

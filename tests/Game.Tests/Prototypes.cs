@@ -40,7 +40,35 @@ public class Prototypes
 		var third = match.blueTeam[2].obj.GetComponent<AntScript>();
 		Assert.Same(enemy, third.target);
 		Assert.Equal(AntState.ATTACKING, third.state);
+		// The selected unit shows its ring.
+		Assert.True(third.isSelected && third.transform.Find("Selector(Clone)").gameObject.activeSelf);
 		Assert.Empty(Engine.exceptions);
+	}
+
+	[Fact]
+	public void AnEnemyUnitWhoseTargetWalksOffOrThatStandsOffItsWaypointsRoamsOn()
+	{
+		var session = Open("PrototypeBattle", "wait 1.5");
+		var match = GameObject.Find("_MatchManager").GetComponent<MatchScript>();
+		var enemy = match.redTeam[0].obj.GetComponent<EnemyScript>();
+		// A blue unit walks into its range and back out of it: the enemy fires while it is there, then roams again.
+		session.Do("key 1");
+		session.Do(TapAt(new Vector3(6.5f, 0, -8)));
+		session.Do("wait 6");
+		Assert.Equal(EnemyScript.EnemyState.ATTACK, enemy.state);
+		session.Do("key 1");
+		session.Do(TapAt(new Vector3(-10, 0, -6)));
+		session.Do("wait 6");
+		Assert.Empty(Engine.exceptions);
+		Assert.NotEqual(EnemyScript.EnemyState.ATTACK, enemy.state);
+
+		// One pushed off its waypoints while it waits walks back to the last one it went to.
+		var other = match.redTeam[4].obj.GetComponent<EnemyScript>();
+		for (int i = 0; i < 200 && other.state != EnemyScript.EnemyState.IDLE; i++) session.Do("wait 0.03");
+		other.transform.position = new Vector3(4, 0, 6);
+		Assert.True(System.Threading.Tasks.Task.Run(() => session.Do("wait 8")).Wait(60000));
+		Assert.Empty(Engine.exceptions);
+		Assert.True(Vector3.Distance(other.transform.position, new Vector3(10.5f, 0, 6)) < 1.5f);
 	}
 
 	[Fact]
