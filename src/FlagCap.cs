@@ -146,19 +146,18 @@ public class FlagCap : MonoBehaviour {
             }
         }
 
-        // A contested zone cancels a pending hold. The coroutine was started by IEnumerator rather
-        // than by name, and changeGoing is cleared here anyway.
+        // A contested zone cancels a pending hold (started by name, so the stop by name ends it).
         if (blueAnts > 0 && redAnts > 0) {
             StopCoroutine("ChangeFlag");
             changeGoing = false;
         }
         else if (redAnts > blueAnts && curTeam != captureTeam) {
             if (!changeGoing) {
-                StartCoroutine(ChangeFlag(captureTeam));
+                StartCoroutine("ChangeFlag", captureTeam);
             }
         }
         else if (blueAnts > redAnts && curTeam != startTeam && !changeGoing) {
-            StartCoroutine(ChangeFlag(startTeam));
+            StartCoroutine("ChangeFlag", startTeam);
         }
         StartCoroutine(zoneCheck());
     }

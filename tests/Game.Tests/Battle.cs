@@ -64,6 +64,26 @@ public class Battle
 	}
 
 	[Fact]
+	public void AHoldOnTheCampsFlagIsCalledOffWhenTheSquadComesBack()
+	{
+		var play = new Play("Tutorial", "1").ToBattle().Do("tap 568 200", "wait 1");
+		foreach (AntController a in Object.FindObjectsOfType(typeof(AntController))) if (a.aiCon != null) a.aiCon.fightChance = 0;
+		var flag = GameObject.Find("Flag_1").GetComponent<FlagCap>();
+		// Two enemies at the camp's flag while the squad is up the field: they start to take it.
+		for (int i = 1; i <= 5; i++) Play.Ant("blue_Assault(Clone)_" + i).transform.position = new Vector3(-12, 0, i * 3 - 9);
+		Play.Ant(Enemy).transform.position = flag.transform.position + new Vector3(1, 0, 2);
+		Play.Ant("red_Assault(Clone)_2").transform.position = flag.transform.position + new Vector3(1, 0, -2);
+		for (int i = 0; i < 10 && !flag.changeGoing; i++) play.Do("wait 0.5");
+		Assert.True(flag.changeGoing);
+		float held = Time.time;
+		// Two of the squad are back before the hold is over: the flag stays theirs (in game time: a fall slows it).
+		Play.Ant(Mine).transform.position = flag.transform.position + new Vector3(-1, 0, 1);
+		Play.Ant("blue_Assault(Clone)_4").transform.position = flag.transform.position + new Vector3(-1, 0, -1);
+		for (int i = 0; i < 80 && Time.time < held + 10.5f; i++) play.Do("wait 0.5");
+		Assert.Equal("Blue", flag.curTeam);
+	}
+
+	[Fact]
 	public void PauseStopsTheAntsAndResumeGoesOn()
 	{
 		var play = new Play("Tutorial", "1").ToBattle().Do("tap 568 200", "wait 2", "tap " + Mine);
