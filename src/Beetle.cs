@@ -154,7 +154,7 @@ public class Beetle : MonoBehaviour {
                 // Every entry into idle starts a fresh wander timer.
                 navAgt.Stop();
                 animation.CrossFade("idle",0.2f);
-                StartCoroutine(MovePause());
+                StartCoroutine("MovePause");
                 break;
             case State.attack:
                 // Zeroing health and going straight to dead spawns the death effect with Kamakazi
@@ -223,7 +223,7 @@ public class Beetle : MonoBehaviour {
 		target.GunShot(0, 2, null, 1);
         print("Beetle Damage !!!!");
         yield return new WaitForSeconds(0.5f);
-        movePos = pos[Random.Range(0, pos.Count - 1)].position;
+        movePos = pos[Random.Range(0, pos.Count)].position;
         print("Beetle Move = " + movePos);
         navAgt.SetDestination(movePos);
         ChangeState(State.move);
@@ -305,11 +305,11 @@ public class Beetle : MonoBehaviour {
     {
         // Pause is waitTime ±20%. The default 4 gives 3.2 to 4.8 s.
         yield return new WaitForSeconds(Random.Range(waitTime * 0.8f, waitTime * 1.2f));
-        Transform thisPos = pos[Random.Range(0, pos.Count - 1)];
+        Transform thisPos = pos[Random.Range(0, pos.Count)];
         // Redraws once per frame until a non-null waypoint comes up.
         while (thisPos == null)
         {
-            thisPos = pos[Random.Range(0, pos.Count - 1)];
+            thisPos = pos[Random.Range(0, pos.Count)];
             yield return null;
         }
         if(!Multiplayer.realTimeMatch){
@@ -349,7 +349,7 @@ public class Beetle : MonoBehaviour {
         // An empty list plays nothing.
         if (clip.Count > 0)
         {
-            a = clip[Random.Range(0, clip.Count - 1)];
+            a = clip[Random.Range(0, clip.Count)];
         }
         else
         {
@@ -387,7 +387,7 @@ public class Beetle : MonoBehaviour {
         AudioClip a;
         if (clip.Count > 0)
         {
-            a = clip[Random.Range(0, clip.Count - 1)];
+            a = clip[Random.Range(0, clip.Count)];
         }
         else
         {

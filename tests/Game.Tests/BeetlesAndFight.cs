@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -24,6 +25,34 @@ public class BeetlesAndFight
 		var beetle = GameObject.Find("Beetle_Barbwire(Clone)").GetComponent<Beetle>();
 		Assert.Equal(2, beetle.index);
 		Assert.Same(GameObject.Find("Game_Play").GetComponent<GamePlay>().beetlePoints, beetle.pos);
+	}
+
+	[Fact]
+	public void ABeetleHurtAsItWaitsChasesItsAttackerAndARoamingOneUsesEachOfItsPointsAndSteps()
+	{
+		var play = new Play("Tutorial", "1").ToBattle().Do("tap 568 200", "wait 1");
+		var points = GameObject.Find("Game_Play").GetComponent<GamePlay>().beetlePoints;
+		// Two points to roam and two steps to sound (the scene has no clips).
+		var roamer = GameObject.Find("Beetle_Dummy").GetComponent<Beetle>();
+		roamer.pos = new List<Transform> { points[4], points[5] };
+		roamer.runSound = new List<AudioClip> { new AudioClip { name = "step0", length = 0.5f }, new AudioClip { name = "step1", length = 0.5f } };
+		// A shot from an ant of the squad, far off, hits the other one as it waits: it goes for that ant.
+		var chaser = GameObject.Find("Beetle_Medic").GetComponent<Beetle>();
+		chaser.attackChance = 100;
+		for (int i = 0; i < 100 && chaser.curState != Beetle.State.idle; i++) play.Do("wait 0.1");
+		var ant = Play.Ant("blue_Assault(Clone)_1");
+		chaser.Damage(1, ant);
+		var steps = new HashSet<string>();
+		var went = new HashSet<Vector3>();
+		for (int i = 0; i < 150; i++)
+		{
+			play.Do("wait 0.2");
+			if (i == 25) Assert.Equal(Beetle.State.attackMove, chaser.curState);
+			if (roamer.ant_feet.audio.clip != null) steps.Add(roamer.ant_feet.audio.clip.name);
+			went.Add(roamer.movePos);
+		}
+		Assert.Equal(2, steps.Count);
+		Assert.Contains(points[5].position, went);
 	}
 
 	[Fact]
