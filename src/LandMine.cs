@@ -185,7 +185,7 @@ public class LandMine : MonoBehaviour
 					// plays.
 					ant.cantMove = true;
 					
-					StartCoroutine(StopJump());
+					StartCoroutine(StopJump(ant));
 				}
 			}
 		}
@@ -220,10 +220,10 @@ public class LandMine : MonoBehaviour
 		}
 	}
 	
-	IEnumerator StopJump()
+	IEnumerator StopJump(AntController jumper)
 	{
 		yield return new WaitForSeconds(0.45f);
-		ant.cantMove = false;
+		jumper.cantMove = false;
 	}
 	
 	public void Targeted(bool tar)
@@ -279,6 +279,7 @@ public class LandMine : MonoBehaviour
 			{
 				if(c.transform.gameObject.GetComponent<AntController>() != null)
 				{
+					bool wasAlive = c.transform.gameObject.GetComponent<AntController>().health > 0;
 					// On easy and medium only enemies are hurt; friendly ants get a zero-damage
 					// hit, presumably for the reaction.
 					if(GamePlay.difLevel == GamePlay.DLevel.easy || GamePlay.difLevel == GamePlay.DLevel.medium)
@@ -286,9 +287,9 @@ public class LandMine : MonoBehaviour
 						if(c.transform.gameObject.GetComponent<AntController>().team != team)
 						{
 							float dist = Vector3.Distance(transform.position, c.transform.position);
-							// With damage 50 and range 1, an ant 0.5 units away takes 50 * |0.5 -
-							// 1| = 25.
-							dist = damage * Mathf.Abs((dist / range) - 1);
+							// With damage 50 and range 1, an ant 0.5 units away takes 50 * (1 -
+							// 0.5) = 25, and one at range or beyond none.
+							dist = damage * Mathf.Max(1 - (dist / range), 0);
 							int dmg = (int)dist;
 							c.transform.gameObject.GetComponent<AntController>().GunShot(dmg, dmgType, null, 1);
 						}
@@ -302,14 +303,14 @@ public class LandMine : MonoBehaviour
 						// On hard and kamikaze difficulty the blast hurts every ant, friend or
 						// foe.
 						float dist = Vector3.Distance(transform.position, c.transform.position);
-						dist = damage * Mathf.Abs((dist / range) - 1);
+						dist = damage * Mathf.Max(1 - (dist / range), 0);
 						int dmg = (int)dist;
 						c.transform.gameObject.GetComponent<AntController>().GunShot(dmg, dmgType, null, 1);
 					}
 					
 					// Kills are credited to the mine type's counter on the player, and only when
-					// pc is set.
-					if(c.transform.gameObject.GetComponent<AntController>().health <= 0 && pc != null)
+					// pc is set and the ant was alive before the blast.
+					if(wasAlive && c.transform.gameObject.GetComponent<AntController>().health <= 0 && pc != null)
 					{
 						switch(mType)
 						{
@@ -334,7 +335,7 @@ public class LandMine : MonoBehaviour
 				else if(c.transform.gameObject.GetComponent<Dummy>() != null && c.transform.gameObject.GetComponent<Dummy>().team != team)
 				{
 					float dist = Vector3.Distance(transform.position, c.transform.position);
-					dist = damage * Mathf.Abs((dist / range) - 1);
+					dist = damage * Mathf.Max(1 - (dist / range), 0);
 					int dmg = (int)dist;
 					
 					c.transform.gameObject.GetComponent<Dummy>().Explosion(dmg);

@@ -214,6 +214,7 @@ public class MechScript : MonoBehaviour {
 	}
 	
 	void StartHeal() {
+		currentState = State.healing;
 		PlaySound(mechHealed, 1f, PlaySpot.voice);
 		animation.CrossFade("Fix", 0.5f);
 		StartCoroutine(Heal());
@@ -231,7 +232,7 @@ public class MechScript : MonoBehaviour {
 
 	public void Arrive() {
 		navAgent.Stop();
-		StopSound(PlaySpot.feet);
+		StopSound(PlaySpot.voice);
 		animation.CrossFade("BreathIdle", 0.5f);
 		// After a heal the unit is back at startPos, so arriving there ends its life; with no
 		// target it just waits idle.
@@ -297,7 +298,7 @@ public class MechScript : MonoBehaviour {
 		if(area == PlaySpot.feet) { aSource = ant_feet.audio; }
 		else if(area == PlaySpot.voice) { aSource = ant_voice.audio; }
 		if(soundOn == 1) {
-			if(!aSource.isPlaying) {
+			if(aSource.isPlaying) {
 				aSource.Stop();
 			}
 		}

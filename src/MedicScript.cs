@@ -285,7 +285,7 @@ public class MedicScript : MonoBehaviour {
 	
 	public void Arrive() {
 		navAgent.Stop();
-		StopSound(PlaySpot.feet);
+		StopSound(PlaySpot.voice);
 		animation.CrossFade("BreathIdle", 0.5f);
 		// Decrement matches the increment in SetTarget for teams 1 and 2.
 		if(healed) {
@@ -343,7 +343,7 @@ public class MedicScript : MonoBehaviour {
 		if(area == PlaySpot.feet) { aSource = ant_feet.audio; }
 		else if(area == PlaySpot.voice) { aSource = ant_voice.audio; }
 		if(soundOn == 1) {
-			if(!aSource.isPlaying) {
+			if(aSource.isPlaying) {
 				aSource.Stop();
 			}
 		}

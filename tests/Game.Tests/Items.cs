@@ -38,10 +38,21 @@ public class Items
 		Assert.Equal(2, pc.mineNum);
 		var enemy = Red(1);
 		float before = enemy.health;
+		// A fallen enemy lies by it, and another stands just beyond its range (its side within it): the blast
+		// neither counts the first again nor hurts the second.
+		var fallen = Red(3);
+		fallen.GunShot(1000, 1, null, 1);
+		fallen.transform.position = mine.transform.position - Vector3.forward * 0.5f;
+		var beyond = Red(4);
+		Vector3 at4r = beyond.transform.position;
+		beyond.transform.position = mine.transform.position + Vector3.forward * (mine.range + 0.3f);
 		enemy.transform.position = mine.transform.position + Vector3.right * 0.9f;
 		play.Do("wait 0.2");
 		Assert.True(mine == null);
 		Assert.True(enemy.health < before);
+		Assert.Equal(beyond.maxHealth, beyond.health);
+		Assert.Equal(enemy.health > 0 ? 0 : 1, pc.killsLM);
+		beyond.transform.position = at4r;
 
 		// Away from both armies, so only the fire hurts the enemy standing in it.
 		play.Do("tap " + Blue(2).name, "tap ItemButton1", "wait 0.2").TapAt(new Vector3(-4, 0, 12)).Do("wait 10");
@@ -64,6 +75,25 @@ public class Items
 		var at = All<LandMine>().Single().transform.position;
 		Assert.InRange(at.x, -8, 8);
 		Assert.InRange(at.z, -18, -10);
+	}
+
+	[Fact]
+	public void TwoOfTheSquadSteppingOntoTheirMineOneRightAfterTheOtherBothJumpAndWalkOn()
+	{
+		var play = Battle(1, Assaults, "LandMine");
+		var pc = Player;
+		play.Do("tap " + Blue(5).name, "tap ItemButton0", "wait 0.2").TapAt(new Vector3(-18, 0, 9));
+		for (int i = 0; i < 20 && pc.mineNum == 3; i++) play.Do("wait 0.5");
+		var mine = All<LandMine>().Single();
+		// The layer steps aside until it is armed.
+		Blue(5).transform.position = mine.transform.position + Vector3.left * 3;
+		play.Do("wait 1.5");
+		Blue(4).transform.position = mine.transform.position + Vector3.left * 0.8f;
+		play.Do("wait 0.2");
+		Blue(5).transform.position = mine.transform.position + Vector3.right * 0.8f;
+		play.Do("wait 1");
+		Assert.True(mine != null);
+		Assert.False(Blue(4).cantMove || Blue(5).cantMove);
 	}
 
 	[Fact]
@@ -140,13 +170,26 @@ public class Items
 		Assert.True(enemy.health < enemy.maxHealth);
 
 		// A medic sent to a fallen ant restarts the medics' timer, not the mechanics'.
+		// Both ants fall up the field, and the medic's and the mechanic's steps loop on a clip (the scene has none).
+		Blue(2).transform.position = new Vector3(-10, 0, 8);
+		queen.transform.position = new Vector3(-10, 0, -8);
 		Blue(2).GunShot(1000, 1, null, 1);
 		queen.GunShot(1000, 1, null, 1);
+		var medic = pc.nextMedic.GetComponent<MedicScript>();
+		var mech = pc.nextMech.GetComponent<MechScript>();
+		medic.medicFoot = mech.mechFoot = new AudioClip { name = "steps", length = 60 };
 		play.Do("wait 0.5", "tap ItemButton0", "tap UnitButton1", "wait 0.5");
 		Assert.True(pc.medicTimer < pc.medicTimerTotal);
 		int mechs = pc.mechNum;
 		play.Do("tap ItemButton1", "tap UnitButton0", "wait 0.5");
 		Assert.Equal(mechs - 1, pc.mechNum);
 		Assert.True(queen.medicComing);
+		// Each stops its steps where it arrives, and the mechanic sets about its one fix.
+		for (int i = 0; i < 40 && Vector3.Distance(mech.transform.position, mech.movePos) >= 1.2f; i++) play.Do("wait 0.2");
+		play.Do("wait 0.5");
+		Assert.Equal(MechScript.State.healing, mech.currentState);
+		Assert.False(mech.ant_voice.audio.isPlaying);
+		for (int i = 0; i < 40 && medic.currentState != MedicScript.State.healing; i++) play.Do("wait 0.2");
+		Assert.False(medic.ant_voice.audio.isPlaying);
 	}
 }
