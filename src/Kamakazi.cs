@@ -63,8 +63,8 @@ public class Kamakazi : MonoBehaviour
 				{
 					float dist = Vector3.Distance(transform.position, c.transform.position);
 					// Damage falls off linearly: with damage 300 and range 4, a target 1 unit away
-					// takes 300 * |0.25 - 1| = 225.
-					dist = damage * Mathf.Abs((dist / range) - 1);
+					// takes 300 * (1 - 0.25) = 225, and one at range or beyond none.
+					dist = damage * Mathf.Max(1 - (dist / range), 0);
 					int dmg = (int)dist;
 					
 					c.transform.gameObject.GetComponent<Dummy>().Explosion(dmg);
@@ -74,7 +74,7 @@ public class Kamakazi : MonoBehaviour
 			else if(c.gameObject.tag == "LandMine")
 			{
 				float dist = Vector3.Distance(transform.position, c.transform.position);
-				dist = damage * Mathf.Abs((dist / range) - 1);
+				dist = damage * Mathf.Max(1 - (dist / range), 0);
 				int dmg = (int)dist;
 				
 				c.transform.gameObject.GetComponent<LandMine>().health -= dmg;
@@ -86,9 +86,9 @@ public class Kamakazi : MonoBehaviour
 	
 	private void PlaySound(List<AudioClip> clip, float volume) 
 	{
-		// Random.Range with int arguments excludes the upper bound, so the last clip is never
-		// chosen; a one-clip list always plays clip 0.
-		int num = Random.Range(0, clip.Count - 1);
+		// Random.Range with int arguments excludes the upper bound, so any clip of the list may
+		// be chosen.
+		int num = Random.Range(0, clip.Count);
 		 
 		if (clip[num] != null && soundOn == 1 && clip != null)
 		{

@@ -78,9 +78,9 @@ public class Items
 	}
 
 	[Fact]
-	public void TwoOfTheSquadSteppingOntoTheirMineOneRightAfterTheOtherBothJumpAndWalkOn()
+	public void TwoOfTheSquadSteppingOntoTheirMineBothWalkOnAndAKamikazeBlastJustOutOfItsReachLeavesIt()
 	{
-		var play = Battle(1, Assaults, "LandMine");
+		var play = Battle(1, Assaults, "LandMine", "Kamikaze");
 		var pc = Player;
 		play.Do("tap " + Blue(5).name, "tap ItemButton0", "wait 0.2").TapAt(new Vector3(-18, 0, 9));
 		for (int i = 0; i < 20 && pc.mineNum == 3; i++) play.Do("wait 0.5");
@@ -94,6 +94,14 @@ public class Items
 		play.Do("wait 1");
 		Assert.True(mine != null);
 		Assert.False(Blue(4).cantMove || Blue(5).cantMove);
+
+		// A kamikaze run to a point just beyond its blast's range from the mine (the mine's side within it).
+		float health = mine.health;
+		play.Do("tap " + Blue(3).name, "tap ItemButton1", "wait 0.2").TapAt(mine.transform.position + Vector3.forward * (ConvertToES.GetFloat("Kamikaze_8_DR") + 0.3f));
+		for (int i = 0; i < 30 && pc.kamaNum == 3; i++) play.Do("wait 0.5");
+		Assert.Equal(2, pc.kamaNum);
+		Assert.True(mine != null);
+		Assert.Equal(health, mine.health);
 	}
 
 	[Fact]
