@@ -32,8 +32,10 @@ public class Battle
 	[Fact]
 	public void AnOrderedAttackHurtsTheTargetUntilItFalls()
 	{
-		var play = new Play("Tutorial", "1").ToBattle(10).StartMatch().Do("wait 2", "tap TeamButton", "wait 0.5", "tap " + Enemy, "wait 1");
-		var enemy = Play.Ant(Enemy);
+		// The enemy tapped is one that no other stands in front of as the camera sees them.
+		const string target = "red_Assault(Clone)_3";
+		var play = new Play("Tutorial", "1").ToBattle(10).StartMatch().Do("wait 2", "tap TeamButton", "wait 0.5", "tap " + target, "wait 1");
+		var enemy = Play.Ant(target);
 		Assert.Same(enemy, Play.Ant(Mine).myTarget);
 		for (int i = 0; i < 60 && enemy.health >= enemy.maxHealth; i++) play.Do("wait 0.5");
 		Assert.True(enemy.health < enemy.maxHealth);
