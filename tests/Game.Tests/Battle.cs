@@ -39,7 +39,7 @@ public class Battle
 	public void AnOrderedAttackHurtsTheTargetUntilItFalls()
 	{
 		// The enemy tapped is one that no other stands in front of as the camera sees them.
-		const string target = "red_Assault(Clone)_3";
+		const string target = "red_Assault(Clone)_5";
 		var play = new Play("Tutorial", "1").ToBattle(10).StartMatch().Do("wait 2", "tap TeamButton", "wait 0.5", "tap " + target, "wait 1");
 		var enemy = Play.Ant(target);
 		Assert.Same(enemy, Play.Ant(Mine).myTarget);

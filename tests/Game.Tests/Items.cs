@@ -67,9 +67,9 @@ public class Items
 		Assert.True(enemy.health < burnt);
 		// Two that fall on the same tick are each counted once.
 		int kills = pc.killsFM;
-		foreach (var a in new[] { Red(3), Red(4) }) a.transform.position = enemy.transform.position;
+		foreach (var a in new[] { Red(4), Red(5) }) a.transform.position = enemy.transform.position;
 		play.Do("wait 0.2");
-		foreach (var a in new[] { enemy, Red(3), Red(4) }) a.health = 0.01f;
+		foreach (var a in new[] { enemy, Red(4), Red(5) }) a.health = 0.01f;
 		play.Do("wait 1.5");
 		Assert.Equal(kills + 3, pc.killsFM);
 
