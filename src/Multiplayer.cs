@@ -94,9 +94,8 @@ public class Multiplayer : MonoBehaviour {
 		// Same rule as a found match: a lower numeric ID than the inviter's makes the local player
 		// second.
 		if(e != null)
-			isSecondPlayer = GetPlayerId(currentLocalPlayerID) < GetPlayerId(e.inviter.playerID);
-		if(e != null)
 		{
+			isSecondPlayer = GetPlayerId(currentLocalPlayerID) < GetPlayerId(e.inviter.playerID);
 			// The inviter is always recorded as first player and the local player as second,
 			// whatever the ID comparison decided.
 			firstPlayerName = e.inviter.alias;
