@@ -3825,11 +3825,11 @@ public class AntController : MonoBehaviour {
 		
 		Collider[] colliders = Physics.OverlapSphere(transform.position, queenDropRange);
 		foreach(Collider ehit in colliders) {
-			Dummy d = ehit.GetComponent<Dummy>() as Dummy;
+			Dummy d = ehit.GetComponent<Dummy>();
 			if(d != null) {
 				d.TakeDamage(damage);
 			}
-			LandMine l = ehit.GetComponent<LandMine>() as LandMine;
+			LandMine l = ehit.GetComponent<LandMine>();
 			if(l != null && !isRemotelyControlled) {
 				l.health -= damage;
 			}
@@ -3868,11 +3868,11 @@ public class AntController : MonoBehaviour {
 		}
 		Collider[] colliders = Physics.OverlapSphere(transform.position, queenDropRange);
 		foreach(Collider ehit in colliders) {
-			Dummy d = ehit.GetComponent<Dummy>() as Dummy;
+			Dummy d = ehit.GetComponent<Dummy>();
 			if(d != null) {
 				d.TakeDamage(damage);
 			}
-			LandMine l = ehit.GetComponent<LandMine>() as LandMine;
+			LandMine l = ehit.GetComponent<LandMine>();
 			if(l != null && !isRemotelyControlled) {
 				l.health -= damage;
 			}
