@@ -2934,7 +2934,7 @@ public class AntController : MonoBehaviour {
 		}
 	}
 	
-	public void AttackBeetle(Beetle lm) {
+	public void AttackBeetle(Beetle b) {
 		if(currentState != State.dead && currentState != State.realDead && currentState != State.ducking && currentState != State.stun && currentState != State.fight && currentState != State.fightMove) {
 			if(inWater) {
 				return;
@@ -2942,7 +2942,7 @@ public class AntController : MonoBehaviour {
 			navAgent.Stop();
 			Arrived();
 			RemoveOldTargets();
-			bTarget = lm;
+			bTarget = b;
 			if(!aiCont) {
 				bTarget.Targeted(true,antColor);
 			}
@@ -2951,7 +2951,7 @@ public class AntController : MonoBehaviour {
 				attackingBeetle = true;
 			}
 			else {
-				PursueBeetle(lm);
+				PursueBeetle(b);
 			}
 			if(pC != null && !pC.teamMove) {
 				pC.SwitchAnt();
