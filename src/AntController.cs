@@ -1199,11 +1199,9 @@ public class AntController : MonoBehaviour {
 						if(myTarget != null) {
 							if(myTarget.health > 0 && myTarget.currentState != State.fight && myTarget.currentState != State.fightMove) {
 								if(EnemyInFiringRange()) {
-									bool stopFire = false;
 									// RotateToward returns true only once the ant is facing within
 									// 8 degrees of the target, so shots are never fired off-axis.
-									stopFire = RotateToward(myTarget.transform.position);
-									if(stopFire) {
+									if(RotateToward(myTarget.transform.position)) {
 										// flameHit turns on 1.5 seconds after the ant is facing
 										// the target. FlameThrower only deals damage while
 										// flameHit is set, so flames sweep in before they hurt.
@@ -1753,9 +1751,7 @@ public class AntController : MonoBehaviour {
 						if(dTarget != null) {
 							if(dTarget.health > 0) {
 								if(ThisThingInRange(dTarget.gameObject)) {
-									bool stopFire = false;
-									stopFire = RotateToward(dTarget.transform.position);
-									if(stopFire) {
+									if(RotateToward(dTarget.transform.position)) {
 										if (!flameHit && flameHitDelay == 0) {
 											flameHitDelay = 1.5f;
 										}
@@ -1828,9 +1824,7 @@ public class AntController : MonoBehaviour {
 						if(lTarget != null) {
 							if(lTarget.health > 0) {
 								if(ThisThingInRange(lTarget.gameObject)) {
-									bool stopFire = false;
-									stopFire = RotateToward(lTarget.transform.position);
-									if(stopFire) {
+									if(RotateToward(lTarget.transform.position)) {
 										if (!flameHit && flameHitDelay == 0) {
 											flameHitDelay = 1.5f;
 										}
@@ -1891,9 +1885,7 @@ public class AntController : MonoBehaviour {
 						if(bTarget != null) {
 							if(bTarget.health > 0) {
 								if(ThisThingInRange(bTarget.gameObject)) {
-									bool stopFire = false;
-									stopFire = RotateToward(bTarget.transform.position);
-									if(stopFire) {
+									if(RotateToward(bTarget.transform.position)) {
 										if (!flameHit && flameHitDelay == 0) {
 											flameHitDelay = 1.5f;
 										}
