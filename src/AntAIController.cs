@@ -918,9 +918,9 @@ public class AntAIController : MonoBehaviour {
 	/// </summary>
 	void ChooseRandomPoint(List<Vector3> l){
 		int randNum = UnityEngine.Random.Range(0,l.Count);
-		int num = 10;
-		while (OtherAntsThere(l[randNum]) && num > 0) {
-			num--;
+		int tries = 10;
+		while (OtherAntsThere(l[randNum]) && tries > 0) {
+			tries--;
 			randNum = UnityEngine.Random.Range(0,l.Count);
 		}
 		myWayPoint = l[randNum];

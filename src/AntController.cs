@@ -2351,20 +2351,20 @@ public class AntController : MonoBehaviour {
 				// cannot be fixed is used as it is rather than looping forever. Off-mesh is
 				// checked again after scrambling, because scrambling can push the point off the
 				// mesh.
-				int num = 10;
-				while(OffMesh(movePos) && num > 0) {
-					num--;
+				int tries = 10;
+				while(OffMesh(movePos) && tries > 0) {
+					tries--;
 					ReLocate(mPos);
 				}
-				num = 10;
-				while(MovePosNearAnt(movePos) && num > 0) {
-					num--;
+				tries = 10;
+				while(MovePosNearAnt(movePos) && tries > 0) {
+					tries--;
 					Scramble(mPos);
 				}
 				
-				num = 10;
-				while(OffMesh(movePos) && num > 0) {
-					num--;
+				tries = 10;
+				while(OffMesh(movePos) && tries > 0) {
+					tries--;
 					ReLocate(mPos);
 				}
 				// A voice line plays only for the player's selected ant, only when a roll passes
@@ -2419,9 +2419,9 @@ public class AntController : MonoBehaviour {
 				if(!aiCont) {
 					myX = Instantiate(movementX,movePos + new Vector3(0,0.1f,0),transform.rotation) as GameObject;	
 				}
-				int num = 10;
-				while(MovePosNearAnt(movePos) && num > 0) {
-					num--;
+				int tries = 10;
+				while(MovePosNearAnt(movePos) && tries > 0) {
+					tries--;
 					Scramble(mPos);
 				}
 				if(navAgent.isActiveAndEnabled)
@@ -2509,9 +2509,9 @@ public class AntController : MonoBehaviour {
 		if(!inWater && canRevive) {
 			runDust.SetActive(true);
 		}
-		int num = 10;
-		while(MovePosNearAnt(movePos) && num > 0) {
-			num--;
+		int tries = 10;
+		while(MovePosNearAnt(movePos) && tries > 0) {
+			tries--;
 			Scramble(mPos);
 		}
 		navAgent.SetDestination(movePos);
