@@ -4880,8 +4880,7 @@ public class AntController : MonoBehaviour {
 		
 		AudioClip sClip;
 		if (clip.Count > 0) {
-			int rb = UnityEngine.Random.Range(0, clip.Count);
-			sClip = clip[rb];
+			sClip = clip[UnityEngine.Random.Range(0, clip.Count)];
 		}
 		else {
 			return;
