@@ -1199,11 +1199,9 @@ public class AntController : MonoBehaviour {
 						if(myTarget != null) {
 							if(myTarget.health > 0 && myTarget.currentState != State.fight && myTarget.currentState != State.fightMove) {
 								if(EnemyInFiringRange()) {
-									bool stopFire = false;
 									// RotateToward returns true only once the ant is facing within
 									// 8 degrees of the target, so shots are never fired off-axis.
-									stopFire = RotateToward(myTarget.transform.position);
-									if(stopFire) {
+									if(RotateToward(myTarget.transform.position)) {
 										// flameHit turns on 1.5 seconds after the ant is facing
 										// the target. FlameThrower only deals damage while
 										// flameHit is set, so flames sweep in before they hurt.
@@ -1753,9 +1751,7 @@ public class AntController : MonoBehaviour {
 						if(dTarget != null) {
 							if(dTarget.health > 0) {
 								if(ThisThingInRange(dTarget.gameObject)) {
-									bool stopFire = false;
-									stopFire = RotateToward(dTarget.transform.position);
-									if(stopFire) {
+									if(RotateToward(dTarget.transform.position)) {
 										if (!flameHit && flameHitDelay == 0) {
 											flameHitDelay = 1.5f;
 										}
@@ -1828,9 +1824,7 @@ public class AntController : MonoBehaviour {
 						if(lTarget != null) {
 							if(lTarget.health > 0) {
 								if(ThisThingInRange(lTarget.gameObject)) {
-									bool stopFire = false;
-									stopFire = RotateToward(lTarget.transform.position);
-									if(stopFire) {
+									if(RotateToward(lTarget.transform.position)) {
 										if (!flameHit && flameHitDelay == 0) {
 											flameHitDelay = 1.5f;
 										}
@@ -1891,9 +1885,7 @@ public class AntController : MonoBehaviour {
 						if(bTarget != null) {
 							if(bTarget.health > 0) {
 								if(ThisThingInRange(bTarget.gameObject)) {
-									bool stopFire = false;
-									stopFire = RotateToward(bTarget.transform.position);
-									if(stopFire) {
+									if(RotateToward(bTarget.transform.position)) {
 										if (!flameHit && flameHitDelay == 0) {
 											flameHitDelay = 1.5f;
 										}
@@ -2359,20 +2351,20 @@ public class AntController : MonoBehaviour {
 				// cannot be fixed is used as it is rather than looping forever. Off-mesh is
 				// checked again after scrambling, because scrambling can push the point off the
 				// mesh.
-				int num = 10;
-				while(OffMesh(movePos) && num > 0) {
-					num--;
+				int tries = 10;
+				while(OffMesh(movePos) && tries > 0) {
+					tries--;
 					ReLocate(mPos);
 				}
-				num = 10;
-				while(MovePosNearAnt(movePos) && num > 0) {
-					num--;
+				tries = 10;
+				while(MovePosNearAnt(movePos) && tries > 0) {
+					tries--;
 					Scramble(mPos);
 				}
 				
-				num = 10;
-				while(OffMesh(movePos) && num > 0) {
-					num--;
+				tries = 10;
+				while(OffMesh(movePos) && tries > 0) {
+					tries--;
 					ReLocate(mPos);
 				}
 				// A voice line plays only for the player's selected ant, only when a roll passes
@@ -2427,9 +2419,9 @@ public class AntController : MonoBehaviour {
 				if(!aiCont) {
 					myX = Instantiate(movementX,movePos + new Vector3(0,0.1f,0),transform.rotation) as GameObject;	
 				}
-				int num = 10;
-				while(MovePosNearAnt(movePos) && num > 0) {
-					num--;
+				int tries = 10;
+				while(MovePosNearAnt(movePos) && tries > 0) {
+					tries--;
 					Scramble(mPos);
 				}
 				if(navAgent.isActiveAndEnabled)
@@ -2517,9 +2509,9 @@ public class AntController : MonoBehaviour {
 		if(!inWater && canRevive) {
 			runDust.SetActive(true);
 		}
-		int num = 10;
-		while(MovePosNearAnt(movePos) && num > 0) {
-			num--;
+		int tries = 10;
+		while(MovePosNearAnt(movePos) && tries > 0) {
+			tries--;
 			Scramble(mPos);
 		}
 		navAgent.SetDestination(movePos);
@@ -2934,7 +2926,7 @@ public class AntController : MonoBehaviour {
 		}
 	}
 	
-	public void AttackBeetle(Beetle lm) {
+	public void AttackBeetle(Beetle b) {
 		if(currentState != State.dead && currentState != State.realDead && currentState != State.ducking && currentState != State.stun && currentState != State.fight && currentState != State.fightMove) {
 			if(inWater) {
 				return;
@@ -2942,7 +2934,7 @@ public class AntController : MonoBehaviour {
 			navAgent.Stop();
 			Arrived();
 			RemoveOldTargets();
-			bTarget = lm;
+			bTarget = b;
 			if(!aiCont) {
 				bTarget.Targeted(true,antColor);
 			}
@@ -2951,7 +2943,7 @@ public class AntController : MonoBehaviour {
 				attackingBeetle = true;
 			}
 			else {
-				PursueBeetle(lm);
+				PursueBeetle(b);
 			}
 			if(pC != null && !pC.teamMove) {
 				pC.SwitchAnt();
@@ -3825,11 +3817,11 @@ public class AntController : MonoBehaviour {
 		
 		Collider[] colliders = Physics.OverlapSphere(transform.position, queenDropRange);
 		foreach(Collider ehit in colliders) {
-			Dummy d = ehit.GetComponent<Dummy>() as Dummy;
+			Dummy d = ehit.GetComponent<Dummy>();
 			if(d != null) {
 				d.TakeDamage(damage);
 			}
-			LandMine l = ehit.GetComponent<LandMine>() as LandMine;
+			LandMine l = ehit.GetComponent<LandMine>();
 			if(l != null && !isRemotelyControlled) {
 				l.health -= damage;
 			}
@@ -3868,11 +3860,11 @@ public class AntController : MonoBehaviour {
 		}
 		Collider[] colliders = Physics.OverlapSphere(transform.position, queenDropRange);
 		foreach(Collider ehit in colliders) {
-			Dummy d = ehit.GetComponent<Dummy>() as Dummy;
+			Dummy d = ehit.GetComponent<Dummy>();
 			if(d != null) {
 				d.TakeDamage(damage);
 			}
-			LandMine l = ehit.GetComponent<LandMine>() as LandMine;
+			LandMine l = ehit.GetComponent<LandMine>();
 			if(l != null && !isRemotelyControlled) {
 				l.health -= damage;
 			}
@@ -4888,8 +4880,7 @@ public class AntController : MonoBehaviour {
 		
 		AudioClip sClip;
 		if (clip.Count > 0) {
-			int rb = UnityEngine.Random.Range(0, clip.Count);
-			sClip = clip[rb];
+			sClip = clip[UnityEngine.Random.Range(0, clip.Count)];
 		}
 		else {
 			return;
