@@ -38,7 +38,7 @@ public class FloatingHealthBarBeetle: MonoBehaviour
     {
         
         // Start reads myAnt and myCont, so both must be assigned before the object starts.
-        tC = (TouchCamera)(Camera.main.camera.GetComponent<TouchCamera>());
+        tC = Camera.main.camera.GetComponent<TouchCamera>();
         iconOffSetMin = myAnt.iconOffSetMin;
         iconOffSetMax = myAnt.iconOffSetMax;
         iconOffSetFar = myAnt.iconOffSetFar;

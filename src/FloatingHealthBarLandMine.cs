@@ -41,7 +41,7 @@ public class FloatingHealthBarLandMine: MonoBehaviour
     void Start()
     {
         
-        tC = (TouchCamera)(Camera.main.camera.GetComponent<TouchCamera>());
+        tC = Camera.main.camera.GetComponent<TouchCamera>();
         iconOffSetMin = myAnt.iconOffSetMin;
         iconOffSetMax = myAnt.iconOffSetMax;
         iconOffSetFar = myAnt.iconOffSetFar;
