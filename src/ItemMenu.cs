@@ -918,34 +918,34 @@ public class ItemMenu : MonoBehaviour {
 			
 		}
 		
-		float intMapLu0C = mc.itemData[currentSelection, 0, itemLevel[currentSelection] - 1];
-		float intMapLu0Cu = mc.itemData[currentSelection, 1, itemLevel[currentSelection] - 1];
-		float intMapLu1 = mc.itemData[currentSelection, 2, itemLevel[currentSelection] - 1];
-		float intMapLu2 = mc.itemData[currentSelection, 3, itemLevel[currentSelection] - 1];
-		float intMapLu3 = mc.itemData[currentSelection, 4, itemLevel[currentSelection] - 1];
+		float health = mc.itemData[currentSelection, 0, itemLevel[currentSelection] - 1];
+		float healthPercent = mc.itemData[currentSelection, 1, itemLevel[currentSelection] - 1];
+		float damage = mc.itemData[currentSelection, 2, itemLevel[currentSelection] - 1];
+		float range = mc.itemData[currentSelection, 3, itemLevel[currentSelection] - 1];
+		float cooldown = mc.itemData[currentSelection, 4, itemLevel[currentSelection] - 1];
 		
 		
-		float intMapLu0C_u = 0;
-		float intMapLu0Cu_u = 0;
-		float intMapLu1_u = 0;
-		float intMapLu2_u = 0;
-		float intMapLu3_u = 0;
+		float health2 = 0;
+		float healthPercent2 = 0;
+		float damage2 = 0;
+		float range2 = 0;
+		float cooldown2 = 0;
 		
 		// Level 10 is the top level, so the "next level" column repeats the current one and the
 		// upgrade bars match the current bars.
 		if (itemLevel[currentSelection] < 10) {
-			intMapLu0C_u = mc.itemData[currentSelection, 0, itemLevel[currentSelection]];
-			intMapLu0Cu_u = mc.itemData[currentSelection, 1, itemLevel[currentSelection]];
-			intMapLu1_u = mc.itemData[currentSelection, 2, itemLevel[currentSelection]];
-			intMapLu2_u = mc.itemData[currentSelection, 3, itemLevel[currentSelection]];
-			intMapLu3_u = mc.itemData[currentSelection, 4, itemLevel[currentSelection]];
+			health2 = mc.itemData[currentSelection, 0, itemLevel[currentSelection]];
+			healthPercent2 = mc.itemData[currentSelection, 1, itemLevel[currentSelection]];
+			damage2 = mc.itemData[currentSelection, 2, itemLevel[currentSelection]];
+			range2 = mc.itemData[currentSelection, 3, itemLevel[currentSelection]];
+			cooldown2 = mc.itemData[currentSelection, 4, itemLevel[currentSelection]];
 		}
 		else {
-			intMapLu0C_u = mc.itemData[currentSelection, 0, itemLevel[currentSelection] - 1];
-			intMapLu0Cu_u = mc.itemData[currentSelection, 1, itemLevel[currentSelection] - 1];
-			intMapLu1_u = mc.itemData[currentSelection, 2, itemLevel[currentSelection] - 1];
-			intMapLu2_u = mc.itemData[currentSelection, 3, itemLevel[currentSelection] - 1];
-			intMapLu3_u = mc.itemData[currentSelection, 4, itemLevel[currentSelection] - 1];
+			health2 = mc.itemData[currentSelection, 0, itemLevel[currentSelection] - 1];
+			healthPercent2 = mc.itemData[currentSelection, 1, itemLevel[currentSelection] - 1];
+			damage2 = mc.itemData[currentSelection, 2, itemLevel[currentSelection] - 1];
+			range2 = mc.itemData[currentSelection, 3, itemLevel[currentSelection] - 1];
+			cooldown2 = mc.itemData[currentSelection, 4, itemLevel[currentSelection] - 1];
 		}
 		barGroup0.SetActive(true);
 		barGroup1.SetActive(true);
@@ -959,22 +959,22 @@ public class ItemMenu : MonoBehaviour {
 		
 		// A stat that is zero at the next level hides its bar group. The visible groups are then
 		// stacked 60 units apart from barGroup0's position, so hidden rows leave no gap.
-		if (intMapLu0C_u == 0.0f && intMapLu0Cu_u == 0.0f){
+		if (health2 == 0.0f && healthPercent2 == 0.0f){
 			barGroup0.SetActive (false);
 			upBarGroup0.SetActive (false);
 		}
 		
-		if (intMapLu1_u == 0){
+		if (damage2 == 0){
 			barGroup1.SetActive (false);
 			upBarGroup1.SetActive (false);
 		}
 		
-		if (intMapLu2_u == 0){
+		if (range2 == 0){
 			barGroup2.SetActive (false);
 			upBarGroup2.SetActive (false);
 		}
 		
-		if (intMapLu3_u == 0){
+		if (cooldown2 == 0){
 			barGroup3.SetActive (false);
 			upBarGroup3.SetActive (false);
 		}
@@ -1005,24 +1005,24 @@ public class ItemMenu : MonoBehaviour {
 
 		// Units with zero health show the second stat as a 0 to 100 percentage instead of health
 		// scaled against maxHealth.
-		if (intMapLu0C == 0.0f){
-			bar0.GetComponent<UISlider>().sliderValue = (intMapLu0Cu/100.0f);
-			bar0_u.GetComponent<UISlider>().sliderValue = (intMapLu0Cu/100.0f);
+		if (health == 0.0f){
+			bar0.GetComponent<UISlider>().sliderValue = (healthPercent/100.0f);
+			bar0_u.GetComponent<UISlider>().sliderValue = (healthPercent/100.0f);
 		}
 		else {
-			bar0.GetComponent<UISlider>().sliderValue = (intMapLu0C / maxHealth);
-			bar0_u.GetComponent<UISlider>().sliderValue = (intMapLu0C / maxHealth);
+			bar0.GetComponent<UISlider>().sliderValue = (health / maxHealth);
+			bar0_u.GetComponent<UISlider>().sliderValue = (health / maxHealth);
 		}
 		
-		bar1.GetComponent<UISlider>().sliderValue = (intMapLu1 / maxDamage);
-		bar2.GetComponent<UISlider>().sliderValue = (intMapLu2 / maxRange);
+		bar1.GetComponent<UISlider>().sliderValue = (damage / maxDamage);
+		bar2.GetComponent<UISlider>().sliderValue = (range / maxRange);
 		// Cooldown bars show 60 minus the cooldown, scaled by maxCooldown, so a shorter cooldown
 		// gives a longer bar. Example: cooldown 20 with maxCooldown 60 gives 40 / 60, about 0.67.
-		bar3.GetComponent<UISlider>().sliderValue = (Mathf.Abs((60f - (intMapLu3 + 0))) / (maxCooldown));
+		bar3.GetComponent<UISlider>().sliderValue = (Mathf.Abs((60f - (cooldown + 0))) / (maxCooldown));
 		
-		bar1_u.GetComponent<UISlider>().sliderValue = (intMapLu1 / maxDamage);
-		bar2_u.GetComponent<UISlider>().sliderValue = (intMapLu2 / maxRange);
-		bar3_u.GetComponent<UISlider>().sliderValue = (Mathf.Abs((60f - (intMapLu3 + 0))) / (maxCooldown));
+		bar1_u.GetComponent<UISlider>().sliderValue = (damage / maxDamage);
+		bar2_u.GetComponent<UISlider>().sliderValue = (range / maxRange);
+		bar3_u.GetComponent<UISlider>().sliderValue = (Mathf.Abs((60f - (cooldown + 0))) / (maxCooldown));
 		
 		bar0R.SetActive(true);
 		bar1R.SetActive(true);
@@ -1031,21 +1031,21 @@ public class ItemMenu : MonoBehaviour {
 
 
 
-		if (intMapLu0C == 0.0f){
-			bar0R.GetComponent<UISlider>().sliderValue = (intMapLu0Cu_u/100.0f);
-			bar0R_u.GetComponent<UISlider>().sliderValue = (intMapLu0Cu_u/100.0f);
+		if (health == 0.0f){
+			bar0R.GetComponent<UISlider>().sliderValue = (healthPercent2/100.0f);
+			bar0R_u.GetComponent<UISlider>().sliderValue = (healthPercent2/100.0f);
 		}
 		else {
-			bar0R.GetComponent<UISlider>().sliderValue = (intMapLu0C_u / maxHealth);
-			bar0R_u.GetComponent<UISlider>().sliderValue = (intMapLu0C_u / maxHealth);
+			bar0R.GetComponent<UISlider>().sliderValue = (health2 / maxHealth);
+			bar0R_u.GetComponent<UISlider>().sliderValue = (health2 / maxHealth);
 		}
 		
-		bar1R.GetComponent<UISlider>().sliderValue = (intMapLu1_u / maxDamage);
-		bar2R.GetComponent<UISlider>().sliderValue = (intMapLu2_u / maxRange);
-		bar3R.GetComponent<UISlider>().sliderValue = (Mathf.Abs((60f - (intMapLu3_u + 0))) / (maxCooldown));
-		bar1R_u.GetComponent<UISlider>().sliderValue = (intMapLu1_u / maxDamage);
-		bar2R_u.GetComponent<UISlider>().sliderValue = (intMapLu2_u / maxRange);
-		bar3R_u.GetComponent<UISlider>().sliderValue = (Mathf.Abs((60f - (intMapLu3_u + 0))) / (maxCooldown));
+		bar1R.GetComponent<UISlider>().sliderValue = (damage2 / maxDamage);
+		bar2R.GetComponent<UISlider>().sliderValue = (range2 / maxRange);
+		bar3R.GetComponent<UISlider>().sliderValue = (Mathf.Abs((60f - (cooldown2 + 0))) / (maxCooldown));
+		bar1R_u.GetComponent<UISlider>().sliderValue = (damage2 / maxDamage);
+		bar2R_u.GetComponent<UISlider>().sliderValue = (range2 / maxRange);
+		bar3R_u.GetComponent<UISlider>().sliderValue = (Mathf.Abs((60f - (cooldown2 + 0))) / (maxCooldown));
 		
 		if (!upgrading) {
 			bar0R.SetActive(false);
@@ -1054,22 +1054,22 @@ public class ItemMenu : MonoBehaviour {
 			bar3R.SetActive(false);
 		}
 
-		if (intMapLu0C == 0.0f){
-			counter0.GetComponent<NumberCounter>().targetNumber = (int)intMapLu0Cu;
-			counter0_u.GetComponent<NumberCounter>().targetNumber = (int)intMapLu0Cu_u;
+		if (health == 0.0f){
+			counter0.GetComponent<NumberCounter>().targetNumber = (int)healthPercent;
+			counter0_u.GetComponent<NumberCounter>().targetNumber = (int)healthPercent2;
 		}
 		else {
-			counter0.GetComponent<NumberCounter>().targetNumber = (int)intMapLu0C;
-			counter0_u.GetComponent<NumberCounter>().targetNumber = (int)intMapLu0C_u;
+			counter0.GetComponent<NumberCounter>().targetNumber = (int)health;
+			counter0_u.GetComponent<NumberCounter>().targetNumber = (int)health2;
 		}
 
-		counter1.GetComponent<NumberCounter>().targetNumber = (int)intMapLu1;
-		counter2.GetComponent<NumberCounter>().targetNumber = (int)intMapLu2;
-		counter3.GetComponent<NumberCounter>().targetNumber = (int)intMapLu3;
+		counter1.GetComponent<NumberCounter>().targetNumber = (int)damage;
+		counter2.GetComponent<NumberCounter>().targetNumber = (int)range;
+		counter3.GetComponent<NumberCounter>().targetNumber = (int)cooldown;
 		
-		counter1_u.GetComponent<NumberCounter>().targetNumber = (int)intMapLu1_u;
-		counter2_u.GetComponent<NumberCounter>().targetNumber = (int)intMapLu2_u;
-		counter3_u.GetComponent<NumberCounter>().targetNumber = (int)intMapLu3_u;
+		counter1_u.GetComponent<NumberCounter>().targetNumber = (int)damage2;
+		counter2_u.GetComponent<NumberCounter>().targetNumber = (int)range2;
+		counter3_u.GetComponent<NumberCounter>().targetNumber = (int)cooldown2;
 
 		if (currentSlot < 6 && !isItemLocked[currentSelection] && !ItemInList(currentSelection)) {
 			addButton.SetActive(true);
