@@ -777,8 +777,7 @@ public class CharacterMenu : MonoBehaviour
             red_4.SetActive(true);
         }        
 
-		int level = antzLevel[currentSelection];
-        counterLevel2.GetComponent<NumberCounter>().targetNumber = level + 1;
+        counterLevel2.GetComponent<NumberCounter>().targetNumber = antzLevel[currentSelection] + 1;
     }
 
 	void SetUnlockMenuInfo()
@@ -821,8 +820,7 @@ public class CharacterMenu : MonoBehaviour
             redUpgradeIcons3[currentSelection].SetActive(true);
         }        
 
-		int level = antzLevel[currentSelection];
-        counterLevel2.GetComponent<NumberCounter>().targetNumber = level + 1;
+        counterLevel2.GetComponent<NumberCounter>().targetNumber = antzLevel[currentSelection] + 1;
     }
 
     /// <summary>

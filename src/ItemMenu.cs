@@ -420,8 +420,7 @@ public class ItemMenu : MonoBehaviour {
 		}
 		upgradeIcon[currentSelection].SetActive(true);
 		// The level counter shows the next level, current + 1.
-		int indexFixMap = itemLevel[currentSelection];
-		counterLevel_u.GetComponent<NumberCounter>().targetNumber = indexFixMap + 1;
+		counterLevel_u.GetComponent<NumberCounter>().targetNumber = itemLevel[currentSelection] + 1;
 		if (NewMenuController.Instance.team == "blue")
 		{
 			blue_1.SetActive(true);
@@ -456,8 +455,7 @@ public class ItemMenu : MonoBehaviour {
 			unlockIcon[i].SetActive(false);
 		}
 		unlockIcon[currentSelection].SetActive(true);
-		int indexFixMap = itemLevel[currentSelection];
-		counterLevel_u.GetComponent<NumberCounter>().targetNumber = indexFixMap + 1;
+		counterLevel_u.GetComponent<NumberCounter>().targetNumber = itemLevel[currentSelection] + 1;
 	}
 	#endregion
 
