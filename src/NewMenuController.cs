@@ -324,7 +324,7 @@ public class NewMenuController : MonoBehaviour
 
 
         // Keeps the device awake and forces fullscreen at the current resolution.
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         Screen.fullScreen = true;
         Screen.SetResolution(Screen.width, Screen.height, true);
 
@@ -375,12 +375,12 @@ public class NewMenuController : MonoBehaviour
 				// score below both read it back.
 				ConvertToES.SetInt("NumberOfWins", ConvertToES.GetInt("NumberOfWins", 0) + 1);
                 Dictionary<string, object> dict = new Dictionary<string, object>();
-                dict["Level"] = (int)ConvertToES.GetInt("Battle_Round");
-                dict["LevelName"] = (string)levelToLoad;
-                dict["Team"] = (string)team;
+                dict["Level"] = ConvertToES.GetInt("Battle_Round");
+                dict["LevelName"] = levelToLoad;
+                dict["Team"] = team;
                 FB.AppEvents.LogEvent("LevelCompleted", ConvertToES.GetInt("NumberOfWins"), dict);
 
-                GameCenterExample.instance.SubmitScoreToLeaderboard(GameCenterExample.instance.lb_TotalWins, (int)ConvertToES.GetInt("NumberOfWins"));
+                GameCenterExample.instance.SubmitScoreToLeaderboard(GameCenterExample.instance.lb_TotalWins, ConvertToES.GetInt("NumberOfWins"));
                 // Already inside a branch that requires no real-time match, so the else path here
                 // cannot run.
                 if (!Multiplayer.realTimeMatch)
@@ -394,9 +394,9 @@ public class NewMenuController : MonoBehaviour
             else if (results == "LOST")
             {
                 Dictionary<string, object> dict = new Dictionary<string, object>();
-                dict["Level"] = (int)ConvertToES.GetInt("Battle_Round");
-                dict["LevelName"] = (string)levelToLoad;
-                dict["Team"] = (string)team;
+                dict["Level"] = ConvertToES.GetInt("Battle_Round");
+                dict["LevelName"] = levelToLoad;
+                dict["Team"] = team;
                 FB.AppEvents.LogEvent("GameOver", ConvertToES.GetInt("NumberOfWins"), dict);
                 SetDifficulty(ConvertToES.GetInt("Difficulty"));
                 // A loss resets the win streak to zero.
