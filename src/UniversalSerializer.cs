@@ -36,8 +36,7 @@ public class UniversalSerializer
         using (var reader = XmlReader.Create(new StringReader(content), settings))
         {
             // Returns null when the root element does not deserialize to T.
-            var myObject = serializer.Deserialize(reader) as T;
-            return myObject as T;
+            return serializer.Deserialize(reader) as T;
         }
     }
 }
