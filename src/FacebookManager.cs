@@ -97,11 +97,11 @@ public class FacebookManager : MonoBehaviour {
                  Login();
                  return;
         }
-        List<object> a = new List<object>();
-        a.Add("app_non_users");
+        List<object> filters = new List<object>();
+        filters.Add("app_non_users");
 
         // Targets only people not already using the app, capped at 25 recipients per request.
-        FB.AppRequest("Come Play Army Antz!", null, a, null,25, string.Empty, "Invite!", SentARequest);
+        FB.AppRequest("Come Play Army Antz!", null, filters, null,25, string.Empty, "Invite!", SentARequest);
     }
 
     public void ShareScores()
@@ -300,15 +300,15 @@ public class FacebookManager : MonoBehaviour {
             {
                 return;
             }
-             var time = (List<object>)responseObject["to"];
-            if (time.Count >= frindesneeded)
+             var invited = (List<object>)responseObject["to"];
+            if (invited.Count >= frindesneeded)
             {
                 
             }
 
             // Invites add up across sessions, e.g. 6 now plus 5 earlier makes 11 and passes the
             // threshold of 10.
-            ConvertToES.SetInt("FacebookInvitesSent", ConvertToES.GetInt("FacebookInvitesSent", 0) + time.Count);
+            ConvertToES.SetInt("FacebookInvitesSent", ConvertToES.GetInt("FacebookInvitesSent", 0) + invited.Count);
 
             if(ConvertToES.GetInt("FacebookInvitesSent")>=10)
             {
