@@ -51,12 +51,12 @@ public class InfoWaver : MonoBehaviour {
 		break;
 		case 2:
 		{
-			Vector3 hamnts = this.gameObject.transform.localScale;
-			Vector3 goalSize = hamnts;
+			Vector3 scale = this.gameObject.transform.localScale;
+			Vector3 goalSize = scale;
 
 			// Grows the icon to 125% of its size, then bounces it back to the size it had before.
-			hamnts *= 1.25f;
-			this.gameObject.transform.localScale = hamnts;
+			scale *= 1.25f;
+			this.gameObject.transform.localScale = scale;
 			iTween.ScaleTo(this.gameObject, iTween.Hash("scale", goalSize, "time", 1f, "easetype", "easeOutBounce", "islocal", true));
 		}
 		break;
