@@ -1081,10 +1081,7 @@ public class NewMenuController : MonoBehaviour
     /// </summary>
     void CheckForDialogueIfOpen()
     {
-        GameObject[] objGameObject;
-        objGameObject = GameObject.FindGameObjectsWithTag("DialogueObject");
-
-        foreach (GameObject Obj in objGameObject)
+        foreach (GameObject Obj in GameObject.FindGameObjectsWithTag("DialogueObject"))
         {
             var script = Obj.GetComponent<DialogController2>();
             script.EndDialog();
