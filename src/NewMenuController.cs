@@ -365,9 +365,9 @@ public class NewMenuController : MonoBehaviour
 
                 // This is the same increment WinRowCheck performs locally; the stored streak only
                 // changes here.
-                int a =  ConvertToES.GetInt("WinInARow");
-                a = a + 1;
-                ConvertToES.SetInt("WinInARow", a);
+                int wins =  ConvertToES.GetInt("WinInARow");
+                wins = wins + 1;
+                ConvertToES.SetInt("WinInARow", wins);
 
 
                 ConvertToES.SetInt("Load_Roster", 1);
