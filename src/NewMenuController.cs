@@ -324,7 +324,7 @@ public class NewMenuController : MonoBehaviour
 
 
         // Keeps the device awake and forces fullscreen at the current resolution.
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         Screen.fullScreen = true;
         Screen.SetResolution(Screen.width, Screen.height, true);
 
@@ -365,9 +365,9 @@ public class NewMenuController : MonoBehaviour
 
                 // This is the same increment WinRowCheck performs locally; the stored streak only
                 // changes here.
-                int a =  ConvertToES.GetInt("WinInARow");
-                a = a + 1;
-                ConvertToES.SetInt("WinInARow", a);
+                int wins =  ConvertToES.GetInt("WinInARow");
+                wins = wins + 1;
+                ConvertToES.SetInt("WinInARow", wins);
 
 
                 ConvertToES.SetInt("Load_Roster", 1);
@@ -375,12 +375,12 @@ public class NewMenuController : MonoBehaviour
 				// score below both read it back.
 				ConvertToES.SetInt("NumberOfWins", ConvertToES.GetInt("NumberOfWins", 0) + 1);
                 Dictionary<string, object> dict = new Dictionary<string, object>();
-                dict["Level"] = (int)ConvertToES.GetInt("Battle_Round");
-                dict["LevelName"] = (string)levelToLoad;
-                dict["Team"] = (string)team;
+                dict["Level"] = ConvertToES.GetInt("Battle_Round");
+                dict["LevelName"] = levelToLoad;
+                dict["Team"] = team;
                 FB.AppEvents.LogEvent("LevelCompleted", ConvertToES.GetInt("NumberOfWins"), dict);
 
-                GameCenterExample.instance.SubmitScoreToLeaderboard(GameCenterExample.instance.lb_TotalWins, (int)ConvertToES.GetInt("NumberOfWins"));
+                GameCenterExample.instance.SubmitScoreToLeaderboard(GameCenterExample.instance.lb_TotalWins, ConvertToES.GetInt("NumberOfWins"));
                 // Already inside a branch that requires no real-time match, so the else path here
                 // cannot run.
                 if (!Multiplayer.realTimeMatch)
@@ -394,9 +394,9 @@ public class NewMenuController : MonoBehaviour
             else if (results == "LOST")
             {
                 Dictionary<string, object> dict = new Dictionary<string, object>();
-                dict["Level"] = (int)ConvertToES.GetInt("Battle_Round");
-                dict["LevelName"] = (string)levelToLoad;
-                dict["Team"] = (string)team;
+                dict["Level"] = ConvertToES.GetInt("Battle_Round");
+                dict["LevelName"] = levelToLoad;
+                dict["Team"] = team;
                 FB.AppEvents.LogEvent("GameOver", ConvertToES.GetInt("NumberOfWins"), dict);
                 SetDifficulty(ConvertToES.GetInt("Difficulty"));
                 // A loss resets the win streak to zero.
@@ -1081,10 +1081,7 @@ public class NewMenuController : MonoBehaviour
     /// </summary>
     void CheckForDialogueIfOpen()
     {
-        GameObject[] objGameObject;
-        objGameObject = GameObject.FindGameObjectsWithTag("DialogueObject");
-
-        foreach (GameObject Obj in objGameObject)
+        foreach (GameObject Obj in GameObject.FindGameObjectsWithTag("DialogueObject"))
         {
             var script = Obj.GetComponent<DialogController2>();
             script.EndDialog();
