@@ -331,7 +331,7 @@ public class FightController : MonoBehaviour {
         Ray ray;
 
         RaycastHit hit;
-        bool hitHigh = false;
+        bool hitLow = false;
 
         //iPhone Punch / Kick Version
         if (Input.touchCount > 0 || Input.GetMouseButton(0)) {
@@ -342,12 +342,12 @@ public class FightController : MonoBehaviour {
                 ray = camera.ScreenPointToRay(Input.touchCount > 0 ? (Vector3)Input.GetTouch(v).position : Input.mousePosition);
                 if (Physics.Raycast(ray, out hit, 300f)) {
                     if (hit.transform.gameObject.tag == "ButtonLow") {
-                        hitHigh = true;
+                        hitLow = true;
                     }
                 }
             }
 
-            if (hitHigh) {
+            if (hitLow) {
                 low = true;
             } else {
                 low = false;
