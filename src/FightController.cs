@@ -61,8 +61,6 @@ public class FightController : MonoBehaviour {
 
     private Camera pcam;
 
-    private static Dictionary<string, int> xd;
-
 	// Use this for initialization
 	void Start () {
 	
