@@ -513,8 +513,8 @@ public class EndCam : MonoBehaviour
     void UpdateXPBar()
     {
         Vector3 vec = startScale;
-        float cur = (float)xpCurrent;
-        float need = (float)xpNeedPerLevel[playerLevel];
+        float cur = xpCurrent;
+        float need = xpNeedPerLevel[playerLevel];
         vec.x = (cur / need) * startScale.x;
 
         if (cur == need)
@@ -529,8 +529,8 @@ public class EndCam : MonoBehaviour
     void UpdateTopXPBar()
     {
         Vector3 vec = startTopScale;
-        float cur = (float)xpCurrent;
-        float need = (float)xpNeedPerLevel[playerLevel];
+        float cur = xpCurrent;
+        float need = xpNeedPerLevel[playerLevel];
         vec.x = (cur / need) * startTopScale.x;
         if (cur == need)
         {
@@ -624,7 +624,7 @@ public class EndCam : MonoBehaviour
         Vector3 vec = tbstartScale;
         // This value is only printed. For level 3 it is ply_xp minus 1000 * 2 * 1.5, that is
         // ply_xp minus 3000.
-        float cur = (float)ply_xp - ((1000f * (ply_level-1))*1.5f);
+        float cur = ply_xp - ((1000f * (ply_level-1))*1.5f);
         print(cur);
         tbStatsBar.localScale = vec;
         UpdateNumbers(tbLevelNum, ply_level, null);
@@ -995,7 +995,7 @@ public class EndCam : MonoBehaviour
                 }
                 else
                 {
-                    float x = (float)Mathf.Cos(shakeTimer * shakeAmount * 0.5f);
+                    float x = Mathf.Cos(shakeTimer * shakeAmount * 0.5f);
                     shakeOffset = new Vector3(x, x, x);
                     transform.position += shakeOffset;
                 }
@@ -1277,7 +1277,7 @@ public class EndCam : MonoBehaviour
         this.killAmts.Add(this.vBonus);
 
         // The victory bonus is stars times starMulti. Two stars at 500 give 1000.
-        int starCoins = (int)((float)this.numOfStars * this.starMulti);
+        int starCoins = (int)(this.numOfStars * this.starMulti);
         coinsEarned += starCoins;
         this.coinsVicCoins = starCoins;
         this.UpdateNumbers(this.starBonus, 0, this.starBonusComa);
