@@ -656,7 +656,7 @@ public class EndCam : MonoBehaviour
     private void PlaySound(AudioClip clip, float volume)
     {
         this.audio.volume = volume * GamePlay.musicVolume;
-        if (this.soundOn == 1 && clip != null && clip != null)
+        if (this.soundOn == 1 && clip != null)
         {
             this.audio.clip = clip;
             this.audio.Play();
