@@ -1185,9 +1185,9 @@ public class EndCam : MonoBehaviour
         coinTotal.SetActive(true);
         xpTotal.SetActive(false);
         this.killAmts.Clear();
-        foreach (GameObject gameObject in this.coinImg)
+        foreach (GameObject img in this.coinImg)
         {
-            gameObject.SetActive(true);
+            img.SetActive(true);
         }
         int mul = 0;
         int coinsEarned = 0;
