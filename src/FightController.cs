@@ -61,8 +61,6 @@ public class FightController : MonoBehaviour {
 
     private Camera pcam;
 
-    private static Dictionary<string, int> xd;
-
 	// Use this for initialization
 	void Start () {
 	
@@ -331,7 +329,7 @@ public class FightController : MonoBehaviour {
         Ray ray;
 
         RaycastHit hit;
-        bool hitHigh = false;
+        bool hitLow = false;
 
         //iPhone Punch / Kick Version
         if (Input.touchCount > 0 || Input.GetMouseButton(0)) {
@@ -342,12 +340,12 @@ public class FightController : MonoBehaviour {
                 ray = camera.ScreenPointToRay(Input.touchCount > 0 ? (Vector3)Input.GetTouch(v).position : Input.mousePosition);
                 if (Physics.Raycast(ray, out hit, 300f)) {
                     if (hit.transform.gameObject.tag == "ButtonLow") {
-                        hitHigh = true;
+                        hitLow = true;
                     }
                 }
             }
 
-            if (hitHigh) {
+            if (hitLow) {
                 low = true;
             } else {
                 low = false;
