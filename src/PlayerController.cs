@@ -1951,7 +1951,7 @@ public class PlayerController : MonoBehaviour {
 				GameObject hitLM = null;
 				GameObject hitBT = null;
 				GameObject hitFI = null;
-				bool enoughItems = false;
+				bool noItemsZone = false;
 				bool water = false;
 				Transform hitTransform = null;
 				
@@ -2076,7 +2076,7 @@ public class PlayerController : MonoBehaviour {
 								// A collider tagged "NoItems" in the tap area sets this flag. Most
 								// placements below need it to be false, while the water mine
 								// instead requires a "water" collider.
-								enoughItems = true;
+								noItemsZone = true;
 							}
 							else if (tag == "water")
 							{
@@ -2189,7 +2189,7 @@ public class PlayerController : MonoBehaviour {
 									// backSpot records where it should return afterwards. Setting
 									// the timer to 0 starts the cooldown, and CheckTimer counts it
 									// back up to the total.
-									if (mineSelected && !enoughItems)
+									if (mineSelected && !noItemsZone)
 									{
 										myAnt.comeBack = true;
 										myAnt.backSpot = myAnt.transform.position;
@@ -2198,7 +2198,7 @@ public class PlayerController : MonoBehaviour {
 										mineTimer = 0;
 										TurnOffHold();
 									}
-									else if (gasSelected && !enoughItems)
+									else if (gasSelected && !noItemsZone)
 									{
 										myAnt.comeBack = true;
 										myAnt.backSpot = myAnt.transform.position;
@@ -2207,7 +2207,7 @@ public class PlayerController : MonoBehaviour {
 										gasTimer = 0;
 										TurnOffHold();
 									}
-									else if (flameSelected && !enoughItems)
+									else if (flameSelected && !noItemsZone)
 									{
 										myAnt.comeBack = true;
 										myAnt.backSpot = myAnt.transform.position;
@@ -2234,7 +2234,7 @@ public class PlayerController : MonoBehaviour {
 										kamaTimer = 0;
 										TurnOffHold();
 									}
-									else if (magSeclected && !enoughItems)
+									else if (magSeclected && !noItemsZone)
 									{
 										myAnt.comeBack = true;
 										myAnt.backSpot = myAnt.transform.position;
@@ -2243,7 +2243,7 @@ public class PlayerController : MonoBehaviour {
 										magTimer = 0;
 										TurnOffHold();
 									}
-									else if (dummySelected && !enoughItems)
+									else if (dummySelected && !noItemsZone)
 									{
 										myAnt.comeBack = true;
 										myAnt.backSpot = myAnt.transform.position;								
@@ -2374,7 +2374,7 @@ public class PlayerController : MonoBehaviour {
 											}
 										}
 									}
-									if (mineSelected && !enoughItems)
+									if (mineSelected && !noItemsZone)
 									{
 										hitTransform.gameObject.GetComponent<AntController>().Mine();
 										mineSelected = false;
@@ -2382,7 +2382,7 @@ public class PlayerController : MonoBehaviour {
 										TurnOffHold();
 										return;
 									}
-									else if (gasSelected && !enoughItems)
+									else if (gasSelected && !noItemsZone)
 									{
 										hitTransform.gameObject.GetComponent<AntController>().GasMine();
 										mineSelected = false;
@@ -2390,7 +2390,7 @@ public class PlayerController : MonoBehaviour {
 										TurnOffHold();
 										return;
 									}
-									else if (flameSelected && !enoughItems)
+									else if (flameSelected && !noItemsZone)
 									{
 										hitTransform.gameObject.GetComponent<AntController>().FlameMine();
 										mineSelected = false;
@@ -2414,7 +2414,7 @@ public class PlayerController : MonoBehaviour {
 										TurnOffHold();
 										return;
 									}
-									else if (dummySelected && !enoughItems)
+									else if (dummySelected && !noItemsZone)
 									{
 										hitTransform.gameObject.GetComponent<AntController>().Dummy();
 										dummySelected = false;
@@ -2437,19 +2437,19 @@ public class PlayerController : MonoBehaviour {
 									if (hitTransform.gameObject.GetComponent<AntController>() == myAnt && myAnt.currentState != AntController.State.dead && myAnt.currentState != AntController.State.realDead)
 									{
 										myAnt.selectedTimer = 0.2f;
-										if (mineSelected && !enoughItems)
+										if (mineSelected && !noItemsZone)
 										{
 											myAnt.Mine();
 											mineSelected = false;
 											TurnOffHold();
 										}
-										else if (gasSelected && !enoughItems)
+										else if (gasSelected && !noItemsZone)
 										{
 											myAnt.GasMine();
 											mineSelected = false;
 											TurnOffHold();
 										}
-										else if (flameSelected && !enoughItems)
+										else if (flameSelected && !noItemsZone)
 										{
 											myAnt.FlameMine();													
 											mineSelected = false;
@@ -2461,13 +2461,13 @@ public class PlayerController : MonoBehaviour {
 											mineSelected = false;
 											TurnOffHold();
 										}
-										else if (kamaSelected && !enoughItems)
+										else if (kamaSelected && !noItemsZone)
 										{
 											myAnt.Kama();											
 											kamaSelected = false;
 											TurnOffHold();
 										}
-										else if (dummySelected && !enoughItems)
+										else if (dummySelected && !noItemsZone)
 										{
 											myAnt.Dummy();											
 											dummySelected = false;
