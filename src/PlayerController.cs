@@ -3709,21 +3709,21 @@ public class PlayerController : MonoBehaviour {
 	void SaveStats()
 	{
 		int numCoins = 0;
-		int myAServed = 0;
+		int stars = 0;
 		if (won)
 		{
-			myAServed = 1;
+			stars = 1;
 		}
 		if (antsLeft > 2)
 		{
-			myAServed = 2;
+			stars = 2;
 		}
 		if (antsLeft > 4)
 		{
-			myAServed = 3;
+			stars = 3;
 		}
 		if (ConvertToES.GetInt("SinglePlayer") == 1)
-			ConvertToES.SetInt("Battle_Stars",myAServed);
+			ConvertToES.SetInt("Battle_Stars",stars);
 		if (GamePlay.difLevel == GamePlay.DLevel.easy)
 			numCoins += (int)(coins * coinEasy);
 		if (GamePlay.difLevel == GamePlay.DLevel.medium)
@@ -3735,38 +3735,38 @@ public class PlayerController : MonoBehaviour {
 
 		if (GamePlay.difLevel == GamePlay.DLevel.easy)
 		{
-			if (myAServed == 1)
+			if (stars == 1)
 				numCoins += 200;
-			if (myAServed == 2)
+			if (stars == 2)
 				numCoins += 400;
-			if (myAServed == 3)
+			if (stars == 3)
 				numCoins += 800;
 		}
 		if (GamePlay.difLevel == GamePlay.DLevel.medium)
 		{
-			if (myAServed == 1)
+			if (stars == 1)
 				numCoins += 1000;
-			if (myAServed == 2)
+			if (stars == 2)
 				numCoins += 1500;
-			if (myAServed == 3)
+			if (stars == 3)
 				numCoins += 2000;
 		}
 		if (GamePlay.difLevel == GamePlay.DLevel.hard)
 		{
-			if (myAServed == 1)
+			if (stars == 1)
 				numCoins += 5000;
-			if (myAServed == 2)
+			if (stars == 2)
 				numCoins += 10000;
-			if (myAServed == 3)
+			if (stars == 3)
 				numCoins += 15000;
 		}
 		if (GamePlay.difLevel == GamePlay.DLevel.kama)
 		{
-			if (myAServed == 1)
+			if (stars == 1)
 				numCoins += 20000;
-			if (myAServed == 2)
+			if (stars == 2)
 				numCoins += 25000;
-			if (myAServed == 3)
+			if (stars == 3)
 				numCoins += 30000;
 		}
 		if (ConvertToES.GetInt("SinglePlayer") == 1)
@@ -3780,9 +3780,9 @@ public class PlayerController : MonoBehaviour {
 			// A Level_state value of -2 means unset and -1 means unlocked, while 0 to 3 are the
 			// best stars earned. A better result is saved, and it also unlocks the next round, up
 			// to round 18.
-			if(myAServed > ConvertToES.GetInt("Level_state_"+NewMenuController.Instance.battleRound+"_"+dL,-2))
+			if(stars > ConvertToES.GetInt("Level_state_"+NewMenuController.Instance.battleRound+"_"+dL,-2))
 			{
-				ConvertToES.SetInt("Level_state_"+NewMenuController.Instance.battleRound+"_"+dL,myAServed);
+				ConvertToES.SetInt("Level_state_"+NewMenuController.Instance.battleRound+"_"+dL,stars);
 				if(NewMenuController.Instance.battleRound < 18)
 					if(ConvertToES.GetInt("Level_state_"+(NewMenuController.Instance.battleRound+1)+"_"+dL,-2)==-2)
 					ConvertToES.SetInt("Level_state_"+(NewMenuController.Instance.battleRound+1)+"_"+dL,-1);
@@ -3804,15 +3804,15 @@ public class PlayerController : MonoBehaviour {
 	/// </summary>
 	void SaveLostStats()
 	{
-		int myAServed = 0;
+		int stars = 0;
 		string dL = NewMenuController.Instance.difficulty;
 
 		ConvertToES.SetInt("Battle_Round",NewMenuController.Instance.battleRound);
 		if (ConvertToES.GetInt("SinglePlayer") == 1)
 		{
-			if(myAServed > ConvertToES.GetInt("Level_state_"+NewMenuController.Instance.battleRound+"_"+dL,-2))
+			if(stars > ConvertToES.GetInt("Level_state_"+NewMenuController.Instance.battleRound+"_"+dL,-2))
 			{
-				ConvertToES.SetInt("Level_state_"+NewMenuController.Instance.battleRound+"_"+dL,myAServed);
+				ConvertToES.SetInt("Level_state_"+NewMenuController.Instance.battleRound+"_"+dL,stars);
 			}
 		}
 	}
