@@ -2995,7 +2995,7 @@ public class PlayerController : MonoBehaviour {
 	public void ChangeTeamStatus (AntController u)
 	{
 		bool inTeam = false;
-		UnitButton z = u.unitIcons[0];
+		UnitButton icon = u.unitIcons[0];
 		for (int i = 0; i < teamList.Count; i++)
 		{
 			if (u == teamList[i])
@@ -3008,7 +3008,7 @@ public class PlayerController : MonoBehaviour {
 				if (teamList[i] == u)
 				{
 					teamList.RemoveAt(i);
-					z.TurnOff();
+					icon.TurnOff();
 					u.Selected(false);
 				}
 			}
@@ -3023,7 +3023,7 @@ public class PlayerController : MonoBehaviour {
 		{
 			teamList.Add(u);
 			u.TeamSelect(true);
-			z.Clicked();
+			icon.Clicked();
 		}
 
 		// If the ant just toggled was the leader, leadership passes to whoever is now first in
