@@ -99,7 +99,7 @@ public class FloatingIcon : MonoBehaviour
     void Start()
     {
         
-        tC = (TouchCamera)(Camera.main.camera.GetComponent<TouchCamera>());
+        tC = Camera.main.camera.GetComponent<TouchCamera>();
         // The health bar's full width is read after the icon scale is applied, and SetUnitType
         // runs before the offset copy. SetUnitType destroys unused children and picks the sprite.
         transform.localScale = iconScale;
