@@ -364,8 +364,7 @@ public class Tutorial : MonoBehaviour {
 		isMedicSelected = true;
 		RestoreInteractiveObj();
 		arrow.transform.localEulerAngles = Vector3.zero;
-		Vector3 tempPos = new Vector3(3.75f,-5.78f,0f);
-		interactiveObj.transform.localPosition = tempPos;
+		interactiveObj.transform.localPosition = new Vector3(3.75f,-5.78f,0f);
 		interactiveLabel.text = "Now select ant";
 		interactiveLabel.transform.localPosition -= Vector3.up * 0.07f;
 		arrow.transform.localPosition = interactiveLabel.transform.localPosition;
@@ -374,7 +373,7 @@ public class Tutorial : MonoBehaviour {
 		iTween.MoveTo(arrow, iTween.Hash("y",0.02f,"speed",0.1f,"easetype","easeInQuad","looptype","pingpong","islocal",true));
 		// Subtracting a left vector moves the hint right by 0.06 per ant index, so it lines up
 		// under the selected ant's button.
-		interactiveObj.transform.position -= Vector3.left * (float) currentAnt.antIndex * 0.06f;
+		interactiveObj.transform.position -= Vector3.left * currentAnt.antIndex * 0.06f;
 		interactiveLabel.transform.localPosition += Vector3.up * 0.01f;
 		currentAnt.isRemotelyControlled = false;
 	}
