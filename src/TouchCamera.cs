@@ -331,11 +331,7 @@ public class TouchCamera : MonoBehaviour {
 		if( position.x > Screen.width/2)
 			pos = 1;
 		
-		float rat = -1;
-		
-		rat = -2.5f;
-		
-		swipeVector *= rat;
+		swipeVector *= -2.5f;
 		
 		if(gp.splitScreen){
 			if(pC.teamNumber == 1 && pos != -1){ 
@@ -348,12 +344,10 @@ public class TouchCamera : MonoBehaviour {
 			
 			// Rotates the swipe 90 degrees to match this player's rolled view.
 			if(pC.teamNumber == 1 && pos == -1){
-				Vector2 swipeVectors = new Vector2(-swipeVector.y,swipeVector.x);
-				swipeVector = swipeVectors;
+				swipeVector = new Vector2(-swipeVector.y,swipeVector.x);
 			}
 			if(pC.teamNumber == 2 && pos == 1){
-				Vector2 swipeVectors = new Vector2(swipeVector.y,-swipeVector.x);
-				swipeVector = swipeVectors;
+				swipeVector = new Vector2(swipeVector.y,-swipeVector.x);
 			}
 		
 		}
