@@ -359,16 +359,14 @@ public class TouchCamera : MonoBehaviour {
 			// possible.
 			float size = maxRadius - radialDistanceTarget;
 			
-			float ratio = swipeVector.x/swipeVector.y;
+			Vector3 flatForward = new Vector3(transform.forward.x,0,transform.forward.z);
 			
-			Vector3 vector2 = new Vector3(transform.forward.x,0,transform.forward.z);
-			
-			vector2.Normalize();
-			Vector3 vector3 = Vector3.Cross(vector2, Vector3.up);
+			flatForward.Normalize();
+			Vector3 left = Vector3.Cross(flatForward, Vector3.up);
 			
 			panSpeed = .1f;
 			
-			Vector3 newPosTarget = ((-swipeVector.x * vector3) + (swipeVector.y * vector2) ) * panSpeed;
+			Vector3 newPosTarget = ((-swipeVector.x * left) + (swipeVector.y * flatForward) ) * panSpeed;
 		
 			sphericalCenterTarget += newPosTarget; 
 			
