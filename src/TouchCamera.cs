@@ -430,9 +430,7 @@ public class TouchCamera : MonoBehaviour {
 	
 	public void MaxZoomCamera(Vector3 pos){
 		
-		Vector3 mPos = pos;
-		
-		mPos = new Vector3(Screen.width * .5f, Screen.height * .5f,0);
+		Vector3 mPos = new Vector3(Screen.width * .5f, Screen.height * .5f,0);
 		
 		if(zoomMaxed){ 
 			zoomMaxed = false;
