@@ -16,11 +16,11 @@ public class GUIButtonController : MonoBehaviour
 		if(Input.GetMouseButton(0))
 		{
 			print (gameObject.name);
-			Ray a = cam.ScreenPointToRay( Input.mousePosition );
+			Ray ray = cam.ScreenPointToRay( Input.mousePosition );
 			RaycastHit hit;
 			// Only objects tagged "Button" within 200 units are clicked; they must carry a
 			// GUIButton.
-			if(Physics.Raycast(a, out hit, 200)){
+			if(Physics.Raycast(ray, out hit, 200)){
 				if(hit.transform.gameObject.tag == "Button")
 				{
 					hit.transform.gameObject.GetComponent<GUIButton>().ClickedButton();
