@@ -1951,7 +1951,7 @@ public class PlayerController : MonoBehaviour {
 				GameObject hitLM = null;
 				GameObject hitBT = null;
 				GameObject hitFI = null;
-				bool enoughItems = false;
+				bool noItemsZone = false;
 				bool water = false;
 				Transform hitTransform = null;
 				
@@ -2076,7 +2076,7 @@ public class PlayerController : MonoBehaviour {
 								// A collider tagged "NoItems" in the tap area sets this flag. Most
 								// placements below need it to be false, while the water mine
 								// instead requires a "water" collider.
-								enoughItems = true;
+								noItemsZone = true;
 							}
 							else if (tag == "water")
 							{
@@ -2189,7 +2189,7 @@ public class PlayerController : MonoBehaviour {
 									// backSpot records where it should return afterwards. Setting
 									// the timer to 0 starts the cooldown, and CheckTimer counts it
 									// back up to the total.
-									if (mineSelected && !enoughItems)
+									if (mineSelected && !noItemsZone)
 									{
 										myAnt.comeBack = true;
 										myAnt.backSpot = myAnt.transform.position;
@@ -2198,7 +2198,7 @@ public class PlayerController : MonoBehaviour {
 										mineTimer = 0;
 										TurnOffHold();
 									}
-									else if (gasSelected && !enoughItems)
+									else if (gasSelected && !noItemsZone)
 									{
 										myAnt.comeBack = true;
 										myAnt.backSpot = myAnt.transform.position;
@@ -2207,7 +2207,7 @@ public class PlayerController : MonoBehaviour {
 										gasTimer = 0;
 										TurnOffHold();
 									}
-									else if (flameSelected && !enoughItems)
+									else if (flameSelected && !noItemsZone)
 									{
 										myAnt.comeBack = true;
 										myAnt.backSpot = myAnt.transform.position;
@@ -2234,7 +2234,7 @@ public class PlayerController : MonoBehaviour {
 										kamaTimer = 0;
 										TurnOffHold();
 									}
-									else if (magSeclected && !enoughItems)
+									else if (magSeclected && !noItemsZone)
 									{
 										myAnt.comeBack = true;
 										myAnt.backSpot = myAnt.transform.position;
@@ -2243,7 +2243,7 @@ public class PlayerController : MonoBehaviour {
 										magTimer = 0;
 										TurnOffHold();
 									}
-									else if (dummySelected && !enoughItems)
+									else if (dummySelected && !noItemsZone)
 									{
 										myAnt.comeBack = true;
 										myAnt.backSpot = myAnt.transform.position;								
@@ -2374,7 +2374,7 @@ public class PlayerController : MonoBehaviour {
 											}
 										}
 									}
-									if (mineSelected && !enoughItems)
+									if (mineSelected && !noItemsZone)
 									{
 										hitTransform.gameObject.GetComponent<AntController>().Mine();
 										mineSelected = false;
@@ -2382,7 +2382,7 @@ public class PlayerController : MonoBehaviour {
 										TurnOffHold();
 										return;
 									}
-									else if (gasSelected && !enoughItems)
+									else if (gasSelected && !noItemsZone)
 									{
 										hitTransform.gameObject.GetComponent<AntController>().GasMine();
 										mineSelected = false;
@@ -2390,7 +2390,7 @@ public class PlayerController : MonoBehaviour {
 										TurnOffHold();
 										return;
 									}
-									else if (flameSelected && !enoughItems)
+									else if (flameSelected && !noItemsZone)
 									{
 										hitTransform.gameObject.GetComponent<AntController>().FlameMine();
 										mineSelected = false;
@@ -2414,7 +2414,7 @@ public class PlayerController : MonoBehaviour {
 										TurnOffHold();
 										return;
 									}
-									else if (dummySelected && !enoughItems)
+									else if (dummySelected && !noItemsZone)
 									{
 										hitTransform.gameObject.GetComponent<AntController>().Dummy();
 										dummySelected = false;
@@ -2437,19 +2437,19 @@ public class PlayerController : MonoBehaviour {
 									if (hitTransform.gameObject.GetComponent<AntController>() == myAnt && myAnt.currentState != AntController.State.dead && myAnt.currentState != AntController.State.realDead)
 									{
 										myAnt.selectedTimer = 0.2f;
-										if (mineSelected && !enoughItems)
+										if (mineSelected && !noItemsZone)
 										{
 											myAnt.Mine();
 											mineSelected = false;
 											TurnOffHold();
 										}
-										else if (gasSelected && !enoughItems)
+										else if (gasSelected && !noItemsZone)
 										{
 											myAnt.GasMine();
 											mineSelected = false;
 											TurnOffHold();
 										}
-										else if (flameSelected && !enoughItems)
+										else if (flameSelected && !noItemsZone)
 										{
 											myAnt.FlameMine();													
 											mineSelected = false;
@@ -2461,13 +2461,13 @@ public class PlayerController : MonoBehaviour {
 											mineSelected = false;
 											TurnOffHold();
 										}
-										else if (kamaSelected && !enoughItems)
+										else if (kamaSelected && !noItemsZone)
 										{
 											myAnt.Kama();											
 											kamaSelected = false;
 											TurnOffHold();
 										}
-										else if (dummySelected && !enoughItems)
+										else if (dummySelected && !noItemsZone)
 										{
 											myAnt.Dummy();											
 											dummySelected = false;
@@ -2995,7 +2995,7 @@ public class PlayerController : MonoBehaviour {
 	public void ChangeTeamStatus (AntController u)
 	{
 		bool inTeam = false;
-		UnitButton z = u.unitIcons[0];
+		UnitButton icon = u.unitIcons[0];
 		for (int i = 0; i < teamList.Count; i++)
 		{
 			if (u == teamList[i])
@@ -3008,7 +3008,7 @@ public class PlayerController : MonoBehaviour {
 				if (teamList[i] == u)
 				{
 					teamList.RemoveAt(i);
-					z.TurnOff();
+					icon.TurnOff();
 					u.Selected(false);
 				}
 			}
@@ -3023,7 +3023,7 @@ public class PlayerController : MonoBehaviour {
 		{
 			teamList.Add(u);
 			u.TeamSelect(true);
-			z.Clicked();
+			icon.Clicked();
 		}
 
 		// If the ant just toggled was the leader, leadership passes to whoever is now first in
@@ -3709,21 +3709,21 @@ public class PlayerController : MonoBehaviour {
 	void SaveStats()
 	{
 		int numCoins = 0;
-		int myAServed = 0;
+		int stars = 0;
 		if (won)
 		{
-			myAServed = 1;
+			stars = 1;
 		}
 		if (antsLeft > 2)
 		{
-			myAServed = 2;
+			stars = 2;
 		}
 		if (antsLeft > 4)
 		{
-			myAServed = 3;
+			stars = 3;
 		}
 		if (ConvertToES.GetInt("SinglePlayer") == 1)
-			ConvertToES.SetInt("Battle_Stars",myAServed);
+			ConvertToES.SetInt("Battle_Stars",stars);
 		if (GamePlay.difLevel == GamePlay.DLevel.easy)
 			numCoins += (int)(coins * coinEasy);
 		if (GamePlay.difLevel == GamePlay.DLevel.medium)
@@ -3735,38 +3735,38 @@ public class PlayerController : MonoBehaviour {
 
 		if (GamePlay.difLevel == GamePlay.DLevel.easy)
 		{
-			if (myAServed == 1)
+			if (stars == 1)
 				numCoins += 200;
-			if (myAServed == 2)
+			if (stars == 2)
 				numCoins += 400;
-			if (myAServed == 3)
+			if (stars == 3)
 				numCoins += 800;
 		}
 		if (GamePlay.difLevel == GamePlay.DLevel.medium)
 		{
-			if (myAServed == 1)
+			if (stars == 1)
 				numCoins += 1000;
-			if (myAServed == 2)
+			if (stars == 2)
 				numCoins += 1500;
-			if (myAServed == 3)
+			if (stars == 3)
 				numCoins += 2000;
 		}
 		if (GamePlay.difLevel == GamePlay.DLevel.hard)
 		{
-			if (myAServed == 1)
+			if (stars == 1)
 				numCoins += 5000;
-			if (myAServed == 2)
+			if (stars == 2)
 				numCoins += 10000;
-			if (myAServed == 3)
+			if (stars == 3)
 				numCoins += 15000;
 		}
 		if (GamePlay.difLevel == GamePlay.DLevel.kama)
 		{
-			if (myAServed == 1)
+			if (stars == 1)
 				numCoins += 20000;
-			if (myAServed == 2)
+			if (stars == 2)
 				numCoins += 25000;
-			if (myAServed == 3)
+			if (stars == 3)
 				numCoins += 30000;
 		}
 		if (ConvertToES.GetInt("SinglePlayer") == 1)
@@ -3780,9 +3780,9 @@ public class PlayerController : MonoBehaviour {
 			// A Level_state value of -2 means unset and -1 means unlocked, while 0 to 3 are the
 			// best stars earned. A better result is saved, and it also unlocks the next round, up
 			// to round 18.
-			if(myAServed > ConvertToES.GetInt("Level_state_"+NewMenuController.Instance.battleRound+"_"+dL,-2))
+			if(stars > ConvertToES.GetInt("Level_state_"+NewMenuController.Instance.battleRound+"_"+dL,-2))
 			{
-				ConvertToES.SetInt("Level_state_"+NewMenuController.Instance.battleRound+"_"+dL,myAServed);
+				ConvertToES.SetInt("Level_state_"+NewMenuController.Instance.battleRound+"_"+dL,stars);
 				if(NewMenuController.Instance.battleRound < 18)
 					if(ConvertToES.GetInt("Level_state_"+(NewMenuController.Instance.battleRound+1)+"_"+dL,-2)==-2)
 					ConvertToES.SetInt("Level_state_"+(NewMenuController.Instance.battleRound+1)+"_"+dL,-1);
@@ -3804,15 +3804,15 @@ public class PlayerController : MonoBehaviour {
 	/// </summary>
 	void SaveLostStats()
 	{
-		int myAServed = 0;
+		int stars = 0;
 		string dL = NewMenuController.Instance.difficulty;
 
 		ConvertToES.SetInt("Battle_Round",NewMenuController.Instance.battleRound);
 		if (ConvertToES.GetInt("SinglePlayer") == 1)
 		{
-			if(myAServed > ConvertToES.GetInt("Level_state_"+NewMenuController.Instance.battleRound+"_"+dL,-2))
+			if(stars > ConvertToES.GetInt("Level_state_"+NewMenuController.Instance.battleRound+"_"+dL,-2))
 			{
-				ConvertToES.SetInt("Level_state_"+NewMenuController.Instance.battleRound+"_"+dL,myAServed);
+				ConvertToES.SetInt("Level_state_"+NewMenuController.Instance.battleRound+"_"+dL,stars);
 			}
 		}
 	}

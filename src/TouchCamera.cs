@@ -331,11 +331,7 @@ public class TouchCamera : MonoBehaviour {
 		if( position.x > Screen.width/2)
 			pos = 1;
 		
-		float rat = -1;
-		
-		rat = -2.5f;
-		
-		swipeVector *= rat;
+		swipeVector *= -2.5f;
 		
 		if(gp.splitScreen){
 			if(pC.teamNumber == 1 && pos != -1){ 
@@ -348,12 +344,10 @@ public class TouchCamera : MonoBehaviour {
 			
 			// Rotates the swipe 90 degrees to match this player's rolled view.
 			if(pC.teamNumber == 1 && pos == -1){
-				Vector2 swipeVectors = new Vector2(-swipeVector.y,swipeVector.x);
-				swipeVector = swipeVectors;
+				swipeVector = new Vector2(-swipeVector.y,swipeVector.x);
 			}
 			if(pC.teamNumber == 2 && pos == 1){
-				Vector2 swipeVectors = new Vector2(swipeVector.y,-swipeVector.x);
-				swipeVector = swipeVectors;
+				swipeVector = new Vector2(swipeVector.y,-swipeVector.x);
 			}
 		
 		}
@@ -365,16 +359,14 @@ public class TouchCamera : MonoBehaviour {
 			// possible.
 			float size = maxRadius - radialDistanceTarget;
 			
-			float ratio = swipeVector.x/swipeVector.y;
+			Vector3 flatForward = new Vector3(transform.forward.x,0,transform.forward.z);
 			
-			Vector3 vector2 = new Vector3(transform.forward.x,0,transform.forward.z);
-			
-			vector2.Normalize();
-			Vector3 vector3 = Vector3.Cross(vector2, Vector3.up);
+			flatForward.Normalize();
+			Vector3 left = Vector3.Cross(flatForward, Vector3.up);
 			
 			panSpeed = .1f;
 			
-			Vector3 newPosTarget = ((-swipeVector.x * vector3) + (swipeVector.y * vector2) ) * panSpeed;
+			Vector3 newPosTarget = ((-swipeVector.x * left) + (swipeVector.y * flatForward) ) * panSpeed;
 		
 			sphericalCenterTarget += newPosTarget; 
 			
@@ -438,9 +430,7 @@ public class TouchCamera : MonoBehaviour {
 	
 	public void MaxZoomCamera(Vector3 pos){
 		
-		Vector3 mPos = pos;
-		
-		mPos = new Vector3(Screen.width * .5f, Screen.height * .5f,0);
+		Vector3 mPos = new Vector3(Screen.width * .5f, Screen.height * .5f,0);
 		
 		if(zoomMaxed){ 
 			zoomMaxed = false;
