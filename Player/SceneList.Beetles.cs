@@ -15,16 +15,16 @@ public static partial class SceneList
 	static void Beetles(GamePlay gp)
 	{
 		for (int i = 0; i < 6; i++)
-			gp.beetlePoints.Add(At(Make("BeetlePoint" + i, (Transform)null), (i % 3 - 1) * 14, 0, i < 3 ? 12 : -12).transform);
+			gp.beetlePoints.Add(At(Make("BeetlePoint" + i), (i % 3 - 1) * 14, 0, i < 3 ? 12 : -12).transform);
 		var spawner = Make<BeetleSpawner>("BeetleSpawner");
 		spawner.itemClasses = (string[])itemClassNames.Clone();
-		var death = Engine.Prefab(Make("BeetleDeath", (Transform)null));
+		var death = Engine.Prefab(Make("BeetleDeath"));
 		death.AddComponent<AudioSource>();
 		death.AddComponent<Kamakazi>().kamaSplats.Add(new AudioClip { name = "splat" });
 		for (int i = 0; i < 10; i++)
 			spawner.beetles.Add(Beetle(itemClassNames[i], beetleItems[i], death));
 		gp.beetleSpawner = spawner;
-		gp.beetleHill = Engine.Prefab(Make("BeetleHill", (Transform)null));
+		gp.beetleHill = Engine.Prefab(Make("BeetleHill"));
 		gp.beetleHill.AddComponent<BeetleHill>();
 		// Two beetles roam from the start: the medic's and the dummy's.
 		foreach (int i in new[] { 0, 2 })
@@ -39,7 +39,7 @@ public static partial class SceneList
 	/// <summary>A beetle that drops the pick-up of an item when it dies.</summary>
 	static GameObject Beetle(string itemName, Coin.Item item, GameObject death)
 	{
-		var go = Engine.Prefab(Make("Beetle_" + itemName, (Transform)null));
+		var go = Engine.Prefab(Make("Beetle_" + itemName));
 		go.tag = "Beetle";
 		// As long as a beetle along its heading, and as tall as an ant for the line of sight.
 		var box = go.AddComponent<BoxCollider>();
@@ -56,7 +56,7 @@ public static partial class SceneList
 		b.selectIconB.AddComponent<CFX2_AutoRotate>();
 		b.selectIconR = Make("RedRing", go, false);
 		b.selectIconR.AddComponent<CFX2_AutoRotate>();
-		b.item = Engine.Prefab(Make("ItemCoin_" + itemName, (Transform)null));
+		b.item = Engine.Prefab(Make("ItemCoin_" + itemName));
 		b.item.tag = "Coin";
 		b.item.AddComponent<Coin>().item = item;
 		b.item.AddComponent<SphereCollider>().isTrigger = true;
@@ -67,23 +67,23 @@ public static partial class SceneList
 	/// <summary>The fight zone, and the "Fight Cam": its camera is off until a fight is fought on screen.</summary>
 	static void FightCam(PlayerController pc)
 	{
-		pc.fightZone = Engine.Prefab(Make("FightZone", (Transform)null));
+		pc.fightZone = Engine.Prefab(Make("FightZone"));
 		var fz = pc.fightZone.AddComponent<FightZone>();
 		fz.fightPoint1 = At(Make("FightPoint1", pc.fightZone), 0, 0, -1.2f);
 		fz.fightPoint2 = At(Make("FightPoint2", pc.fightZone), 0, 0, 1.2f);
 		fz.fightCloud = Make("FightCloud", pc.fightZone).AddComponent<ParticleSystem>();
 
 		// Its arena lies off the field's near edge: a computer ant that wins comes back from there.
-		var go = At(Make("Fight Cam", (Transform)null), 0, 1, -36);
+		var go = At(Make("Fight Cam"), 0, 1, -36);
 		var cam = go.AddComponent<Camera>();
 		cam.fieldOfView = 60;
 		// Drawn over the battle's HUD while a fight is on.
 		cam.depth = 2;
 		cam.enabled = false;
 		var fc = go.AddComponent<FightController>();
-		fc.antPoint1 = At(Make("AntPoint1", (Transform)null), -1, 0, -32).transform;
+		fc.antPoint1 = At(Make("AntPoint1"), -1, 0, -32).transform;
 		fc.antPoint1.rotation = Quaternion.Euler(0, 90, 0);
-		fc.antPoint2 = At(Make("AntPoint2", (Transform)null), 1, 0, -32).transform;
+		fc.antPoint2 = At(Make("AntPoint2"), 1, 0, -32).transform;
 		fc.antPoint2.rotation = Quaternion.Euler(0, -90, 0);
 		// By ant type: the fighters, their portraits and names on the left (the player's) and the right.
 		for (int t = 0; t < 13; t++)
@@ -129,7 +129,7 @@ public static partial class SceneList
 	/// <summary>A fighter of one ant type: its fight clips and sounds, and the computer's moves for it.</summary>
 	static GameObject FightAnt(string name)
 	{
-		var go = Engine.Prefab(Make(name, (Transform)null));
+		var go = Engine.Prefab(Make(name));
 		Clips(go.AddComponent<Animation>(), antClips);
 		go.AddComponent<AudioSource>();
 		var f = go.AddComponent<FightAntController>();

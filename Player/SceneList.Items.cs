@@ -32,7 +32,7 @@ public static partial class SceneList
 			w.redWire = Sprite("RedWire", wire, "wire_red", false);
 
 			kama.GetComponent<Kamakazi>().kamaSplats.Add(new AudioClip { name = "KamaSplat" });
-			var fly = Engine.Prefab(Make("DragonFly", (Transform)null));
+			var fly = Engine.Prefab(Make("DragonFly"));
 			fly.AddComponent<UISprite>().spriteName = "dragonfly";
 			bombFlare.GetComponent<DragonFlyFlare>().dragonFly = fly;
 			Sprite("Art", bombFlare, "flare");
@@ -51,7 +51,7 @@ public static partial class SceneList
 		/// <summary>A mine's blast that leaves a burning or choking patch (an AnimationTrigger) for 8 s.</summary>
 		GameObject Patch(string name, AnimationTrigger.TriggerType type, AnimationTrigger.mineType mine)
 		{
-			var go = Make(name, (Transform)null);
+			var go = Make(name);
 			go.AddComponent<AudioSource>();
 			go.AddComponent<ParticleScript>().timer = 8f;
 			var patch = Make(type.ToString(), go);
@@ -73,8 +73,8 @@ public static partial class SceneList
 	/// <summary>What lies on a level's field: the dragonfly's entry points, water, health pick-ups and an item coin.</summary>
 	static void LevelItems(string level, GamePlay gp, float side)
 	{
-		At(Make("DragonFly_Enter_1", (Transform)null), side * 45, 8, 0);
-		At(Make("DragonFly_Enter_2", (Transform)null), -side * 45, 8, 0);
+		At(Make("DragonFly_Enter_1"), side * 45, 8, 0);
+		At(Make("DragonFly_Enter_2"), -side * 45, 8, 0);
 		if (Array.IndexOf(waterLevels, level) >= 0)
 		{
 			var water = At(Box("Water", null, new Vector3(16, 1, 8), "water", VolumeLayer, true), 0, 0, -14);
@@ -89,13 +89,13 @@ public static partial class SceneList
 		gp.healthPickUp = Engine.Prefab(HealthPickUp());
 		foreach (var p in new[] { new Vector3(-14, 0, 8), new Vector3(14, 0, -8) })
 		{
-			var point = At(Make("PickUpPoint", (Transform)null), p.x, p.y, p.z);
+			var point = At(Make("PickUpPoint"), p.x, p.y, p.z);
 			gp.pickUpPoints.Add(point.transform);
 			At(HealthPickUp(), p.x, p.y, p.z);
 		}
 		// One item coin a level, an item by the level's number.
 		var item = (Coin.Item)(1 + index % 10);
-		var coin = At(Make("ItemCoin", (Transform)null), 0, 0, 8);
+		var coin = At(Make("ItemCoin"), 0, 0, 8);
 		coin.tag = "Coin";
 		coin.layer = VolumeLayer;
 		coin.AddComponent<SphereCollider>().isTrigger = true;
@@ -105,7 +105,7 @@ public static partial class SceneList
 
 	static GameObject HealthPickUp()
 	{
-		var go = Make("HealthPickUp", (Transform)null);
+		var go = Make("HealthPickUp");
 		go.tag = "PickUp";
 		go.layer = VolumeLayer;
 		go.AddComponent<SphereCollider>().isTrigger = true;

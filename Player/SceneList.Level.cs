@@ -60,21 +60,21 @@ public static partial class SceneList
 		LayerMask.names[19] = "Blue_Icon";
 		LayerMask.names[20] = "Red_Icon";
 
-		var gpGo = Make("Game_Play", (Transform)null);
+		var gpGo = Make("Game_Play");
 		var gp = gpGo.AddComponent<GamePlay>();
 		gp.music = gpGo.AddComponent<AudioSource>();
 
 		var ground = Box("Ground", null, new Vector3(120, 1, 60), "Orderable", GroundLayer);
 		At(ground, 0, -0.5f, 0);
-		At(Make("Camera_Center", (Transform)null), 0, 0, 0);
+		At(Make("Camera_Center"), 0, 0, 0);
 		for (int i = 0; i < 6; i++)
-			At(Make("WayPoint" + i, (Transform)null), -20 + i * 8, 0, i % 2 == 0 ? 6 : -6).tag = "WayPoint";
+			At(Make("WayPoint" + i), -20 + i * 8, 0, i % 2 == 0 ? 6 : -6).tag = "WayPoint";
 		for (int i = 0; i < 2; i++)
 		{
-			gp.blue_MinePoints.Add(At(Make("BlueMinePoint" + i, (Transform)null), -12, 0, i * 6 - 3).transform);
-			gp.red_MinePoints.Add(At(Make("RedMinePoint" + i, (Transform)null), 12, 0, i * 6 - 3).transform);
-			gp.blue_DefencePoints.Add(At(Make("BlueDefencePoint" + i, (Transform)null), -16, 0, i * 8 - 4).transform);
-			gp.red_DefencePoints.Add(At(Make("RedDefencePoint" + i, (Transform)null), 16, 0, i * 8 - 4).transform);
+			gp.blue_MinePoints.Add(At(Make("BlueMinePoint" + i), -12, 0, i * 6 - 3).transform);
+			gp.red_MinePoints.Add(At(Make("RedMinePoint" + i), 12, 0, i * 6 - 3).transform);
+			gp.blue_DefencePoints.Add(At(Make("BlueDefencePoint" + i), -16, 0, i * 8 - 4).transform);
+			gp.red_DefencePoints.Add(At(Make("RedDefencePoint" + i), 16, 0, i * 8 - 4).transform);
 		}
 		// The blue army camps at -x, the red one at +x (the tutorial's lesson keeps the player at -x).
 		string playerColour = PlayerPrefs.GetString("Player_Team") == "red" ? "Red" : "Blue";
@@ -115,7 +115,7 @@ public static partial class SceneList
 	/// <summary>A camp: five spawn points, the support spawn and waiting spots, and its flags.</summary>
 	static TeamSetUp Camp(string name, float x)
 	{
-		var go = At(Make(name, (Transform)null), x, 0, 0);
+		var go = At(Make(name), x, 0, 0);
 		var camp = go.AddComponent<TeamSetUp>();
 		for (int i = 0; i < 5; i++)
 		{
@@ -165,31 +165,31 @@ public static partial class SceneList
 
 		public BattlePrefabs()
 		{
-			explosion = Engine.Prefab(Make("Explosion", (Transform)null));
+			explosion = Engine.Prefab(Make("Explosion"));
 			explosion.AddComponent<AudioSource>();
 			explosion.AddComponent<Explosion>();
 			bullet = Bullet("Bullet", false);
 			shell = Bullet("Rocket", true);
-			grenade = Engine.Prefab(Make("Grenade", (Transform)null));
+			grenade = Engine.Prefab(Make("Grenade"));
 			grenade.AddComponent<Projectile>();
 			grenade.AddComponent<SphereCollider>().radius = 0.2f;
 			grenade.AddComponent<Rigidbody>().isKinematic = true;
-			coin = Engine.Prefab(Make("Coin", (Transform)null));
+			coin = Engine.Prefab(Make("Coin"));
 			coin.tag = "Coin";
 			coin.AddComponent<Coin>();
 			coin.AddComponent<SphereCollider>().isTrigger = true;
 			coin.AddComponent<UISprite>().spriteName = "coin";
-			wire = Engine.Prefab(Make("Wire", (Transform)null));
+			wire = Engine.Prefab(Make("Wire"));
 			wire.AddComponent<BoxCollider>().isTrigger = true;
 			wire.AddComponent<Wire>().movePoint = At(Make("MovePoint", wire), 0, 0, -1).transform;
-			dummy = Engine.Prefab(Make("Dummy", (Transform)null));
+			dummy = Engine.Prefab(Make("Dummy"));
 			dummy.tag = "Ant";
 			dummy.layer = AntLayer;
 			dummy.AddComponent<BoxCollider>().center = new Vector3(0, 0.5f, 0);
 			dummy.AddComponent<Dummy>();
 			for (int m = 0; m < 4; m++)
 			{
-				mines[m] = Engine.Prefab(Make(((LandMine.mineType)m) + "Mine", (Transform)null));
+				mines[m] = Engine.Prefab(Make(((LandMine.mineType)m) + "Mine"));
 				mines[m].tag = "LandMine";
 				mines[m].AddComponent<SphereCollider>().radius = 0.5f;
 				mines[m].AddComponent<AudioSource>();
@@ -198,12 +198,12 @@ public static partial class SceneList
 				mine.mType = (LandMine.mineType)m;
 				mine.explosion = explosion;
 			}
-			kama = Engine.Prefab(Make("KamikazeBlast", (Transform)null));
+			kama = Engine.Prefab(Make("KamikazeBlast"));
 			kama.AddComponent<AudioSource>();
 			kama.AddComponent<Kamakazi>();
-			bombFlare = Engine.Prefab(Make("BombFlare", (Transform)null));
+			bombFlare = Engine.Prefab(Make("BombFlare"));
 			bombFlare.AddComponent<DragonFlyFlare>().explosion = explosion;
-			movementX = Engine.Prefab(Make("MoveMarker", (Transform)null));
+			movementX = Engine.Prefab(Make("MoveMarker"));
 			movementX.AddComponent<Animation>().AddClip(new AnimationClip { name = "FX_XDeath", length = 0.5f }, "FX_XDeath");
 			movementX.AddComponent<UnitX>();
 			for (int c = 0; c < 13; c++)
@@ -218,7 +218,7 @@ public static partial class SceneList
 				mechs[t] = Support(t == 0 ? "BlueMechanic" : "RedMechanic");
 				mechs[t].AddComponent<MechScript>().navAgent = mechs[t].GetComponent<NavMeshAgent>();
 			}
-			floatingIcon = Engine.Prefab(Make("FloatingIcon", (Transform)null));
+			floatingIcon = Engine.Prefab(Make("FloatingIcon"));
 			var icon = floatingIcon.AddComponent<FloatingIcon>();
 			icon.iconsBlue = new List<GameObject>(Many(13, i => Make("BlueIcon" + i, floatingIcon, false)));
 			icon.iconsRed = new List<GameObject>(Many(13, i => Make("RedIcon" + i, floatingIcon, false)));
@@ -226,15 +226,15 @@ public static partial class SceneList
 			icon.bgHigh = new List<GameObject>(Many(2, i => Make("Highlight" + i, floatingIcon)));
 			icon.bgClick = new List<GameObject>(Many(2, i => Make("Click" + i, floatingIcon)));
 			icon.arrows = new List<GameObject>(Many(2, i => Make("Arrow" + i, floatingIcon, false)));
-			floatingHealthBar = Engine.Prefab(Make("HealthBar", (Transform)null));
+			floatingHealthBar = Engine.Prefab(Make("HealthBar"));
 			floatingHealthBar.AddComponent<FloatingHealthBar>();
-			floatingHealthBarLM = Engine.Prefab(Make("HealthBarLandMine", (Transform)null));
+			floatingHealthBarLM = Engine.Prefab(Make("HealthBarLandMine"));
 			floatingHealthBarLM.AddComponent<FloatingHealthBarLandMine>();
-			floatingHealthBarDM = Engine.Prefab(Make("HealthBarDummy", (Transform)null));
+			floatingHealthBarDM = Engine.Prefab(Make("HealthBarDummy"));
 			floatingHealthBarDM.AddComponent<FloatingHealthBarDummy>();
-			floatingHealthBarBT = Engine.Prefab(Make("HealthBarBeetle", (Transform)null));
+			floatingHealthBarBT = Engine.Prefab(Make("HealthBarBeetle"));
 			floatingHealthBarBT.AddComponent<FloatingHealthBarBeetle>();
-			killCam = Engine.Prefab(Make("KillCam", (Transform)null));
+			killCam = Engine.Prefab(Make("KillCam"));
 			killCam.AddComponent<Camera>().enabled = false;
 			killCam.AddComponent<KillCamera>();
 			ItemParts();
@@ -243,7 +243,7 @@ public static partial class SceneList
 		/// <summary>A medic or mechanic: it walks, and plays the clips its script names.</summary>
 		static GameObject Support(string name)
 		{
-			var go = Engine.Prefab(Make(name, (Transform)null));
+			var go = Engine.Prefab(Make(name));
 			go.AddComponent<NavMeshAgent>().speed = 3f;
 			Clips(go.AddComponent<Animation>(), "BreathIdle", "DeathShoot", "Fix", "Inject", "Run", "Swim", "Swinheal");
 			return go;
@@ -251,7 +251,7 @@ public static partial class SceneList
 
 		GameObject Bullet(string name, bool explosive)
 		{
-			var go = Engine.Prefab(Make(name, (Transform)null));
+			var go = Engine.Prefab(Make(name));
 			go.AddComponent<SphereCollider>().radius = 0.15f;
 			go.AddComponent<Rigidbody>().isKinematic = true;
 			var b = go.AddComponent<Bullet>();
@@ -263,7 +263,7 @@ public static partial class SceneList
 		/// <summary>One ant of a class and colour, with the class's inspector values.</summary>
 		GameObject Ant(int c, string colour)
 		{
-			var go = Engine.Prefab(Make(colour.ToLower() + "_" + antClassNames[c].Replace(' ', '_'), (Transform)null));
+			var go = Engine.Prefab(Make(colour.ToLower() + "_" + antClassNames[c].Replace(' ', '_')));
 			go.tag = "Ant";
 			go.layer = AntLayer;
 			var box = go.AddComponent<BoxCollider>();
@@ -308,7 +308,7 @@ public static partial class SceneList
 	/// <summary>The player's camera rig: camera, touch camera, pinch zoom, PlayerController, its GUI camera and HUD.</summary>
 	static PlayerController PlayerRig(GamePlay gp, TeamSetUp camp, BattlePrefabs prefabs)
 	{
-		var go = Make("Player_Camera", (Transform)null);
+		var go = Make("Player_Camera");
 		go.tag = "MainCamera";
 		go.AddComponent<Camera>().fieldOfView = 60;
 		go.AddComponent<AudioSource>();
@@ -403,8 +403,8 @@ public static partial class SceneList
 		pc.iconBounds = Make("IconBounds", gui);
 		pc.iconBounds.AddComponent<MeshRenderer>();
 		PixelHud(pc);
-		pc.audioList = Make("AudioList", (Transform)null);
-		pc.fovTrans = Make("FOV", (Transform)null).transform;
+		pc.audioList = Make("AudioList");
+		pc.fovTrans = Make("FOV").transform;
 		return pc;
 	}
 
@@ -450,16 +450,16 @@ public static partial class SceneList
 	/// <summary>The end camera: it flies over the winners posed on its points.</summary>
 	static EndCam EndCamera(PlayerController pc)
 	{
-		var go = At(Make("EndCam", (Transform)null), 0, 10, -20);
+		var go = At(Make("EndCam"), 0, 10, -20);
 		var cam = go.AddComponent<Camera>();
 		cam.enabled = false;
 		go.AddComponent<AudioListener>().enabled = false;
 		go.AddComponent<AudioSource>();
 		var move = go.AddComponent<SmoothMove>();
-		move.start = At(Make("EndCamFrom", (Transform)null), 0, 10, -20).transform;
-		move.end = At(Make("EndCamTo", (Transform)null), 0, 6, -10).transform;
+		move.start = At(Make("EndCamFrom"), 0, 10, -20).transform;
+		move.end = At(Make("EndCamTo"), 0, 6, -10).transform;
 		var end = go.AddComponent<EndCam>();
-		end.points = new List<GameObject>(Many(5, i => At(Make("EndPoint" + i, (Transform)null), i * 2 - 4, 0, 0)));
+		end.points = new List<GameObject>(Many(5, i => At(Make("EndPoint" + i), i * 2 - 4, 0, 0)));
 		// It turns off the battle HUD's camera (the player's rig carries on to the end of the match).
 		end.mcam = pc.guiCam;
 		end.guiCam = pc.guiCam;

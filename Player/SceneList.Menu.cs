@@ -57,7 +57,7 @@ public static partial class SceneList
 
 	static void NewMenu()
 	{
-		var camera = Make("Camera", (Transform)null);
+		var camera = Make("Camera");
 		camera.tag = "MainCamera";
 		camera.AddComponent<Camera>().orthographic = true;
 
@@ -107,7 +107,7 @@ public static partial class SceneList
 			ic.unlockedDialogRed = Dialog(itemClassNames[i] + "InfoRed", SoldierType.General, SoldierType.Assault, "The " + itemClassNames[i] + " item is ready for the red army.", itemClassNames[i] + ": an item of the red army.");
 		}
 
-		var mcGo = Make("MenuController", (Transform)null);
+		var mcGo = Make("MenuController");
 		mcGo.AddComponent<AudioSource>();
 		var mc = mcGo.AddComponent<NewMenuController>();
 		mc.antClasses = (string[])antClassNames.Clone();
@@ -116,7 +116,7 @@ public static partial class SceneList
 		mc.themeSource = Make("ThemeMusic", mcGo).AddComponent<AudioSource>();
 
 		var multiplayer = Make<Multiplayer>("Multiplayer");
-		multiplayer.messageReceiver = Engine.Prefab(Make("MessageReceiver", (Transform)null));
+		multiplayer.messageReceiver = Engine.Prefab(Make("MessageReceiver"));
 		multiplayer.messageReceiver.AddComponent<MessageReceiver>();
 
 		// Intro: background, title (a touch on the title goes on to the main menu), stat bar.
@@ -146,8 +146,8 @@ public static partial class SceneList
 		mc.ShutterAssy = shutters;
 
 		var left = Make<SmoothMove>("Left");
-		left.start = Make("LeftIn", (Transform)null).transform;
-		left.end = Make("LeftOut", (Transform)null).transform;
+		left.start = Make("LeftIn").transform;
+		left.end = Make("LeftOut").transform;
 		left.end.position = new Vector3(-300, 0, 0);
 		mc.leftSide = left.gameObject;
 
@@ -189,7 +189,7 @@ public static partial class SceneList
 		dialogs.winBlue = new[] { Dialog("BlueWinDialog", SoldierType.General, SoldierType.Assault, "The blue army holds the field.") };
 		dialogs.winRed = new[] { Dialog("RedWinDialog", SoldierType.General, SoldierType.Assault, "The red army holds the field.") };
 
-		var menus = Make("Menus", (Transform)null);
+		var menus = Make("Menus");
 		var shopButton = mc.shopButton;
 
 		// Difficulty: EASY always, NORM, HARD and KAMA behind their star gates.

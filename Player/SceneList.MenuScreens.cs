@@ -98,7 +98,7 @@ public static partial class SceneList
 		Button("CoinPopupOkButton", mc.coinRewardedPopup, mcGo, "HideCoinPopup");
 
 		// Facebook: the manager finds its labels by name when it wakes, so they are active at load.
-		var fbGo = Make("Facebook", (Transform)null);
+		var fbGo = Make("Facebook");
 		var login = Button("FacebookLoginButton", fbGo, fbGo, "ClickedLogin");
 		Label("FB_LOGIN_1", login);
 		Label("FB_LOGIN_2", login);

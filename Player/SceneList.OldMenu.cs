@@ -15,13 +15,13 @@ public static partial class SceneList
 
 	static void OldMenu()
 	{
-		var camera = Make("Camera", (Transform)null);
+		var camera = Make("Camera");
 		camera.tag = "MainCamera";
 		var cam = camera.AddComponent<Camera>();
 		cam.orthographic = true;
 		cam.orthographicSize = 3.2f;
 
-		var mcGo = Make("MenuController", (Transform)null);
+		var mcGo = Make("MenuController");
 		var mc = mcGo.AddComponent<MainMenuController>();
 		mc.levelToLoad = levelNames[1];
 		mc.ants = new List<int> { 0, 0, 2, 3, 4 };

@@ -12,25 +12,25 @@ public static partial class SceneList
 	/// <summary>Five blue units against five red ones on open ground, seen from above.</summary>
 	static void PrototypeBattle()
 	{
-		var cam = At(Make("Main Camera", (Transform)null), 0, 30, -12);
+		var cam = At(Make("Main Camera"), 0, 30, -12);
 		cam.tag = "MainCamera";
 		cam.AddComponent<Camera>().fieldOfView = 60;
 		cam.transform.LookAt(Vector3.zero);
 		At(Box("Ground", null, new Vector3(60, 1, 40), "Orderable", OrderableLayer), 0, -0.5f, 0);
-		At(Make("BlueStart", (Transform)null), -10, 0, 0);
-		At(Make("RedStart", (Transform)null), 10, 0, 0);
+		At(Make("BlueStart"), -10, 0, 0);
+		At(Make("RedStart"), 10, 0, 0);
 		for (int i = 1; i <= 5; i++)
 		{
-			At(Make("Start_B" + i, (Transform)null), -10, 0, i * 3 - 9);
-			At(Make("Start_R" + i, (Transform)null), 10, 0, i * 3 - 9);
+			At(Make("Start_B" + i), -10, 0, i * 3 - 9);
+			At(Make("Start_R" + i), 10, 0, i * 3 - 9);
 			// The red units roam between waypoints within 1.5 of where they stand.
-			At(Make("WayPoint_R" + i, (Transform)null), 10, 0, i * 3 - 9).tag = "WayPoint";
-			At(Make("WayPoint_R" + i + "b", (Transform)null), 11, 0, i * 3 - 9).tag = "WayPoint";
+			At(Make("WayPoint_R" + i), 10, 0, i * 3 - 9).tag = "WayPoint";
+			At(Make("WayPoint_R" + i + "b"), 11, 0, i * 3 - 9).tag = "WayPoint";
 		}
 		// What a unit is told to do is set as it plays: the scene leaves these at None.
 		Engine.leftNone.Add(typeof(OrderScript).GetField("selectedUnit"));
 		Engine.leftNone.Add(typeof(AntScript).GetField("target"));
-		var manager = Make("_MatchManager", (Transform)null);
+		var manager = Make("_MatchManager");
 		var match = manager.AddComponent<MatchScript>();
 		manager.AddComponent<OrderScript>();
 		for (int i = 0; i < 5; i++)
@@ -39,12 +39,12 @@ public static partial class SceneList
 			match.redTeam[i] = new MatchScript.AntData { hp = 100, maxhp = 100 };
 		}
 
-		var flash = Engine.Prefab(Make("MuzzleFlash", (Transform)null));
+		var flash = Engine.Prefab(Make("MuzzleFlash"));
 		flash.AddComponent<ParticleScript>();
-		var marker = Engine.Prefab(Make("MoveMarker", (Transform)null));
-		var selector = Engine.Prefab(Make("Selector", (Transform)null));
+		var marker = Engine.Prefab(Make("MoveMarker"));
+		var selector = Engine.Prefab(Make("Selector"));
 		Make("Ring", selector);
-		var range = Engine.Prefab(Make("Range", (Transform)null));
+		var range = Engine.Prefab(Make("Range"));
 		range.layer = IgnoreRaycastLayer;
 		range.transform.localScale = Vector3.one * 10;
 		range.AddComponent<MeshRenderer>();
@@ -83,14 +83,14 @@ public static partial class SceneList
 	/// <summary>A camera per player (from GameController's prefab) and the toolbar scene for each.</summary>
 	static void SplitScreenPrototype()
 	{
-		var gpGo = Make("Game_Play", (Transform)null);
+		var gpGo = Make("Game_Play");
 		var gp = gpGo.AddComponent<GamePlay>();
 		// The battle's rigs are off in the prototype: only the cameras GameController makes play.
 		gp.player = Make("Player", null, false).AddComponent<PlayerController>();
 		gp.aiPlayer = Make("AI", null, false).AddComponent<AIController>();
-		At(Make("Camera_Center", (Transform)null), 0, 0, 0);
+		At(Make("Camera_Center"), 0, 0, 0);
 		var controller = Make<GameController>("GameController");
-		var cameras = Engine.Prefab(Make("PlayerCamera", (Transform)null));
+		var cameras = Engine.Prefab(Make("PlayerCamera"));
 		cameras.AddComponent<Camera>();
 		cameras.AddComponent<TouchCamera>();
 		controller.playersCameras = cameras;
@@ -98,7 +98,7 @@ public static partial class SceneList
 
 	static void InGameToolbar()
 	{
-		var toolbar = Make("Toolbar", (Transform)null);
+		var toolbar = Make("Toolbar");
 		toolbar.AddComponent<InGameGUI>();
 		toolbar.AddComponent<GameGUIScript>();
 	}
