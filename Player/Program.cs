@@ -2,7 +2,7 @@ using System;
 using System.IO;
 
 /// <summary>
-/// The start: `dotnet run --project Player [-- --prefs FILE] [--scene NAME] [--debug-build] [--match listen:PORT|connect:PORT
+/// The start: `dotnet run --project Player [-- --prefs FILE] [--online] [--scene NAME] [--debug-build] [--match listen:PORT|connect:PORT
 /// --player-id N] [COMMANDS-FILE]` plays the game
 /// from its first scene (or the named one), reading one command a line from the file or the keyboard. Progress is kept in the
 /// PlayerPrefs file (PlayerPrefs.txt in the current folder unless --prefs names another).
