@@ -10,11 +10,9 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public Vector2 deltaPosition;
 		public TouchPhase phase;
-		public int tapCount;
 	}
 
 	public enum KeyCode
@@ -49,9 +47,9 @@ namespace UnityEngine
 		public static void Tap(Vector2 position)
 		{
 			var down = new FrameInput { mouse = position, mouseDown = true, mouseHeld = true };
-			down.touches.Add(new Touch { fingerId = 0, position = position, phase = TouchPhase.Began, tapCount = 1 });
+			down.touches.Add(new Touch { position = position, phase = TouchPhase.Began });
 			var up = new FrameInput { mouse = position, mouseUp = true };
-			up.touches.Add(new Touch { fingerId = 0, position = position, phase = TouchPhase.Ended, tapCount = 1 });
+			up.touches.Add(new Touch { position = position, phase = TouchPhase.Ended });
 			queued.Enqueue(down);
 			queued.Enqueue(up);
 		}
@@ -68,7 +66,7 @@ namespace UnityEngine
 				{
 					Vector2 at = Vector3.Lerp(from[i], to[i], Mathf.Min(f, frames) / (float)frames);
 					var delta = phase == TouchPhase.Moved ? (to[i] - from[i]) * (1f / frames) : Vector2.zero;
-					input.touches.Add(new Touch { fingerId = i, position = at, deltaPosition = delta, phase = phase, tapCount = 1 });
+					input.touches.Add(new Touch { position = at, deltaPosition = delta, phase = phase });
 				}
 				input.mouse = input.touches[0].position;
 				queued.Enqueue(input);

@@ -115,14 +115,11 @@ namespace UnityEngine
 		public bool isKinematic;
 	}
 
-	public struct ContactPoint { }
-
 	public class Collision
 	{
 		public Collider collider { get; internal set; }
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
-		public ContactPoint[] contacts { get; internal set; }
 	}
 
 	public struct RaycastHit
@@ -214,8 +211,8 @@ namespace UnityEngine
 			}
 			else if (phase != "Stay")
 			{
-				Send(p.a, "OnCollision" + phase, new Collision { collider = p.b, contacts = new ContactPoint[0] });
-				Send(p.b, "OnCollision" + phase, new Collision { collider = p.a, contacts = new ContactPoint[0] });
+				Send(p.a, "OnCollision" + phase, new Collision { collider = p.b });
+				Send(p.b, "OnCollision" + phase, new Collision { collider = p.a });
 			}
 		}
 

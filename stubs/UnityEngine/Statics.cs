@@ -55,7 +55,6 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get { return RuntimePlatform.IPhonePlayer; } }
 		/// <summary>What the device is set to: NotReachable unless the start's --online sets it reachable.</summary>
 		public static NetworkReachability internetReachability { get; set; }
-		public static bool isQuitting { get; private set; }
 
 		public static void LoadLevel(string name) { Engine.RequestLoad(name); }
 		public static void LoadLevel(int index) { Engine.RequestLoad(SceneName(index)); }
@@ -66,7 +65,7 @@ namespace UnityEngine
 			return index >= 0 && index < Engine.sceneNames.Length ? Engine.sceneNames[index] : "#" + index;
 		}
 		public static void OpenURL(string url) { Engine.Print("[OpenURL] " + url); }
-		public static void Quit() { isQuitting = true; Engine.Print("[Application.Quit]"); }
+		public static void Quit() { Engine.Print("[Application.Quit]"); }
 	}
 
 	public static class Debug
