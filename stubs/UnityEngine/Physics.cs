@@ -299,7 +299,8 @@ namespace UnityEngine
 				if (to.magnitude <= Mathf.Max(step, a.stoppingDistance))
 				{
 					if (to.magnitude <= step) a.transform.position = a.OutOfOthers(a.target, all);
-					a.moving = false;
+					// set at another agent's edge, it keeps its path and walks on once the way is free
+					if ((a.target - a.transform.position).magnitude <= a.stoppingDistance + 1e-4f) a.moving = false;
 					a.velocity = Vector3.zero;
 					continue;
 				}

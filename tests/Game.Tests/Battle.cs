@@ -36,6 +36,16 @@ public class Battle
 	}
 
 	[Fact]
+	public void AComputerAntSetAsideShortOfItsPointByAnotherWalksOnAndArrives()
+	{
+		// Started half a second later, the red ants walking to their start point cross red 1's as it comes.
+		new Play("Tutorial", "1").ToBattle().Do("wait 0.5").StartMatch().Do("wait 15");
+		var red = Play.Ant(Enemy);
+		Assert.Equal(AntController.State.idle, red.currentState);
+		Assert.True(Vector3.Distance(red.transform.position, new Vector3(20, 0, -6)) < 0.5f);
+	}
+
+	[Fact]
 	public void AnOrderedAttackHurtsTheTargetUntilItFalls()
 	{
 		// The enemy tapped is one that no other stands in front of as the camera sees them.
